@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class BulletTimeContinue : BulletBase
+{
+    /// <summary>
+    /// A negative value makes the bullet never expire on its own.
+    /// </summary>
+    public float fAllContinueTime = 5f;
+    protected float fCurTime = 0;
+
+    protected void Update()
+    {
+        if(fAllContinueTime < 0){
+            return;
+        }
+        fCurTime += PublicConst.fDeltaTime;
+        if(fCurTime >= fAllContinueTime)
+        {
+            DoDestroy();
+            return;
+        }
+    }
+
+    public override void Release()
+    {
+        base.Release();
+        fCurTime = 0;
+    }
+
+    /// <summary>
+    /// Damages every target returned by GetHurtControlBase, skipping null and dead ones.
+    /// </summary>
+    protected override void Hurt(ControlBase com)
+    {
+        List<ControlBase> aHurtControlBases = GetHurtControlBase(com);
+        foreach (var item in aHurtControlBases)
+        {
+            if (null != item && !item.bDie)
+            {
+                m_aControl.HurtCharacter(nSkillID, nHurtValue, item);
+            }
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class LogicSceneBase : MonoBehaviour
+{
+    public virtual void Release()
+    {
+        RemoveMsgReceived();
+    }
+    public virtual void Init()
+    {
+        AddMsgReceived();
+    }
+
+    public virtual void Tick(float deltaTime)
+    {
+    }
+
+    protected virtual void AddMsgReceived()
+    {
+
+    }
+
+    protected virtual void RemoveMsgReceived()
+    {
+
+    }
+    public virtual void OnLevelLoaded()
+    {
+
+    }
+
+
+    private void Update()
+    {
+        Tick(Time.deltaTime);
+    }
+    /// <summary>
+    /// Init runs from Start, once per component; Release is never called here, so the owner must
+    /// call it.
+    /// </summary>
+    private void Start()
+    {
+        Init();
+    }
+
+}

@@ -1,7 +1,5 @@
 using UnityEngine;
 using BehaviorDesigner.Runtime;
-using BehaviorDesigner.Runtime.Tasks.Movement;
-using BehaviorDesigner.Runtime.Tasks.Unity.UnityInput;
 
 /// <summary>
 /// This currently adds no behaviour beyond PlayerControl.

@@ -1,22 +1,5 @@
 using UnityEngine;
 
-[System.Serializable]
-public class BulletIntervalTimeAngleData
-{
-    [Header("生产的物体路径")]
-    public string strObjPath;
-    [Header("数量")]
-    public int nNum;
-    [Header("角度(两边的角度)")]
-    public int nAngle;
-    [Header("间隔时间")]
-    public float fIntervalTime;
-    [Header("是依据时间消失还是碰撞消失")]
-    public bool bDestoryTime;
-    [Header("销毁时间")]
-    public float fDestoryTime;
-}
-
 public class BulletIntervalTimeAngleView : BulletBaseView
 {
     [Header("位置是否跟随释放者")]

@@ -1,4 +1,3 @@
-using Communication;
 using SimpleJSON;
 using System;
 using System.Collections.Generic;

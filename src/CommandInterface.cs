@@ -18,6 +18,10 @@ public enum CommandType
     CmdType_RefreshGold,
     CmdType_RefreshSkillOrPet,
     CmdType_GouFeiSelectBuff,
+    CmdType_BossSpawn,
+    CmdType_PlayerVictory,
+    CmdType_MidTips,
+    CmdType_ChengJiuTips,
 }
 
 /// <summary>

@@ -39,6 +39,14 @@ public class NewLobbyUIDev : MonoBehaviour
     }
 
 
+    /// <summary>
+    /// The start button's handler.
+    /// </summary>
+    public void OnStartGameButton()
+    {
+        StartGameEvent?.Invoke();
+    }
+
     void OnSelectToggleIndex(int nIndex)
     {
 

@@ -1,4 +1,3 @@
-using DevelopmentSpace;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

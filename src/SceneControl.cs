@@ -1,6 +1,3 @@
-using Communication;
-using DragonBones;
-using Game.Map;
 using SimpleJSON;
 using System;
 using System.Collections.Generic;

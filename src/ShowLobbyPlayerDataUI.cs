@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 /// <summary>
 /// Window that shows the selected hero's stats in the lobby. The Dev component on the loaded prefab

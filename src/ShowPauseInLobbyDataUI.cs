@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 /// <summary>
 /// Logic wrapper for the lobby settings popup, which sits at message-box level.
@@ -9,7 +8,7 @@ public class ShowPauseInLobbyDataUI : UILogicBase
 {
 	ShowPauseInLobbyData m_UIDev = null;
 
-	internal LobbyUI m_aLobbyUI;
+	internal NewLobbyUI m_aLobbyUI;
 
 	public override void Init()
 	{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 /// <summary>
 /// Pause window for a match. Opening it pauses the game and closing it resumes play, so the two

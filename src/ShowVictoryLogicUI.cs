@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 /// <summary>
 /// End-of-match screen. The caller sets bVictory, nLayer and the other fields before opening,

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Cinemachine.Utility;
 using static MyTools;
 
 #region 塔防选择英雄界面逻辑            

@@ -1,0 +1,13 @@
+/// <summary>
+/// The UI layers, from the bottom up; each has its parent object under the UI root.
+/// </summary>
+public enum E_UIWindow_Level
+{
+    E_UIWindow_Level_HUD,
+    E_UIWindow_Level_Menu,
+    E_UIWindow_Level_PopUI,
+    E_UIWindow_Level_MsgBox,
+    E_UIWindow_Level_LowLoading,
+    E_UIWindow_Level_Loading,
+    E_UIWindow_Level_Top,
+}

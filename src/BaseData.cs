@@ -34,7 +34,7 @@ public class BaseData
         foreach (var item in m_ltSkillData)
         {
             // Only passive skills with no BeiDong type apply their self buffs here.
-            if(item!=null && !item.m_bInitiative && item.m_eBeiDongType == T_BeiDongSkillType.E_Null)
+            if(item!=null && !item.m_bInitiative && item.m_eBeiDongType == T_SkillBeiDongType.E_NotBeiDong)
             {
                 int nSkillLv = Singleton<GameData>.Instance.GetSkillLvBySN(item.nSN);
                 //如果玩家技能全满事件，是玩家并且玩家有这个事件，则用最大等级

@@ -22,6 +22,14 @@ public enum CommandType
     CmdType_PlayerVictory,
     CmdType_MidTips,
     CmdType_ChengJiuTips,
+    CmdType_PauseGame,
+    CmdType_OpenSound,
+    CmdType_ShowHurtValue,
+    CmdType_ShowDaLuanDouSelectSkill,
+    CmdType_SpawnItem,
+    CmdType_ShowTaFangSelectHero,
+    CmdType_ShowTaFangSelectSkill,
+    CmdType_PlayerDie,
 }
 
 /// <summary>

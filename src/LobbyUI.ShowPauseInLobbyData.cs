@@ -145,7 +145,7 @@ public class ShowPauseInLobbyData : MonoBehaviour
     /// </summary>
     public void SetJoyStrickButton()
     {
-        if (Singleton<GameData>.Instance.m_aSaveData.bShake)
+        if (!Singleton<GameData>.Instance.FixMoveJoystick)
         {
             m_aOpenJoyStrick.gameObject.SetActive(value: false);
             m_aCloseJoyStrick.gameObject.SetActive(value: true);

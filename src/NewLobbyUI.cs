@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,6 +7,7 @@ using UnityEngine;
 public class NewLobbyUI : UILogicBase
 {
     NewLobbyUIDev m_UIDev;
+    ShowPauseInLobbyDataUI m_aSettingUI;
 
     public override void Init()
     {
@@ -19,6 +21,45 @@ public class NewLobbyUI : UILogicBase
         base.InitLoadSucceeObj();
         m_UIDev = m_UIObj.GetComponent<NewLobbyUIDev>();
         m_UIDev.StartGameEvent = OnStartGameEvent;
+        m_UIDev.SettingEvent = OnSettingEvent;
+        m_UIDev.SelectModeEvent = OnSelectModeEvent;
+        m_UIDev.SelectCopeSceneEvent = OnSelectCopeSceneEvent;
+        OnSelectModeEvent((int)PublicConst.m_eCurSceneType);
+    }
+
+    /// <summary>
+    /// Choosing a mode chooses its first cope scene.
+    /// </summary>
+    void OnSelectModeEvent(int nMode)
+    {
+        PublicConst.m_eCurSceneType = (T_CopeSceneType)nMode;
+        OnSelectCopeSceneEvent(0);
+    }
+
+    /// <summary>
+    /// Sets the cope scene the battle will use, by its place among the chosen mode's cope scenes.
+    /// </summary>
+    void OnSelectCopeSceneEvent(int nIndex)
+    {
+        List<CopeSceneData> ltCopeScene = Singleton<AllSkillData>.Instance.GetCopeSceneDataByType(PublicConst.m_eCurSceneType);
+        if (nIndex >= ltCopeScene.Count)
+        {
+            return;
+        }
+        PublicConst.m_nCurCopeSceneIndex = nIndex;
+        PublicConst.m_aCurCopeScene = ltCopeScene[nIndex];
+        m_UIDev.ShowCopeScene(PublicConst.m_aCurCopeScene.name);
+    }
+
+    void OnSettingEvent()
+    {
+        if (null == m_aSettingUI)
+        {
+            m_aSettingUI = new ShowPauseInLobbyDataUI();
+            m_aSettingUI.m_aLobbyUI = this;
+            m_aSettingUI.Init();
+        }
+        m_aSettingUI.Open();
     }
 
     void OnStartGameEvent()

@@ -532,7 +532,7 @@ public class PlayerControl : ControlBase
             if (null != aNewSkillData)
             {
                 m_aPlayerData.m_ltSkillData[nIndex] = aNewSkillData;
-                if (null != aNewSkillData && !aNewSkillData.m_bInitiative && aNewSkillData.m_eBeiDongType == BeiDongType.NormalBeiDong)
+                if (null != aNewSkillData && !aNewSkillData.m_bInitiative && aNewSkillData.m_eBeiDongType == T_SkillBeiDongType.E_NotBeiDong)
                 {
                     foreach (BuffDataBase a in aNewSkillData.arrSelfBaseBuff)
                     {
@@ -798,7 +798,7 @@ public class PlayerData : BaseData
             // Only normal passive genius skills apply their self buffs at once; other passives act
             // through their own triggers, such as the death passives collected in
             // GetBeiDongDieType.
-            if (!aSkillData.m_bInitiative && aSkillData.m_eBeiDongType == BeiDongType.NormalBeiDong)
+            if (!aSkillData.m_bInitiative && aSkillData.m_eBeiDongType == T_SkillBeiDongType.E_NotBeiDong)
             {
                 foreach (BuffDataBase b in aSkillData.arrSelfBaseBuff)
                 {

@@ -27,12 +27,7 @@ namespace UnityEngine
         public static void Step()
         {
             Time.Advance();
-            foreach (Behaviour b in ActiveBehaviours())
-            {
-                if (b.m_bStarted || !b.isActiveAndEnabled) continue;
-                b.m_bStarted = true;
-                Send(b, "Start");
-            }
+            StartPending();
             foreach (Behaviour b in ActiveBehaviours())
                 if (b.m_bStarted && b.isActiveAndEnabled) Send(b, "FixedUpdate");
             Physics2D.Step();
@@ -45,6 +40,24 @@ namespace UnityEngine
             }
             foreach (Object o in s_ltToDestroy.ToList()) DestroyNow(o);
             s_ltToDestroy.Clear();
+            StartPending();
+        }
+
+        /// <summary>
+        /// Sends Start to active behaviours that have not had it, again for those their Start made,
+        /// so that what a frame or a touch created has started before the next touch or display.
+        /// </summary>
+        static void StartPending()
+        {
+            List<Behaviour> lt;
+            while ((lt = ActiveBehaviours().Where(b => !b.m_bStarted && b.isActiveAndEnabled).ToList()).Count > 0)
+            {
+                foreach (Behaviour b in lt)
+                {
+                    b.m_bStarted = true;
+                    Send(b, "Start");
+                }
+            }
         }
 
         /// <summary>Calls a message method declared on the object's class or a base class, of any access.</summary>
@@ -151,6 +164,7 @@ namespace UnityEngine
                         break;
                     case "tap":
                         Tap(Target(args[1]));
+                        StartPending();
                         break;
                     case "move":
                         Target(args[1]).GetComponent<ETCJoystick>().Push(new Vector2(
@@ -158,15 +172,18 @@ namespace UnityEngine
                         break;
                     case "release":
                         Target(args[1]).GetComponent<ETCJoystick>().Release();
+                        StartPending();
                         break;
                     default:
                         Console.Error.WriteLine("unknown command: " + strLine);
                         break;
                 }
             }
-            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is NullReferenceException)
+            catch (Exception e)
             {
-                Console.Error.WriteLine($"bad command '{strLine}': {e.Message}");
+                // As the player logs a fault in a handler and goes on; a wrong path or number is
+                // told in a line.
+                Console.Error.WriteLine($"command '{strLine}' failed: " + (e is ArgumentException || e is FormatException ? e.Message : e.ToString()));
             }
             return true;
         }

@@ -7,13 +7,21 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the program in this process as a new run of it would: the engine's scene and the game's
-/// singletons are dropped, then Program.Boot builds the boot scene and runs the first frame.
+/// Starts the program in this process as a new run of it would: the engine's scene, the game's
+/// singletons and the mode the lobby sets are dropped, then Program.Boot builds the boot scene and
+/// runs the first frame. Each test gets a save folder of its own unless it starts again on the same.
 /// </summary>
 static class GameRun
 {
-    public static void Start()
+    public static string SaveDir { get; private set; }
+
+    public static void Start(bool bKeepSave = false)
     {
+        if (!bKeepSave || SaveDir == null)
+        {
+            SaveDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
+        }
+        Environment.SetEnvironmentVariable("GAME_SAVE_DIR", SaveDir);
         PlayerLoop.Reset();
         foreach (Type t in typeof(Program).Assembly.GetTypes())
         {
@@ -21,6 +29,9 @@ static class GameRun
                 if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(Singleton<>))
                     b.GetField("m_aInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
+        PublicConst.m_eCurSceneType = default;
+        PublicConst.m_aCurCopeScene = null;
+        PublicConst.m_nCurCopeSceneIndex = 0;
         Program.Boot();
     }
 
@@ -35,4 +46,6 @@ static class GameRun
         GameObject g = PlayerLoop.FindPath(strPath);
         return g != null && g.activeInHierarchy ? g : null;
     }
+
+    public static string Text(string strPath) => Active(strPath).GetComponent<UnityEngine.UI.Text>().text;
 }

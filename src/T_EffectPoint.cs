@@ -1,0 +1,6 @@
+/// <summary>
+/// Where a buff effect is attached.
+/// </summary>
+public enum T_EffectPoint
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Who controls a character.
+/// </summary>
+public enum T_PlayerType
+{
+    Player,
+    Scene,
+}

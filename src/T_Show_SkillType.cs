@@ -1,0 +1,7 @@
+/// <summary>
+/// A group a skill is shown in.
+/// </summary>
+public enum T_Show_SkillType
+{
+    E_Beidong,
+}

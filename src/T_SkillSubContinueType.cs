@@ -1,0 +1,6 @@
+/// <summary>
+/// The kind of a lasting skill.
+/// </summary>
+public enum T_SkillSubContinueType
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// What a skill level raises.
+/// </summary>
+public enum T_SkillUp
+{
+}

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine.Events
@@ -30,10 +29,7 @@ namespace UnityEngine.Events
             foreach (PersistentCall call in m_ltCalls.ToArray())
             {
                 if (call.target == null) continue;
-                MethodInfo mi = null;
-                for (Type t = call.target.GetType(); t != null && mi == null; t = t.BaseType)
-                    mi = t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                        .FirstOrDefault(m => m.Name == call.method);
+                MethodInfo mi = PlayerLoop.FindMethod(call.target.GetType(), call.method);
                 if (mi == null) throw new MissingMethodException(call.target.GetType().Name, call.method);
                 ParameterInfo[] ps = mi.GetParameters();
                 object[] arr = ps.Length == 0 ? new object[0]

@@ -60,10 +60,9 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Calls a message method declared on the object's class or a base class, of any access.</summary>
-        internal static void Send(Component c, string strMethod, params object[] args)
+        /// <summary>A method declared on the class or, failing that, a base class, of any access; null if none.</summary>
+        internal static MethodInfo FindMethod(Type type, string strMethod)
         {
-            Type type = c.GetType();
             if (!s_mapMethods.TryGetValue((type, strMethod), out MethodInfo mi))
             {
                 for (Type t = type; t != null && mi == null; t = t.BaseType)
@@ -71,6 +70,13 @@ namespace UnityEngine
                         .FirstOrDefault(m => m.Name == strMethod);
                 s_mapMethods[(type, strMethod)] = mi;
             }
+            return mi;
+        }
+
+        /// <summary>Calls a message method of the object's class or a base class, of any access.</summary>
+        internal static void Send(Component c, string strMethod, params object[] args)
+        {
+            MethodInfo mi = FindMethod(c.GetType(), strMethod);
             if (mi == null || mi.GetParameters().Length != args.Length) return;
             try { mi.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null); }
             catch (Exception e) { Debug.LogError(e); }

@@ -93,6 +93,19 @@ public class AllSkillData : Singleton<AllSkillData>
     }
 
     /// <summary>
+    /// The hero's skills for the battle: its normal skill in slot 0, then the skills chosen in the
+    /// save, an empty slot where none is chosen.
+    /// </summary>
+    public void InitSelectPlayerSkill()
+    {
+        int nHeroSkill = m_aAllHeroData[Singleton<GameData>.Instance.SelectHeroSN.ToString()]["m_nNormalSkillSN"];
+        SelectPlayerSkill = new List<SkillData>();
+        SelectPlayerSkill.Add(HeroSkill.Find(a => a.nSN == nHeroSkill));
+        foreach (int nSN in Singleton<GameData>.Instance.GetCurSelectSkill())
+            SelectPlayerSkill.Add(GetSkillDataBySN(nSN));
+    }
+
+    /// <summary>
     /// A player or hero skill; null for an unknown serial number.
     /// </summary>
     public SkillData GetSkillDataBySN(int nSN)

@@ -7,6 +7,9 @@ public class Cmd_ShowHurtValue : BaseCommandData
 {
     public enum HurtType
     {
+        E_Normal,
+        E_Crit,
+        E_Miss,
         E_Spe,
     }
 

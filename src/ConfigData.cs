@@ -30,6 +30,10 @@ public class ConfigData : DesignDataBase
 
     public int GouFeiNum;
     public List<ItemRandomWeight> ltDaluandouWeight = new List<ItemRandomWeight>();
+    /// <summary>
+    /// The normal mode's drops by enemy kind: common, elite, boss.
+    /// </summary>
+    public List<ItemRandomWeight> ltPuTongWeight = new List<ItemRandomWeight>();
 
     public int TaFangAddMoShi;
     public int TaFangBuffNum;

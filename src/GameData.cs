@@ -41,6 +41,15 @@ public class GameData : Singleton<GameData>
             m_aSaveData = new PlayerSaveData();
             m_aSaveData.nSelectHeroSN = int.Parse(Singleton<AllSkillData>.Instance.m_aAllHeroData[0]["nSN"].Value);
             m_aSaveData.ltAllGetHero.Add(m_aSaveData.nSelectHeroSN);
+            // The skills open from the first cope scene are unlocked, the first five chosen for battle.
+            foreach (SkillData a in Singleton<AllSkillData>.Instance.PlayerSkill.FindAll(b => b.m_nCopeSceneIndex == 0))
+            {
+                AddSkillOrPerUp(a.nSN, 1);
+                if (m_aSaveData.ltSelectSkill.Count < 5)
+                {
+                    m_aSaveData.ltSelectSkill.Add(a.nSN);
+                }
+            }
         }
         SimpleJSON.JSONNode aAllChengJiu = Singleton<AllSkillData>.Instance.m_aAllChengJiuData;
         for (int i = 0; i < aAllChengJiu.Count; i++)

@@ -30,6 +30,17 @@ public class LogicSceneBase : MonoBehaviour
     }
 
 
+    /// <summary>
+    /// Goes to another scene: this scene logic releases its objects and windows and gives way to a
+    /// new T on the same object, which starts next frame.
+    /// </summary>
+    public void ChangeSceneLogic<T>() where T : LogicSceneBase
+    {
+        Release();
+        Destroy(this);
+        gameObject.AddComponent<T>();
+    }
+
     private void Update()
     {
         Tick(Time.deltaTime);

@@ -64,7 +64,8 @@ public class NewLobbyUI : UILogicBase
 
     void OnStartGameEvent()
     {
-        Debug.Log("StartGame " + PublicConst.m_eCurSceneType + " " + PublicConst.m_nCurCopeSceneIndex);
+        Singleton<UIManager>.Instance.OnOpenLoading(true);
+        GameObject.Find("SceneLogic").GetComponent<LobbySceneLogic>().ChangeSceneLogic<MainGameSceneLogic>();
     }
 
     // Start is called before the first frame update

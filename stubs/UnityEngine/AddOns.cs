@@ -52,6 +52,9 @@ namespace SimpleJSON
             aIndex < 0 || aIndex >= Count ? null : m_aNode is JsonArray a ? a[aIndex] : ((JsonObject)m_aNode).ElementAt(aIndex).Value);
 
         public JSONNode this[string aKey] => new JSONNode(m_aNode is JsonObject o && o.TryGetPropertyValue(aKey, out JsonNode v) ? v : null);
+
+        /// <summary>A number, or a string holding one; 0 otherwise.</summary>
+        public static implicit operator int(JSONNode aNode) => int.TryParse(aNode.Value, out int n) ? n : 0;
     }
 
     public static class JSON

@@ -7,9 +7,11 @@ using UnityEngine.UI;
 
 public class ETCBase : MonoBehaviour
 {
-    public bool visible { get; set; } = true;
+    [SerializeField] bool m_bVisible = true;
+    [SerializeField] bool m_bActivated = true;
+    public bool visible { get => m_bVisible; set => m_bVisible = value; }
     /// <summary>A control that is not activated ignores touches.</summary>
-    public bool activated { get; set; } = true;
+    public bool activated { get => m_bActivated; set => m_bActivated = value; }
 }
 
 public class ETCButton : ETCBase

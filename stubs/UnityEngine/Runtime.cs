@@ -148,9 +148,11 @@ namespace UnityEngine.Tilemaps
 {
     public class TileBase : Object { }
 
-    /// <summary>Holds no tiles.</summary>
+    /// <summary>Holds the cells its prefab lists in m_ltCell, each with one blank tile; nothing is drawn.</summary>
     public class Tilemap : Behaviour
     {
-        public TileBase GetTile(Vector3Int position) => null;
+        public System.Collections.Generic.List<Vector3Int> m_ltCell = new System.Collections.Generic.List<Vector3Int>();
+        static readonly TileBase s_aTile = new TileBase();
+        public TileBase GetTile(Vector3Int position) => m_ltCell.Contains(position) ? s_aTile : null;
     }
 }

@@ -1,0 +1,62 @@
+using UnityEngine;
+
+/// <summary>
+/// The battle scene: it loads the map and the random global event, spawns the chosen hero, opens
+/// the HUD and starts the mode's scene manager behind the loading screen; then every frame it
+/// ticks the message bus, the windows and the scene manager. While bPuse is set the battle's
+/// frame time is zero, so the fighters, bullets and timers stand still.
+/// </summary>
+public class MainGameSceneLogic : LogicSceneBase
+{
+    public bool bPuse;
+    public int nDaluandouIndex;
+    public MainUI m_aMainUI;
+    public MySceneManager m_aSceneManager;
+    public Vector3 vPlayerStartPos;
+    public string strMapPath = "Prefer/Map/Map";
+    GameObject m_aMapObj;
+
+    public override void Init()
+    {
+        base.Init();
+        Singleton<UIManager>.Instance.OnOpenLoading(true);
+        Singleton<UIManager>.Instance.OpenTipsUI();
+        m_aMapObj = Singleton<ResouceLoadManager>.Instance.LoadObj(strMapPath);
+        BaseGenerator aGenerator = m_aMapObj.GetComponent<BaseGenerator>();
+        aGenerator.Init();
+        Singleton<MapManager>.Instance.CreateMap(aGenerator.levelWidth, aGenerator.levelHeight, aGenerator.grid);
+        vPlayerStartPos = m_aMapObj.transform.Find("PlayerPos").position;
+        Singleton<RandomEventManager>.Instance.GetGlobeEventData();
+        Singleton<AllSkillData>.Instance.InitSelectPlayerSkill();
+        Singleton<PlayerManager>.Instance.SpawnPlayer(Singleton<GameData>.Instance.SelectHeroSN, vPlayerStartPos);
+        m_aMainUI = new MainUI();
+        m_aMainUI.m_aSceneLogic = this;
+        m_aMainUI.Init();
+        m_aMainUI.Open();
+        m_aSceneManager = new MySceneManager(this);
+        m_aSceneManager.Init();
+        Singleton<UIManager>.Instance.OnOpenLoading(false);
+    }
+
+    public override void Tick(float deltaTime)
+    {
+        base.Tick(deltaTime);
+        PublicConst.fDeltaTime = bPuse ? 0 : deltaTime;
+        Singleton<CommandManager>.Instance.Tick(deltaTime);
+        Singleton<UIManager>.Instance.Tick(deltaTime);
+        if (!bPuse)
+        {
+            m_aSceneManager.Tick(deltaTime);
+        }
+    }
+
+    public override void Release()
+    {
+        base.Release();
+        m_aSceneManager.Release();
+        Singleton<PlayerManager>.Instance.Release();
+        Singleton<MapManager>.Instance.Release();
+        Object.Destroy(m_aMapObj);
+        Singleton<UIManager>.Instance.Release();
+    }
+}

@@ -1,0 +1,196 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The battle HUD's logic: it joins MainUIDev's joysticks and skill buttons to the hero, keeps the
+/// hero's, the boss's and the other fighters' bars and the skill cooldowns up to date, shows the
+/// damage numbers, the pet's talk, the victory and the death, and takes the rest button back to
+/// the lobby.
+/// </summary>
+public class MainUI : UILogicBase
+{
+    public MainUIDev m_UIDev;
+    public MainGameSceneLogic m_aSceneLogic;
+    int nBossID;
+    Dictionary<int, float> m_mapSkillCD = new Dictionary<int, float>();
+
+    PlayerControl Player
+    {
+        get { return Singleton<PlayerManager>.Instance.PlayerControlCom; }
+    }
+
+    public override void Init()
+    {
+        base.Init();
+        m_eLevel = E_UIWindow_Level.E_UIWindow_Level_HUD;
+        UI_PATH = "Prefer/UI/MainUI";
+    }
+
+    public override void InitLoadSucceeObj()
+    {
+        base.InitLoadSucceeObj();
+        m_UIDev = m_UIObj.GetComponent<MainUIDev>();
+        m_UIDev.Init();
+        BaseData aData = Player.m_aPlayerData;
+        m_UIDev.InitPlayerData(aData.CurMaxHP, aData.CurHP, aData.CurMaxMP, aData.CurMP);
+        m_UIDev.InitSkillButton(Player.m_ltSkill);
+        m_UIDev.MoveJoystick = OnMoveJoystick;
+        m_UIDev.SkillJoystick = OnSkillJoystick;
+        m_UIDev.OnSkillJokQua = Player.OnSkillJokQua;
+        m_UIDev.OnRestCallEvent = OnRestButton;
+        PetData aPet = Player.GetPlayerData().m_aCurPetData;
+        if (null != aPet && !string.IsNullOrEmpty(aPet.TalkPath))
+        {
+            string[] arrTalk = MyTools.RemoveRAndEmpty(Singleton<ResouceLoadManager>.Instance.LoadNoInstance<TextAsset>(aPet.TalkPath).text.Split('\n'));
+            m_UIDev.ShowPetTalk(arrTalk[Random.Range(0, arrTalk.Length)]);
+        }
+    }
+
+    protected override void AddListener()
+    {
+        base.AddListener();
+        Singleton<CommandManager>.Instance.VAddListener(OnControllSpawn, CommandType.CmdType_ControllSpawn);
+        Singleton<CommandManager>.Instance.VAddListener(OnShowHurtValue, CommandType.CmdType_ShowHurtValue);
+        Singleton<CommandManager>.Instance.VAddListener(OnPlayerVictory, CommandType.CmdType_PlayerVictory);
+        Singleton<CommandManager>.Instance.VAddListener(OnPlayerDie, CommandType.CmdType_PlayerDie);
+        Singleton<CommandManager>.Instance.VAddListener(OnBossSpawn, CommandType.CmdType_BossSpawn);
+        Singleton<CommandManager>.Instance.VAddListener(OnBossDie, CommandType.CmdType_BossDie);
+        Singleton<CommandManager>.Instance.VAddListener(OnRefreshPlayerSkill, CommandType.CmdType_RefreshPlayerSkill);
+    }
+
+    protected override void RemoveListener()
+    {
+        base.RemoveListener();
+        Singleton<CommandManager>.Instance.VRemoveListener(OnControllSpawn, CommandType.CmdType_ControllSpawn);
+        Singleton<CommandManager>.Instance.VRemoveListener(OnShowHurtValue, CommandType.CmdType_ShowHurtValue);
+        Singleton<CommandManager>.Instance.VRemoveListener(OnPlayerVictory, CommandType.CmdType_PlayerVictory);
+        Singleton<CommandManager>.Instance.VRemoveListener(OnPlayerDie, CommandType.CmdType_PlayerDie);
+        Singleton<CommandManager>.Instance.VRemoveListener(OnBossSpawn, CommandType.CmdType_BossSpawn);
+        Singleton<CommandManager>.Instance.VRemoveListener(OnBossDie, CommandType.CmdType_BossDie);
+        Singleton<CommandManager>.Instance.VRemoveListener(OnRefreshPlayerSkill, CommandType.CmdType_RefreshPlayerSkill);
+    }
+
+    void OnMoveJoystick(Vector2 vDir, bool bEnd)
+    {
+        if (bEnd)
+            Player.OnJoystickMoveEnd();
+        else
+            Player.OnJoystickMove(vDir);
+    }
+
+    void OnSkillJoystick(Vector2 vDir, Vector3 vPos, int nSkillID, bool bEnd)
+    {
+        if (bEnd)
+            Player.OnSkillJoystickMoveEnd(vDir, vPos, nSkillID);
+        else
+            Player.OnSkillJoystickMove(vDir, vPos, nSkillID);
+    }
+
+    /// <summary>
+    /// A fighter that comes gets its HP bar, one that goes loses it.
+    /// </summary>
+    void OnControllSpawn(IEngineCommandData cmd)
+    {
+        Cmd_ControllSpawn aCmd = cmd as Cmd_ControllSpawn;
+        ControlBase a = Singleton<PlayerManager>.Instance.GetControlBaseByID(aCmd.nID);
+        if (!aCmd.bSpawn)
+        {
+            m_UIDev.DelMonsterHP(aCmd.nID);
+        }
+        else if (null != a && a != Player)
+        {
+            m_UIDev.ShowMonsterHP(a.nID, a.m_eCamp, a.bEnemyWave, a.transform.position, a.m_aPlayerData.CurHP, a.m_aPlayerData.CurMaxHP);
+        }
+    }
+
+    void OnShowHurtValue(IEngineCommandData cmd)
+    {
+        Cmd_ShowHurtValue aCmd = cmd as Cmd_ShowHurtValue;
+        m_UIDev.ShowHurtValue(aCmd.vPos, aCmd.fValue, aCmd.strDes, (int)aCmd.nType);
+    }
+
+    void OnPlayerVictory(IEngineCommandData cmd)
+    {
+        m_UIDev.ShowPlayerVictory();
+    }
+
+    void OnPlayerDie(IEngineCommandData cmd)
+    {
+        if ((cmd as Cmd_PlayerDie).nID == Player.nID)
+            m_UIDev.ShowPlayerDie();
+    }
+
+    void OnBossSpawn(IEngineCommandData cmd)
+    {
+        Cmd_BossSpawn aCmd = cmd as Cmd_BossSpawn;
+        ControlBase aBoss = Singleton<PlayerManager>.Instance.GetControlBaseByID(aCmd.nID);
+        if (null == aBoss)
+            return;
+        nBossID = aCmd.nID;
+        m_UIDev.ShowBossHP(true);
+        m_UIDev.InitEnemyData(aBoss.m_aPlayerData.CurMaxHP, aBoss.m_aPlayerData.CurHP, aBoss.m_aPlayerData.CurMaxMP, aBoss.m_aPlayerData.CurMP);
+    }
+
+    void OnBossDie(IEngineCommandData cmd)
+    {
+        nBossID = 0;
+        m_UIDev.ShowBossHP(false);
+    }
+
+    void OnRefreshPlayerSkill(IEngineCommandData cmd)
+    {
+        m_UIDev.InitSkillButton(Player.m_ltSkill);
+    }
+
+    /// <summary>
+    /// The bars follow the fighters' values; a skill whose cooldown has just restarted starts its
+    /// button's cooldown.
+    /// </summary>
+    public override void Tick(float deltaTime)
+    {
+        base.Tick(deltaTime);
+        if (null == Player || null == m_UIDev)
+            return;
+        BaseData aData = Player.m_aPlayerData;
+        m_UIDev.SetPMaxHP(aData.CurMaxHP);
+        m_UIDev.SetPCurHP(aData.CurHP);
+        m_UIDev.SetPMaxMP(aData.CurMaxMP);
+        m_UIDev.SetPCurMP(aData.CurMP);
+        m_UIDev.SetAttack(aData.CurAttack);
+        m_UIDev.SetDefense(aData.CurDefense);
+        m_UIDev.SetPetTalkPos(Player.transform.position);
+        foreach (ControlBase a in Singleton<PlayerManager>.Instance.GetAllControlBase())
+        {
+            if (null == a || a == Player || a.bDie)
+                continue;
+            m_UIDev.SetMonsterHP(a.nID, a.transform.position, a.m_aPlayerData.CurHP, a.m_aPlayerData.CurMaxHP);
+            if (a.nID == nBossID)
+            {
+                m_UIDev.SetBCurHP(a.m_aPlayerData.CurHP);
+                m_UIDev.SetBCurMP(a.m_aPlayerData.CurMP);
+            }
+        }
+        List<BaseSkill> ltSkill = new List<BaseSkill>(Player.m_ltSkill);
+        ltSkill.Add(Player.m_aGeniusSkill);
+        ltSkill.Add(Player.m_aExtendSkill);
+        foreach (BaseSkill a in ltSkill)
+        {
+            if (null == a)
+                continue;
+            float fLast;
+            m_mapSkillCD.TryGetValue(a.m_nSkillId, out fLast);
+            if (a.m_fCurCD > fLast)
+                m_UIDev.StartCD(a.m_nSkillId, a.m_fCurCD);
+            m_mapSkillCD[a.m_nSkillId] = a.m_fCurCD;
+        }
+    }
+
+    /// <summary>
+    /// Back to the lobby: the battle's objects and windows go.
+    /// </summary>
+    public void OnRestButton()
+    {
+        Singleton<UIManager>.Instance.OnOpenLoading(true);
+        m_aSceneLogic.ChangeSceneLogic<LobbySceneLogic>();
+    }
+}

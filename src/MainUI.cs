@@ -12,6 +12,7 @@ public class MainUI : UILogicBase
     public MainUIDev m_UIDev;
     public MainGameSceneLogic m_aSceneLogic;
     int nBossID;
+    bool m_bEnd;
     Dictionary<int, float> m_mapSkillCD = new Dictionary<int, float>();
 
     PlayerControl Player
@@ -109,15 +110,23 @@ public class MainUI : UILogicBase
         m_UIDev.ShowHurtValue(aCmd.vPos, aCmd.fValue, aCmd.strDes, (int)aCmd.nType);
     }
 
+    /// <summary>
+    /// The first end of the battle is shown; a victory sent again by the boss's own AI is not.
+    /// </summary>
     void OnPlayerVictory(IEngineCommandData cmd)
     {
+        if (m_bEnd)
+            return;
+        m_bEnd = true;
         m_UIDev.ShowPlayerVictory();
     }
 
     void OnPlayerDie(IEngineCommandData cmd)
     {
-        if ((cmd as Cmd_PlayerDie).nID == Player.nID)
-            m_UIDev.ShowPlayerDie();
+        if (m_bEnd || (cmd as Cmd_PlayerDie).nID != Player.nID)
+            return;
+        m_bEnd = true;
+        m_UIDev.ShowPlayerDie();
     }
 
     void OnBossSpawn(IEngineCommandData cmd)

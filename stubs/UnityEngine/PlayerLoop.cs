@@ -115,7 +115,11 @@ namespace UnityEngine
         /// <summary>Drops the whole scene, pending calls, time and loaded assets, as a new start of the player would.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in AllObjects().ToList()) g.m_bDestroyed = true;
+            foreach (GameObject g in AllObjects().ToList())
+            {
+                g.m_bDestroyed = true;
+                foreach (Component c in g.m_ltComponents) c.m_bDestroyed = true;
+            }
             m_ltRoots.Clear();
             s_ltInvokes.Clear();
             s_ltToDestroy.Clear();

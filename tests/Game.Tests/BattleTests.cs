@@ -1,0 +1,140 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A normal level started from the lobby: the HUD and the hero, moving, the attack button, the
+/// waves, the victory and the death, and back to the lobby.
+/// </summary>
+public class BattleTests
+{
+    const string Hud = "UIRoot/HUDParent/MainUI";
+
+    static PlayerControl Hero => Singleton<PlayerManager>.Instance.PlayerControlCom;
+
+    static List<ControlBase> Enemies() =>
+        Singleton<PlayerManager>.Instance.GetAllControlBase().FindAll(c => null != c && !c.bDie && c.m_eCamp == T_Camp.Enemy);
+
+    static void StartBattle()
+    {
+        GameRun.Start();
+        UnityEngine.Random.InitState(1);
+        GameRun.Do("tap UIRoot/MenuParent/NewLobbyUI/BattlePage/StartButton", "wait 0.1");
+    }
+
+    /// <summary>The commands of the kind that the battle sends from now on.</summary>
+    static List<IEngineCommandData> Listen(CommandType eType)
+    {
+        List<IEngineCommandData> lt = new List<IEngineCommandData>();
+        Singleton<CommandManager>.Instance.VAddListener(lt.Add, eType);
+        return lt;
+    }
+
+    /// <summary>Waits for the next wave and has the hero kill each of its enemies.</summary>
+    static List<ControlBase> KillWave()
+    {
+        GameRun.Do("wait 2.5");
+        List<ControlBase> ltWave = Enemies();
+        foreach (ControlBase a in ltWave)
+        {
+            Hero.HurtCharacter(Hero.m_ltSkill[0].m_nSkillId, 1E+07f, a);
+        }
+        GameRun.Do("wait 0.5");
+        return ltWave;
+    }
+
+    [Fact]
+    public void StartShowsTheHudAndTheHeroAndRestGoesBack()
+    {
+        StartBattle();
+        Assert.Null(GameRun.Active("UIRoot/MenuParent/NewLobbyUI"));
+        Assert.Equal("600/600", GameRun.Text(Hud + "/PlayerHP/Text"));
+        Assert.Equal(new Vector2(3, 7.5f), (Vector2)GameRun.Active("Spawn/Hero1").transform.position);
+        Assert.Equal("第1关", GameRun.Text(Hud + "/bgNormal/Layer"));
+
+        GameRun.Do("tap " + Hud + "/RestButton", "wait 0.1");
+        Assert.NotNull(GameRun.Active("UIRoot/MenuParent/NewLobbyUI"));
+        Assert.Null(GameRun.Active(Hud));
+        Assert.Null(GameRun.Active("Spawn/Hero1"));
+    }
+
+    [Fact]
+    public void TheMoveJoystickMovesTheHero()
+    {
+        StartBattle();
+        GameRun.Do("move " + Hud + "/MoveJoystick 1 0", "wait 0.5", "release " + Hud + "/MoveJoystick");
+        Vector2 vPos = Hero.GetPos();
+        Assert.Equal(3 + Hero.m_aPlayerData.CurMoveSpeed * 0.5f, vPos.x, 1);
+        Assert.Equal(7.5f, vPos.y, 3);
+
+        GameRun.Do("wait 0.5");
+        Assert.Equal(vPos, Hero.GetPos());
+    }
+
+    [Fact]
+    public void TheAttackButtonsSkillHurtsAnEnemyInRange()
+    {
+        StartBattle();
+        GameRun.Do("wait 2.5");
+        ControlBase aEnemy = Enemies()[0];
+        // Out of the hero's view, so the auto attack stays quiet.
+        aEnemy.SetPos(Hero.GetPos() + new Vector2(4.5f, 0));
+        GameRun.Do("tap " + Hud + "/Skills/AttackButton/Button", "wait 0.4");
+
+        Assert.True(aEnemy.m_aPlayerData.CurHP < aEnemy.m_aPlayerData.CurMaxHP);
+        MonsterHP aBar = GameRun.Active(Hud + "/MonsterHPParent").GetComponentInChildren<MonsterHP>();
+        Assert.Equal(aEnemy.nID, aBar.nID);
+        Assert.Equal(aEnemy.m_aPlayerData.CurHP / aEnemy.m_aPlayerData.CurMaxHP, aBar.m_aHP.value, 3);
+        Assert.NotNull(GameRun.Active(Hud + "/HurtFont/HurtFontPre"));
+    }
+
+    [Fact]
+    public void ClearingTheWavesSendsTheVictory()
+    {
+        StartBattle();
+        List<IEngineCommandData> ltVictory = Listen(CommandType.CmdType_PlayerVictory);
+        int nShown = 0;
+        GameRun.Active(Hud).GetComponent<MainUIDev>().OnShowVictoryUIEvent = n => nShown++;
+        for (int i = 0; i < 4 && ltVictory.Count == 0; i++)
+        {
+            KillWave();
+        }
+        GameRun.Do("wait 1.5");
+        Assert.NotEmpty(ltVictory);
+        Assert.Equal(1, nShown);
+        Assert.Equal("第2关", GameRun.Text(Hud + "/bgNormal/Layer"));
+        Assert.Equal(1, Singleton<GameData>.Instance.m_aSaveData.m_aPlayGameSaveData.m_nLeiJiChuangGuanVictory);
+        Assert.Equal(1, Singleton<GameData>.Instance.m_aSaveData.nOpenCopeScene);
+    }
+
+    [Fact]
+    public void AHeroLeftIdleAmongEnemiesDies()
+    {
+        StartBattle();
+        List<IEngineCommandData> ltDie = Listen(CommandType.CmdType_PlayerDie);
+        GameRun.Do("wait 2.5");
+        foreach (ControlBase a in Enemies())
+        {
+            a.SetPos(Hero.GetPos() + new Vector2(2, 0));
+        }
+        Hero.m_aPlayerData.CurHP = 20;
+        GameRun.Do("wait 10");
+
+        Assert.True(Hero.bDie);
+        Assert.Equal(Hero.nID, ((Cmd_PlayerDie)Assert.Single(ltDie)).nID);
+    }
+
+    [Fact]
+    public void ClearingAWaveBringsTheNextWave()
+    {
+        StartBattle();
+        List<ControlBase> ltFirst = KillWave();
+        Assert.Equal(new[] { 0, 0 }, ltFirst.ConvertAll(a => ((EnemyControl)a).nEnemyType));
+
+        GameRun.Do("wait 2.5");
+        List<ControlBase> ltSecond = Enemies();
+        Assert.Equal(new[] { 0, 1 }, ltSecond.ConvertAll(a => ((EnemyControl)a).nEnemyType));
+        // The cope scene's values for an elite replace the prefab's.
+        Assert.Equal(250, ltSecond[1].m_aPlayerData.CurMaxHP);
+    }
+}

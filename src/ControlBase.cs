@@ -55,6 +55,8 @@ public class ControlBase : MonoBehaviour
         m_aBulletAgs = new BulletAgs();
         nID = MyTools.GetGeneralID();
         m_bDie = false;
+        // A pooled fighter counts toward a wave only when its spawner says so again.
+        bEnemyWave = false;
         m_aCurSkill = null;
         m_ltSkill.Clear();
         m_amapItemData.Clear();

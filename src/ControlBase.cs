@@ -391,16 +391,20 @@ public class ControlBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Triggered buffs change their attribute by their value (plus their step each time) once per
-    /// trigger.
+    /// A triggered buff on a base attribute changes it by its value (plus its step each time) once
+    /// per trigger; one on a temporary attribute already counts through its recalculation.
     /// </summary>
     void OnBuffEffect(T_BuffActiveType eType, BaseBuff aBuff)
     {
-        if (m_bDie)
+        if (m_bDie || !aBuff.bChangeBaseAttribute())
             return;
         if (Random.Range(0f, 1f) > aBuff.fActiveWeight)
             return;
-        m_aPlayerData.AddAttributeByType(aBuff.m_aBuffData.m_eBaseCharacterAttribute, m_aPlayerData.GetRealValueFormOneBuff(aBuff), aBuff.bChangeBaseAttribute());
+        float fValue = m_aPlayerData.GetRealValueFormOneBuff(aBuff);
+        // Healing stops at the maximum.
+        if (aBuff.m_aBuffData.m_eBaseCharacterAttribute == T_BaseCharacterAttribute.E_HP)
+            fValue = Mathf.Min(fValue, m_aPlayerData.CurMaxHP - m_aPlayerData.CurHP);
+        m_aPlayerData.AddAttributeByType(aBuff.m_aBuffData.m_eBaseCharacterAttribute, fValue, true);
         aBuff.m_fCurValue += aBuff.m_fStepValue;
         if (m_aPlayerData.CurHP <= 0)
             Die();

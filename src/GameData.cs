@@ -127,6 +127,21 @@ public class GameData : Singleton<GameData>
         get { return m_aSaveData.nEndLessStar; }
     }
 
+    /// <summary>
+    /// Keeps the most layers of the endless mode ever cleared, with a star for each ten of them.
+    /// </summary>
+    public void SetEndLessLayer(int nLayer)
+    {
+        if (nLayer <= m_aSaveData.nEndLessLayer)
+        {
+            return;
+        }
+        m_aSaveData.nEndLessLayer = nLayer;
+        m_aSaveData.nEndLessStar = nLayer / 10;
+        SavePlayerData();
+        Singleton<ChengJiuManager>.Instance.CheckWuJing();
+    }
+
     public int Tongguangshuijin
     {
         get { return m_aSaveData.nTongguangshuijin; }

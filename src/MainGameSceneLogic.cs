@@ -38,6 +38,30 @@ public class MainGameSceneLogic : LogicSceneBase
         Singleton<UIManager>.Instance.OnOpenLoading(false);
     }
 
+    protected override void AddMsgReceived()
+    {
+        base.AddMsgReceived();
+        Singleton<CommandManager>.Instance.VAddListener(OnPauseGame, CommandType.CmdType_PauseGame);
+    }
+
+    protected override void RemoveMsgReceived()
+    {
+        base.RemoveMsgReceived();
+        Singleton<CommandManager>.Instance.VRemoveListener(OnPauseGame, CommandType.CmdType_PauseGame);
+    }
+
+    /// <summary>
+    /// The pause window stops the battle with 1 and lets it go on with -1.
+    /// </summary>
+    void OnPauseGame(IEngineCommandData cmd)
+    {
+        bPuse = (cmd as Cmd_PauseGame).nPause == 1;
+        if (bPuse)
+        {
+            PublicConst.fDeltaTime = 0;
+        }
+    }
+
     public override void Tick(float deltaTime)
     {
         base.Tick(deltaTime);

@@ -13,6 +13,10 @@ public class MainUI : UILogicBase
     public MainGameSceneLogic m_aSceneLogic;
     int nBossID;
     bool m_bEnd;
+    Cmd_PlayerVictory m_aVictoryCmd;
+    ShowPlayerDataUI m_aPauseUI;
+    ShowVictoryLogicUI m_aEndUI;
+    ShuijinReawardLogicUI m_aShuijinReawardUI;
     Dictionary<int, float> m_mapSkillCD = new Dictionary<int, float>();
 
     PlayerControl Player
@@ -39,6 +43,11 @@ public class MainUI : UILogicBase
         m_UIDev.SkillJoystick = OnSkillJoystick;
         m_UIDev.OnSkillJokQua = Player.OnSkillJokQua;
         m_UIDev.OnRestCallEvent = OnRestButton;
+        m_UIDev.OnShowPlayerDataEvent = OnShowPlayerData;
+        m_UIDev.OnShowVictoryUIEvent = nLayer => ShowEnd(true, nLayer);
+        m_UIDev.OnShowPlayerDieEvent = nLayer => ShowEnd(false, nLayer);
+        m_UIDev.OnShowShuijinReawardUIEvent = OnShowShuijinReaward;
+        m_UIDev.OnSelectBuffCallEvent = OnSelectBuff;
         PetData aPet = Player.GetPlayerData().m_aCurPetData;
         if (null != aPet && !string.IsNullOrEmpty(aPet.TalkPath))
         {
@@ -118,6 +127,7 @@ public class MainUI : UILogicBase
         if (m_bEnd)
             return;
         m_bEnd = true;
+        m_aVictoryCmd = cmd as Cmd_PlayerVictory;
         m_UIDev.ShowPlayerVictory();
     }
 
@@ -192,6 +202,68 @@ public class MainUI : UILogicBase
                 m_UIDev.StartCD(a.m_nSkillId, a.m_fCurCD);
             m_mapSkillCD[a.m_nSkillId] = a.m_fCurCD;
         }
+    }
+
+    /// <summary>
+    /// The pause window; it pauses the battle while it is open.
+    /// </summary>
+    void OnShowPlayerData()
+    {
+        if (null == m_aPauseUI)
+        {
+            m_aPauseUI = new ShowPlayerDataUI();
+            m_aPauseUI.m_aMainUI = this;
+            m_aPauseUI.Init();
+        }
+        m_aPauseUI.Open();
+    }
+
+    /// <summary>
+    /// The end screen with the layer reached and what the victory carried.
+    /// </summary>
+    void ShowEnd(bool bVictory, int nLayer)
+    {
+        if (null == m_aEndUI)
+        {
+            m_aEndUI = new ShowVictoryLogicUI();
+            m_aEndUI.m_aMainUI = this;
+            m_aEndUI.Init();
+        }
+        m_aEndUI.bVictory = bVictory;
+        m_aEndUI.nLayer = nLayer;
+        if (null != m_aVictoryCmd)
+        {
+            m_aEndUI.nGoldNum = m_aVictoryCmd.nGoldNum;
+            m_aEndUI.nPaiMing = m_aVictoryCmd.nPaiming;
+            m_aEndUI.bRealV = m_aVictoryCmd.bRealVictory;
+        }
+        m_aEndUI.Open();
+    }
+
+    /// <summary>
+    /// The full set of crystals is spent on the crystal reward, which rolls and saves its items.
+    /// </summary>
+    void OnShowShuijinReaward()
+    {
+        Singleton<GameData>.Instance.Tongguangshuijin = 0;
+        if (null == m_aShuijinReawardUI)
+        {
+            m_aShuijinReawardUI = new ShuijinReawardLogicUI();
+            m_aShuijinReawardUI.Init();
+            m_aShuijinReawardUI.OnRestButtonEvent = OnRestButton;
+        }
+        m_aShuijinReawardUI.SetData(null, 0);
+        m_aShuijinReawardUI.Open();
+    }
+
+    /// <summary>
+    /// A picked buff goes to the hero, and the battle goes on; null is no buff.
+    /// </summary>
+    void OnSelectBuff(BuffDataBase aBuffData)
+    {
+        if (null != aBuffData)
+            Player.AddBuff(new BaseBuff(aBuffData, Player.nID, 1, 0));
+        m_aSceneLogic.bPuse = false;
     }
 
     /// <summary>

@@ -37,9 +37,9 @@ public class MiniHeroIcon : MonoBehaviour
         OnSeclectEvent?.Invoke(nIndex, m_nId);
     }
 
-    internal void SetSelect(bool v)
+    internal void SetSelect(bool _IsSelect)
     {
-        if (v)
+        if (_IsSelect)
         {
             // A selected icon is enlarged by 20% and shows its highlight.
             transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);

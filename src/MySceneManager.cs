@@ -21,6 +21,10 @@ public class MySceneManager
     protected int nEnemyWaveCount;
     protected int nGoldNum;
     protected bool m_bGameEnd;
+    /// <summary>
+    /// An endless cope scene ends after this many layers.
+    /// </summary>
+    public int nEndLessAllLayer = 50;
     public float fSpawnInterval = 0.3f;
     public float fSpawnEffectTime = 1f;
     public string strSpawnEffectPath = "Prefer/Effect/SpawnEffect";
@@ -74,7 +78,8 @@ public class MySceneManager
     /// </summary>
     void NextSceneData()
     {
-        m_aCurSceneData = m_aCopeSceneData.ltSceneData[nSceneDataIndex];
+        // An endless cope scene goes round its levels again, layer after layer.
+        m_aCurSceneData = m_aCopeSceneData.ltSceneData[nSceneDataIndex % m_aCopeSceneData.ltSceneData.Count];
         nSceneDataIndex++;
         nWaveIndex = 0;
         m_aSceneLogic.m_aMainUI.m_UIDev.SetLayer(nSceneDataIndex);
@@ -314,9 +319,14 @@ public class MySceneManager
         {
             m_aDelayTime.StartDelayFunction(1f, NextWave);
         }
-        else if (nSceneDataIndex < m_aCopeSceneData.ltSceneData.Count)
+        else if (nSceneDataIndex < m_aCopeSceneData.ltSceneData.Count || m_aCopeSceneData.bEndless && nSceneDataIndex < nEndLessAllLayer)
         {
-            m_aDelayTime.StartDelayFunction(1.5f, () => { RefreshMap(); NextSceneData(); });
+            m_aDelayTime.StartDelayFunction(1.5f, NextLayer);
+        }
+        else if (m_aCopeSceneData.bEndless)
+        {
+            Singleton<GameData>.Instance.SetEndLessLayer(nSceneDataIndex);
+            ShowRewardUI(0);
         }
         else
         {
@@ -335,6 +345,42 @@ public class MySceneManager
             RandomSkill();
             ShowRewardUI(0);
         }
+    }
+
+    /// <summary>
+    /// The next level; between the layers of an endless cope scene the layers cleared are saved and
+    /// the battle waits for the hero's buff pick.
+    /// </summary>
+    void NextLayer()
+    {
+        RefreshMap();
+        if (m_aCopeSceneData.bEndless)
+        {
+            Singleton<GameData>.Instance.SetEndLessLayer(nSceneDataIndex);
+            m_aSceneLogic.bPuse = true;
+            m_aSceneLogic.m_aMainUI.m_UIDev.ShowSelectBuff(GetEndLessRandomBuff(), nSceneDataIndex, true);
+        }
+        NextSceneData();
+    }
+
+    /// <summary>
+    /// Three different buffs, each of a quality drawn by the cope scene's weights from the endless
+    /// buffs of that quality.
+    /// </summary>
+    List<BuffDataBase> GetEndLessRandomBuff()
+    {
+        List<int> ltWeight = new List<int> { m_aCopeSceneData.nRandombuffWeight1, m_aCopeSceneData.nRandombuffWeight2, m_aCopeSceneData.nRandombuffWeight3, m_aCopeSceneData.nRandombuffWeight4 };
+        List<BuffDataBase> lt = new List<BuffDataBase>();
+        for (int i = 0; i < 100 && lt.Count < 3; i++)
+        {
+            BuffDataBase[] arrBuff = Singleton<ResouceLoadManager>.Instance.LoadAllNoInstance<BuffDataBase>(PublicConst.WujinRandomBuffPath + (MyTools.RandomFun(ltWeight) + 1));
+            if (arrBuff.Length == 0)
+                continue;
+            BuffDataBase a = arrBuff[Random.Range(0, arrBuff.Length)];
+            if (!lt.Contains(a))
+                lt.Add(a);
+        }
+        return lt;
     }
 
     internal virtual void OnPlayerDie(int nID)

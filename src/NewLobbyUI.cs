@@ -8,6 +8,7 @@ public class NewLobbyUI : UILogicBase
 {
     NewLobbyUIDev m_UIDev;
     ShowPauseInLobbyDataUI m_aSettingUI;
+    ShowLobbyPlayerDataUI m_aHeroDataUI;
 
     public override void Init()
     {
@@ -22,6 +23,7 @@ public class NewLobbyUI : UILogicBase
         m_UIDev = m_UIObj.GetComponent<NewLobbyUIDev>();
         m_UIDev.StartGameEvent = OnStartGameEvent;
         m_UIDev.SettingEvent = OnSettingEvent;
+        m_UIDev.HeroPageEvent = OnHeroPageEvent;
         m_UIDev.SelectModeEvent = OnSelectModeEvent;
         m_UIDev.SelectCopeSceneEvent = OnSelectCopeSceneEvent;
         OnSelectModeEvent((int)PublicConst.m_eCurSceneType);
@@ -60,6 +62,19 @@ public class NewLobbyUI : UILogicBase
             m_aSettingUI.Init();
         }
         m_aSettingUI.Open();
+    }
+
+    /// <summary>
+    /// The hero page shows the selected hero's stats.
+    /// </summary>
+    void OnHeroPageEvent()
+    {
+        if (null == m_aHeroDataUI)
+        {
+            m_aHeroDataUI = new ShowLobbyPlayerDataUI();
+            m_aHeroDataUI.Init();
+        }
+        m_aHeroDataUI.Open();
     }
 
     void OnStartGameEvent()

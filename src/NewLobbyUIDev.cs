@@ -23,6 +23,7 @@ public class NewLobbyUIDev : MonoBehaviour
     public Action SettingEvent;
     public Action<int> SelectModeEvent;
     public Action<int> SelectCopeSceneEvent;
+    public Action HeroPageEvent;
     public List<MyToggle> m_ltToggles = new List<MyToggle>();
     public ToggleGroup m_aToggleGroup;
     public Text m_Tips;
@@ -97,6 +98,10 @@ public class NewLobbyUIDev : MonoBehaviour
         if (m_eLobbyPage == T_LobbyPage.E_Chengjiu)
         {
             ShowChengJiu();
+        }
+        else if (m_eLobbyPage == T_LobbyPage.E_Hero)
+        {
+            HeroPageEvent?.Invoke();
         }
     }
 

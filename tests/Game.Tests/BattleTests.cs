@@ -77,8 +77,10 @@ public class BattleTests
         StartBattle();
         GameRun.Do("wait 2.5");
         ControlBase aEnemy = Enemies()[0];
-        // Out of the hero's view, so the auto attack stays quiet.
+        // Out of the hero's view, so the auto attack stays quiet, and strong enough to live.
         aEnemy.SetPos(Hero.GetPos() + new Vector2(4.5f, 0));
+        aEnemy.m_aPlayerData.m_mapBaseAttribute[T_BaseCharacterAttribute.E_MaxHP] = 1000;
+        aEnemy.m_aPlayerData.CurHP = 1000;
         GameRun.Do("tap " + Hud + "/Skills/AttackButton/Button", "wait 0.4");
 
         Assert.True(aEnemy.m_aPlayerData.CurHP < aEnemy.m_aPlayerData.CurMaxHP);
@@ -117,7 +119,8 @@ public class BattleTests
         {
             a.SetPos(Hero.GetPos() + new Vector2(2, 0));
         }
-        Hero.m_aPlayerData.CurHP = 20;
+        Hero.m_aPlayerData.m_mapBaseAttribute[T_BaseCharacterAttribute.E_RevertHP] = 0;
+        Hero.m_aPlayerData.CurHP = 1;
         GameRun.Do("wait 10");
 
         Assert.True(Hero.bDie);

@@ -1,0 +1,186 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle's windows: pause, the end screen and its rewards, the crystal reward, the endless
+/// buff pick, and the lobby's hero page.
+/// </summary>
+public class BattleWindowTests
+{
+    const string Lobby = "UIRoot/MenuParent/NewLobbyUI";
+    const string Hud = "UIRoot/HUDParent/MainUI";
+    const string Pause = "UIRoot/MsgBoxParent/PauseUI";
+    const string End = "UIRoot/MenuParent/EndUI";
+
+    static PlayerControl Hero => Singleton<PlayerManager>.Instance.PlayerControlCom;
+
+    static List<ControlBase> Enemies() =>
+        Singleton<PlayerManager>.Instance.GetAllControlBase().FindAll(c => null != c && !c.bDie && c.m_eCamp == T_Camp.Enemy);
+
+    static void StartBattle(string strMode = "Normal")
+    {
+        GameRun.Start();
+        UnityEngine.Random.InitState(1);
+        GameRun.Do("tap " + Lobby + "/BattlePage/" + strMode, "tap " + Lobby + "/BattlePage/StartButton", "wait 0.1");
+    }
+
+    /// <summary>The reward rows of the end screen.</summary>
+    static List<VictoryItemCom> Items()
+    {
+        Transform aContent = GameRun.Active(End + "/RealShow/Content").transform;
+        List<VictoryItemCom> lt = new List<VictoryItemCom>();
+        for (int i = 0; i < aContent.childCount; i++)
+            lt.Add(aContent.GetChild(i).GetComponent<VictoryItemCom>());
+        return lt;
+    }
+
+    /// <summary>Has the hero kill every enemy as it comes until the victory screen opens.</summary>
+    static void WinLevel()
+    {
+        for (int i = 0; i < 8 && null == GameRun.Active(End); i++)
+        {
+            GameRun.Do("wait 2.5");
+            foreach (ControlBase a in Enemies())
+            {
+                Hero.HurtCharacter(Hero.m_ltSkill[0].m_nSkillId, 1E+07f, a);
+            }
+        }
+        GameRun.Do("wait 2");
+    }
+
+    [Fact]
+    public void PauseStopsTheBattleUntilResumeAndBackGoesToTheLobby()
+    {
+        StartBattle();
+        GameRun.Do("wait 2.5", "tap " + Hud + "/PauseButton");
+        Assert.Equal("600", GameRun.Text(Pause + "/HP/Value"));
+        List<Vector2> ltPos = Enemies().ConvertAll(a => a.GetPos());
+
+        GameRun.Do("wait 2");
+        Assert.Equal(ltPos, Enemies().ConvertAll(a => a.GetPos()));
+
+        GameRun.Do("tap " + Pause + "/ResumeButton", "wait 2");
+        Assert.Null(GameRun.Active(Pause));
+        Assert.NotEqual(ltPos, Enemies().ConvertAll(a => a.GetPos()));
+
+        GameRun.Do("tap " + Hud + "/PauseButton", "tap " + Pause + "/BackButton", "wait 0.1");
+        Assert.NotNull(GameRun.Active(Lobby));
+        Assert.Null(GameRun.Active(Hud));
+    }
+
+    [Fact]
+    public void AWonLevelShowsItsRewardsSavedAndTheAdRewardStaysClosed()
+    {
+        StartBattle();
+        WinLevel();
+        Assert.Equal("第1层通关！", GameRun.Text(End + "/Result/Victory/Text"));
+        int nGold = Hero.m_amapItemData[PublicConst.JinbiKaSN];
+        Assert.Equal(nGold, Singleton<GameData>.Instance.m_aSaveData.nGoldNum);
+        GameRun.Do("tap " + End + "/Chest");
+        Assert.Contains(Items(), a => a.m_nSN == PublicConst.JinbiKaSN && a.m_nNum == nGold);
+
+        // No ad is watched here, so the tripled reward is not given.
+        GameRun.Do("tap " + End + "/ADButton");
+        Assert.Null(GameRun.Active(End + "/ADBackButton"));
+        Assert.Equal(nGold, Singleton<GameData>.Instance.m_aSaveData.nGoldNum);
+
+        GameRun.Do("tap " + End + "/BackButton", "wait 0.1");
+        Assert.NotNull(GameRun.Active(Lobby));
+        Assert.Equal(nGold, Singleton<GameData>.Instance.m_aSaveData.nGoldNum);
+        Assert.Equal(1, Singleton<GameData>.Instance.m_aSaveData.nOpenCopeScene);
+    }
+
+    [Fact]
+    public void AWatchedAdTriplesTheShownRewardAndSavesTheExtra()
+    {
+        StartBattle();
+        WinLevel();
+        int nGold = Singleton<GameData>.Instance.m_aSaveData.nGoldNum;
+        ADButton.bAdWatched = true;
+        try
+        {
+            GameRun.Do("tap " + End + "/ADButton");
+        }
+        finally
+        {
+            ADButton.bAdWatched = false;
+        }
+        Assert.NotNull(GameRun.Active(End + "/ADBackButton"));
+        Assert.Equal(3 * nGold, Singleton<GameData>.Instance.m_aSaveData.nGoldNum);
+        GameRun.Do("tap " + End + "/Chest");
+        Assert.Contains(Items(), a => a.m_nSN == PublicConst.JinbiKaSN && a.m_nNum == 3 * nGold);
+    }
+
+    [Fact]
+    public void ALostLevelShowsTheDefeat()
+    {
+        StartBattle();
+        GameRun.Do("wait 2.5");
+        foreach (ControlBase a in Enemies())
+        {
+            a.SetPos(Hero.GetPos() + new Vector2(2, 0));
+        }
+        Hero.m_aPlayerData.m_mapBaseAttribute[T_BaseCharacterAttribute.E_RevertHP] = 0;
+        Hero.m_aPlayerData.CurHP = 1;
+        GameRun.Do("wait 12");
+        Assert.Equal(StringData.shibai_1, GameRun.Text(End + "/Result/Victory/Text"));
+    }
+
+    [Fact]
+    public void TheLastCrystalOpensTheCrystalRewardOnTheWayBack()
+    {
+        GameRun.Start();
+        Singleton<GameData>.Instance.Tongguangshuijin = PublicConst.AllShuijin - 1;
+        UnityEngine.Random.InitState(1);
+        GameRun.Do("tap " + Lobby + "/BattlePage/StartButton", "wait 0.1");
+        WinLevel();
+        Assert.Equal(PublicConst.AllShuijin, Singleton<GameData>.Instance.Tongguangshuijin);
+        int nGold = Singleton<GameData>.Instance.m_aSaveData.nGoldNum;
+
+        GameRun.Do("tap " + Hud + "/RestButton");
+        Assert.NotNull(GameRun.Active("UIRoot/MsgBoxParent/ShuijinReawardUI/VictoryUI"));
+        Assert.Equal(0, Singleton<GameData>.Instance.Tongguangshuijin);
+        Assert.Equal(1, Singleton<GameData>.Instance.UnLockShuiJinCount);
+        Assert.True(Singleton<GameData>.Instance.m_aSaveData.nGoldNum > nGold);
+
+        GameRun.Do("tap UIRoot/MsgBoxParent/ShuijinReawardUI/CloseButton", "wait 0.1");
+        Assert.NotNull(GameRun.Active(Lobby));
+    }
+
+    [Fact]
+    public void AnEndlessLayerClearedOffersABuffForTheHero()
+    {
+        StartBattle("WuJin");
+        GameRun.Do("wait 2.5");
+        foreach (ControlBase a in Enemies())
+        {
+            Hero.HurtCharacter(Hero.m_ltSkill[0].m_nSkillId, 1E+07f, a);
+        }
+        GameRun.Do("wait 2");
+        SelectBuffDev aPick = GameRun.Active(Hud + "/SelectBuff").GetComponent<SelectBuffDev>();
+        Assert.Equal(3, aPick.ltBuffDataBase.Count);
+        Assert.Equal(1, Singleton<GameData>.Instance.EndLessLayerNew);
+        BuffDataBase aBuff = aPick.ltBuffDataBase[0];
+        float fBefore = Hero.m_aPlayerData.GetBaseOrCurAttributeByType(aBuff.m_eBaseCharacterAttribute);
+
+        GameRun.Do("tap " + Hud + "/SelectBuff/Buff1", "wait 0.1");
+        Assert.Null(GameRun.Active(Hud + "/SelectBuff"));
+        Assert.NotEqual(fBefore, Hero.m_aPlayerData.GetBaseOrCurAttributeByType(aBuff.m_eBaseCharacterAttribute));
+        Assert.Equal("第2关", GameRun.Text(Hud + "/bgNormal/Layer"));
+        GameRun.Do("wait 2.5");
+        Assert.NotEmpty(Enemies());
+    }
+
+    [Fact]
+    public void TheHeroPageShowsTheSelectedHerosStats()
+    {
+        GameRun.Start();
+        GameRun.Do("tap " + Lobby + "/Pages/Hero");
+        Assert.Equal("600", GameRun.Text("UIRoot/MsgBoxParent/ShowHeroDataUI/Data/HP/Value"));
+        Assert.Equal("40", GameRun.Text("UIRoot/MsgBoxParent/ShowHeroDataUI/Data/Attack/Value"));
+
+        GameRun.Do("tap UIRoot/MsgBoxParent/ShowHeroDataUI/CloseButton");
+        Assert.Null(GameRun.Active("UIRoot/MsgBoxParent/ShowHeroDataUI"));
+    }
+}

@@ -106,11 +106,11 @@ public class AllSkillData : Singleton<AllSkillData>
     }
 
     /// <summary>
-    /// A player or hero skill; null for an unknown serial number.
+    /// A player, hero or god skill; null for an unknown serial number.
     /// </summary>
     public SkillData GetSkillDataBySN(int nSN)
     {
-        return PlayerSkill.Find(a => a.nSN == nSN) ?? HeroSkill.Find(a => a.nSN == nSN);
+        return PlayerSkill.Find(a => a.nSN == nSN) ?? HeroSkill.Find(a => a.nSN == nSN) ?? GodSkill.Find(a => a.nSN == nSN);
     }
 
     public SkillData GetGodSkillDataBySN(int nSN)

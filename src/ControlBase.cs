@@ -122,7 +122,10 @@ public class ControlBase : MonoBehaviour
     {
     }
 
-    private void Update()
+    /// <summary>
+    /// Late in the frame, so that a subclass's own Update (AIPlayerControl's is empty) does not stop it.
+    /// </summary>
+    private void LateUpdate()
     {
         if (m_bInit)
             Tick(PublicConst.fDeltaTime);

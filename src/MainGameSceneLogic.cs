@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The battle scene: it loads the map and the random global event, spawns the chosen hero, opens
+/// The battle scene: it loads the map with its hazard (SceneControl) and the random global event, spawns the chosen hero, opens
 /// the HUD and starts the mode's scene manager behind the loading screen; then every frame it
 /// ticks the message bus, the windows and the scene manager. While bPuse is set the battle's
 /// frame time is zero, so the fighters, bullets and timers stand still.
@@ -12,6 +12,7 @@ public class MainGameSceneLogic : LogicSceneBase
     public int nDaluandouIndex;
     public MainUI m_aMainUI;
     public MySceneManager m_aSceneManager;
+    public SceneControl m_aSceneControl;
     public Vector3 vPlayerStartPos;
     public string strMapPath = "Prefer/Map/Map";
     GameObject m_aMapObj;
@@ -26,6 +27,11 @@ public class MainGameSceneLogic : LogicSceneBase
         aGenerator.Init();
         Singleton<MapManager>.Instance.CreateMap(aGenerator.levelWidth, aGenerator.levelHeight, aGenerator.grid);
         vPlayerStartPos = m_aMapObj.transform.Find("PlayerPos").position;
+        m_aSceneControl = m_aMapObj.GetComponentInChildren<SceneControl>();
+        m_aSceneControl.m_eCamp = T_Camp.Enemy;
+        m_aSceneControl.Init();
+        m_aSceneControl.InitSkill();
+        m_aSceneControl.InitAttack();
         Singleton<RandomEventManager>.Instance.GetGlobeEventData();
         Singleton<AllSkillData>.Instance.InitSelectPlayerSkill();
         Singleton<PlayerManager>.Instance.SpawnPlayer(Singleton<GameData>.Instance.SelectHeroSN, vPlayerStartPos);
@@ -33,7 +39,7 @@ public class MainGameSceneLogic : LogicSceneBase
         m_aMainUI.m_aSceneLogic = this;
         m_aMainUI.Init();
         m_aMainUI.Open();
-        m_aSceneManager = new MySceneManager(this);
+        m_aSceneManager = PublicConst.m_eCurSceneType == T_CopeSceneType.E_TaFang ? new TaFangSceneManager(this) : new MySceneManager(this);
         m_aSceneManager.Init();
         Singleton<UIManager>.Instance.OnOpenLoading(false);
     }

@@ -17,6 +17,7 @@ public class MainUI : UILogicBase
     ShowPlayerDataUI m_aPauseUI;
     ShowVictoryLogicUI m_aEndUI;
     ShuijinReawardLogicUI m_aShuijinReawardUI;
+    TaFangSelectHeroLogicUI m_aTaFangSelectUI;
     Dictionary<int, float> m_mapSkillCD = new Dictionary<int, float>();
 
     PlayerControl Player
@@ -66,6 +67,8 @@ public class MainUI : UILogicBase
         Singleton<CommandManager>.Instance.VAddListener(OnBossSpawn, CommandType.CmdType_BossSpawn);
         Singleton<CommandManager>.Instance.VAddListener(OnBossDie, CommandType.CmdType_BossDie);
         Singleton<CommandManager>.Instance.VAddListener(OnRefreshPlayerSkill, CommandType.CmdType_RefreshPlayerSkill);
+        Singleton<CommandManager>.Instance.VAddListener(OnShowTaFangSelectHero, CommandType.CmdType_ShowTaFangSelectHero);
+        Singleton<CommandManager>.Instance.VAddListener(OnShowTaFangSelectSkill, CommandType.CmdType_ShowTaFangSelectSkill);
     }
 
     protected override void RemoveListener()
@@ -78,6 +81,8 @@ public class MainUI : UILogicBase
         Singleton<CommandManager>.Instance.VRemoveListener(OnBossSpawn, CommandType.CmdType_BossSpawn);
         Singleton<CommandManager>.Instance.VRemoveListener(OnBossDie, CommandType.CmdType_BossDie);
         Singleton<CommandManager>.Instance.VRemoveListener(OnRefreshPlayerSkill, CommandType.CmdType_RefreshPlayerSkill);
+        Singleton<CommandManager>.Instance.VRemoveListener(OnShowTaFangSelectHero, CommandType.CmdType_ShowTaFangSelectHero);
+        Singleton<CommandManager>.Instance.VRemoveListener(OnShowTaFangSelectSkill, CommandType.CmdType_ShowTaFangSelectSkill);
     }
 
     void OnMoveJoystick(Vector2 vDir, bool bEnd)
@@ -131,9 +136,12 @@ public class MainUI : UILogicBase
         m_UIDev.ShowPlayerVictory();
     }
 
+    /// <summary>
+    /// The hero's death ends the battle, but in tower defence only the loss of every hero does.
+    /// </summary>
     void OnPlayerDie(IEngineCommandData cmd)
     {
-        if (m_bEnd || (cmd as Cmd_PlayerDie).nID != Player.nID)
+        if (m_bEnd || (cmd as Cmd_PlayerDie).nID != Player.nID || PublicConst.m_eCurSceneType == T_CopeSceneType.E_TaFang)
             return;
         m_bEnd = true;
         m_UIDev.ShowPlayerDie();
@@ -178,6 +186,7 @@ public class MainUI : UILogicBase
         m_UIDev.SetAttack(aData.CurAttack);
         m_UIDev.SetDefense(aData.CurDefense);
         m_UIDev.SetPetTalkPos(Player.transform.position);
+        m_UIDev.SetMoShie(Player.GetMoShiItem());
         foreach (ControlBase a in Singleton<PlayerManager>.Instance.GetAllControlBase())
         {
             if (null == a || a == Player || a.bDie)
@@ -264,6 +273,69 @@ public class MainUI : UILogicBase
         if (null != aBuffData)
             Player.AddBuff(new BaseBuff(aBuffData, Player.nID, 1, 0));
         m_aSceneLogic.bPuse = false;
+    }
+
+    TaFangSelectHeroLogicUI TaFangSelectUI
+    {
+        get
+        {
+            if (null == m_aTaFangSelectUI)
+            {
+                m_aTaFangSelectUI = new TaFangSelectHeroLogicUI();
+                m_aTaFangSelectUI.m_aMainUI = this;
+                m_aTaFangSelectUI.Init();
+            }
+            return m_aTaFangSelectUI;
+        }
+    }
+
+    void OnShowTaFangSelectHero(IEngineCommandData cmd)
+    {
+        Cmd_ShowTaFangSelectHero aCmd = cmd as Cmd_ShowTaFangSelectHero;
+        TaFangSelectUI.SetHeroData(aCmd.ltHero, aCmd.nLayer);
+        TaFangSelectUI.Open();
+    }
+
+    void OnShowTaFangSelectSkill(IEngineCommandData cmd)
+    {
+        Cmd_ShowTaFangSelectSkill aCmd = cmd as Cmd_ShowTaFangSelectSkill;
+        TaFangSelectUI.SetSkillData(aCmd.ltSkillData, aCmd._ltBuffDataBase, aCmd.nLayer);
+        TaFangSelectUI.Open();
+    }
+
+    /// <summary>
+    /// The picked hero joins the fight, played by the AI, and the next level starts.
+    /// </summary>
+    public void TaFangOnSelectHero(int nHeroSN)
+    {
+        Singleton<PlayerManager>.Instance.SpawnAIPlayer(nHeroSN);
+        TaFangSelectUI.Close();
+        m_aSceneLogic.m_aSceneManager.NextLevel();
+    }
+
+    /// <summary>
+    /// A hero's skill slots after a bought skill (the window has taken its price); none means the
+    /// shop is left and the next level starts.
+    /// </summary>
+    public void TaFangOnSelectSkillEventFun(int nHeroID, List<int> ltSkillSN)
+    {
+        if (null == ltSkillSN)
+        {
+            TaFangSelectUI.Close();
+            m_aSceneLogic.m_aSceneManager.NextLevel();
+            return;
+        }
+        Singleton<PlayerManager>.Instance.GetAIPlayerControl(nHeroID).RefreshSkill(ltSkillSN);
+    }
+
+    /// <summary>
+    /// A bought buff goes to the hero and counts toward the hero's buff limit.
+    /// </summary>
+    public void TaFangSelectBuffCallBackFun(int nHeroID, BuffDataBase aBuffData)
+    {
+        PlayerControl aHero = Singleton<PlayerManager>.Instance.GetAIPlayerControl(nHeroID);
+        aHero.AddBuff(new BaseBuff(aBuffData, nHeroID, 1, 0));
+        aHero.nRandomBuffNum++;
     }
 
     /// <summary>

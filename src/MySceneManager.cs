@@ -54,7 +54,11 @@ public class MySceneManager
         Singleton<CommandManager>.Instance.VAddListener(OnPlayerDieCmd, CommandType.CmdType_PlayerDie);
         Singleton<CommandManager>.Instance.VAddListener(OnSpawnItemCmd, CommandType.CmdType_SpawnItem);
         Singleton<CommandManager>.Instance.VAddListener(OnControllSpawnCmd, CommandType.CmdType_ControllSpawn);
-        NextSceneData();
+        // Tower defence begins with a hero to pick.
+        if (PublicConst.m_eCurSceneType == T_CopeSceneType.E_TaFang)
+            GetTaFangRandomHero();
+        else
+            NextSceneData();
     }
 
     internal virtual void Release()
@@ -74,7 +78,8 @@ public class MySceneManager
     }
 
     /// <summary>
-    /// Starts the next level of the cope scene with its first wave.
+    /// Starts the next level of the cope scene with its first wave; the scene's hazard draws its
+    /// skill for the level.
     /// </summary>
     void NextSceneData()
     {
@@ -83,6 +88,8 @@ public class MySceneManager
         nSceneDataIndex++;
         nWaveIndex = 0;
         m_aSceneLogic.m_aMainUI.m_UIDev.SetLayer(nSceneDataIndex);
+        m_aSceneLogic.m_aSceneControl.GetRandomSkill();
+        m_aSceneLogic.m_aMainUI.m_UIDev.ShowSceneRandomSkill(m_aSceneLogic.m_aSceneControl.m_aCurRandomSkill);
         NextWave();
     }
 
@@ -321,7 +328,7 @@ public class MySceneManager
         }
         else if (nSceneDataIndex < m_aCopeSceneData.ltSceneData.Count || m_aCopeSceneData.bEndless && nSceneDataIndex < nEndLessAllLayer)
         {
-            m_aDelayTime.StartDelayFunction(1.5f, NextLayer);
+            m_aDelayTime.StartDelayFunction(1.5f, NextLevel);
         }
         else if (m_aCopeSceneData.bEndless)
         {
@@ -349,9 +356,9 @@ public class MySceneManager
 
     /// <summary>
     /// The next level; between the layers of an endless cope scene the layers cleared are saved and
-    /// the battle waits for the hero's buff pick.
+    /// the battle waits for the hero's buff pick. Tower defence comes here from its pick windows.
     /// </summary>
-    void NextLayer()
+    public void NextLevel()
     {
         RefreshMap();
         if (m_aCopeSceneData.bEndless)
@@ -394,6 +401,7 @@ public class MySceneManager
     protected void GameEndFun()
     {
         m_bGameEnd = true;
+        m_aSceneLogic.m_aSceneControl.GameEndFun();
         ltPrePath.Clear();
         ltDoSpawnEnemyAgs.Clear();
     }

@@ -25,7 +25,24 @@ public class PlayerManager : Singleton<PlayerManager>
         PlayerControlCom.m_eCamp = T_Camp.Player;
         PlayerControlCom.Init();
         AddControlBase(PlayerControlCom);
+        // In tower defence the hero is the first of the heroes the AI plays.
+        if (PublicConst.m_eCurSceneType == T_CopeSceneType.E_TaFang)
+            m_ltAIPlayerControl.Add(PlayerControlCom);
         return PlayerControlCom;
+    }
+
+    /// <summary>
+    /// A hero the AI plays (Prefer/Hero/AIHero{nSN}), on the player's side.
+    /// </summary>
+    public PlayerControl SpawnAIPlayer(int nSN)
+    {
+        PlayerControl a = Singleton<ResouceLoadManager>.Instance.LoadObj("Prefer/Hero/AIHero" + nSN).GetComponent<PlayerControl>();
+        a.nSN = nSN;
+        a.m_eCamp = T_Camp.Player;
+        a.Init();
+        AddControlBase(a);
+        m_ltAIPlayerControl.Add(a);
+        return a;
     }
 
     public void AddControlBase(ControlBase a)

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player: the scene's root objects, the frame loop (Start, FixedUpdate,
-// collisions, Update, Invoke, end-of-frame Destroy) at a fixed step, and the host commands that stand
+// collisions, Update, Invoke, LateUpdate, end-of-frame Destroy) at a fixed step, and the host commands that stand
 // in for the touch screen and the display (see README).
 using System;
 using System.Collections.Generic;
@@ -38,6 +38,8 @@ namespace UnityEngine
                 s_ltInvokes.Remove(inv);
                 if (inv.b != null) Send(inv.b, inv.strMethod);
             }
+            foreach (Behaviour b in ActiveBehaviours())
+                if (b.m_bStarted && b.isActiveAndEnabled) Send(b, "LateUpdate");
             foreach (Object o in s_ltToDestroy.ToList()) DestroyNow(o);
             s_ltToDestroy.Clear();
             StartPending();

@@ -101,11 +101,11 @@ public class BattleRuleTests
     public void APathGoesAroundAWall()
     {
         StartBattle();
-        // The map has a wall at x = 12 from y = 4 to 10.
-        List<NodeItem> ltPath = Singleton<AStartFindPath>.Instance.FindingPath(new Vector2(10.5f, 7.5f), new Vector2(14.5f, 7.5f), 0.4f);
-        Assert.Equal(new Vector2(14.5f, 7.5f), ltPath[ltPath.Count - 1].vPos);
+        // The map has a wall at x = 17 from y = 11 to 13, below its top row of walls.
+        List<NodeItem> ltPath = Singleton<AStartFindPath>.Instance.FindingPath(new Vector2(15.5f, 12.5f), new Vector2(19.5f, 12.5f), 0.4f);
+        Assert.Equal(new Vector2(19.5f, 12.5f), ltPath[ltPath.Count - 1].vPos);
         Assert.DoesNotContain(ltPath, a => a.bWall);
-        NodeItem aCross = ltPath.Find(a => a.x == 12);
-        Assert.True(aCross.y < 4 || aCross.y > 10);
+        NodeItem aCross = ltPath.Find(a => a.x == 17);
+        Assert.True(aCross.y < 11);
     }
 }

@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using Xunit;
+
+/// <summary>
+/// Tower defence: the hero pick, the AI heroes, the shop paid in MoShi, and the end.
+/// </summary>
+public class TaFangTests
+{
+    const string Hud = "UIRoot/HUDParent/MainUI";
+    const string Pick = "UIRoot/MenuParent/TaFangSelectHero";
+
+    static PlayerControl Hero => Singleton<PlayerManager>.Instance.PlayerControlCom;
+
+    static void StartTaFang()
+    {
+        GameRun.Start();
+        UnityEngine.Random.InitState(1);
+        GameRun.Do("tap UIRoot/MenuParent/NewLobbyUI/BattlePage/TaFang", "tap UIRoot/MenuParent/NewLobbyUI/BattlePage/StartButton", "wait 0.1");
+    }
+
+    /// <summary>Lets the level's enemies come and has the hero kill them; the next window follows.</summary>
+    static void ClearLevel()
+    {
+        GameRun.Do("wait 2.5");
+        foreach (ControlBase a in Singleton<PlayerManager>.Instance.GetAllControlBase().FindAll(c => null != c && !c.bDie && c.m_eCamp == T_Camp.Enemy))
+        {
+            Hero.HurtCharacter(Hero.m_ltSkill[0].m_nSkillId, 1E+07f, a);
+        }
+        GameRun.Do("wait 2");
+    }
+
+    static List<TaFangButtonSkillDev> ShopItems() =>
+        GameRun.Active(Pick + "/Shop").GetComponent<TaFangSelectSkillUIDev>().ltSkillBtn;
+
+    [Fact]
+    public void ALevelStartsAfterTheHeroPickWithItsLayerAndMoShiShown()
+    {
+        StartTaFang();
+        Assert.Equal("第0关", GameRun.Text(Pick + "/Heroes/TopText"));
+        Assert.Null(GameRun.Active(Hud + "/Skills"));
+
+        GameRun.Do("tap " + Pick + "/Heroes/Hero1", "wait 0.1");
+        Assert.Null(GameRun.Active(Pick));
+        Assert.Equal("第1关", GameRun.Text(Hud + "/TaFangLayer/Text"));
+        Assert.Equal("0", GameRun.Text(Hud + "/MoShi/Text"));
+    }
+
+    [Fact]
+    public void ThePickedHeroFightsAsAnAIHero()
+    {
+        StartTaFang();
+        GameRun.Do("tap " + Pick + "/Heroes/Hero1");
+        PlayerControl aAIHero = Singleton<PlayerManager>.Instance.m_ltAIPlayerControl[1];
+        Assert.IsType<AIPlayerControl>(aAIHero);
+
+        // The enemies come from the far side; the AI hero attacks them when they are in view.
+        GameRun.Do("wait 15");
+        Assert.NotEmpty(aAIHero.m_aMapUseSkill);
+    }
+
+    [Fact]
+    public void ABoughtSkillCostsItsPriceAndTheHeroUsesItThenTheRunEnds()
+    {
+        StartTaFang();
+        GameRun.Do("tap " + Pick + "/Heroes/Hero1");
+        ClearLevel();
+        // After the first level comes the shop, with the MoShi the level paid.
+        Assert.Null(GameRun.Active(Pick + "/Heroes"));
+        Assert.Equal(Singleton<AllSkillData>.Instance.m_aConfigData.TaFangAddMoShi, Hero.nMoShiNum);
+        int nItem = ShopItems().FindIndex(a => a.bSkill && int.Parse(a.m_aLv.text) <= Hero.nMoShiNum);
+        TaFangButtonSkillDev aItem = ShopItems()[nItem];
+        int nPrice = int.Parse(aItem.m_aLv.text);
+
+        GameRun.Do("tap " + Pick + "/Shop/Items/Item" + (nItem + 1) + "/UseButton", "tap " + Pick + "/Shop/LeftDown/Slot2");
+        Assert.Equal(Singleton<AllSkillData>.Instance.m_aConfigData.TaFangAddMoShi - nPrice, Hero.nMoShiNum);
+        BaseSkill aBought = Hero.m_ltSkill[2];
+        Assert.Equal(aItem.m_aSkillData.nSN, aBought.m_aSkillData.nSN);
+
+        GameRun.Do("tap " + Pick + "/Shop/NextButton", "wait 10");
+        Assert.True(Hero.m_aMapUseSkill.ContainsKey(aBought.m_aSkillData.nSN));
+
+        ClearLevel();
+        ClearLevel();
+        Assert.Equal(StringData.tafang_1, GameRun.Text("UIRoot/MenuParent/EndUI/Result/Victory/Text"));
+    }
+
+    [Fact]
+    public void ABuyWithTooLittleMoShiIsRefused()
+    {
+        StartTaFang();
+        GameRun.Do("tap " + Pick + "/Heroes/Hero1");
+        ClearLevel();
+        int nItem = ShopItems().FindIndex(a => int.Parse(a.m_aLv.text) > Hero.nMoShiNum);
+        GameRun.Do("tap " + Pick + "/Shop/Items/Item" + (nItem + 1) + "/UseButton", "wait 0.1");
+        Assert.Equal(StringData.moshibugou, GameRun.Text("UIRoot/LoadingParent/TipsUI/MidTips/Text"));
+        Assert.Equal(Singleton<AllSkillData>.Instance.m_aConfigData.TaFangAddMoShi, Hero.nMoShiNum);
+        Assert.Null(GameRun.Active(Pick + "/Shop/BG"));
+    }
+
+    [Fact]
+    public void TheShopDrawsByTheCopeScenesWeightsAtItsPrices()
+    {
+        StartTaFang();
+        // Only skills are drawn when the buff and god skill weights are 0.
+        PublicConst.m_aCurCopeScene.ltTaFangSkillBuffW = new List<int> { 0, 1, 0 };
+        GameRun.Do("tap " + Pick + "/Heroes/Hero1");
+        ClearLevel();
+        foreach (TaFangButtonSkillDev a in ShopItems())
+        {
+            Assert.True(a.bSkill);
+            Assert.Contains(a.m_aSkillData.nSN, Singleton<AllSkillData>.Instance.arrTaFangSkillSN);
+            Assert.Equal(PublicConst.m_aCurCopeScene.ltTaFangSkillPrice[(int)a.m_aSkillData.m_eQuality].ToString(), a.m_aLv.text);
+        }
+    }
+}

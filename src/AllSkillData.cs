@@ -94,13 +94,19 @@ public class AllSkillData : Singleton<AllSkillData>
 
     /// <summary>
     /// The hero's skills for the battle: its normal skill in slot 0, then the skills chosen in the
-    /// save, an empty slot where none is chosen.
+    /// save, an empty slot where none is chosen (in the hook mode, the hook).
     /// </summary>
     public void InitSelectPlayerSkill()
     {
         int nHeroSkill = m_aAllHeroData[Singleton<GameData>.Instance.SelectHeroSN.ToString()]["m_nNormalSkillSN"];
         SelectPlayerSkill = new List<SkillData>();
         SelectPlayerSkill.Add(HeroSkill.Find(a => a.nSN == nHeroSkill));
+        // In the hook mode the hook is the hero's one skill.
+        if (PublicConst.m_eCurSceneType == T_CopeSceneType.E_Goufei)
+        {
+            SelectPlayerSkill.Add(GetSkillDataBySN(m_aConfigData.nGouFeiSkillSN));
+            return;
+        }
         foreach (int nSN in Singleton<GameData>.Instance.GetCurSelectSkill())
             SelectPlayerSkill.Add(GetSkillDataBySN(nSN));
     }

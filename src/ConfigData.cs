@@ -29,6 +29,10 @@ public class ConfigData : DesignDataBase
     public int nRandomSkillSN;
 
     public int GouFeiNum;
+    /// <summary>
+    /// The hook skill every hero has in the hook mode.
+    /// </summary>
+    public int nGouFeiSkillSN;
     public List<ItemRandomWeight> ltDaluandouWeight = new List<ItemRandomWeight>();
     /// <summary>
     /// The normal mode's drops by enemy kind: common, elite, boss.

@@ -14,6 +14,15 @@ public class ControlBase : MonoBehaviour
     public T_PlayerType m_PlayerType;
     public string strAutoSkillBulletPath;
     public bool bIsBoss;
+    /// <summary>
+    /// A fighter that one hook tears apart.
+    /// </summary>
+    public bool bGouFei;
+    /// <summary>
+    /// Who dealt the killing hit, for the kill tips.
+    /// </summary>
+    [HideInInspector]
+    public ControlBase m_aKiller;
     [HideInInspector]
     public bool bEnemyWave;
     [HideInInspector]
@@ -55,6 +64,7 @@ public class ControlBase : MonoBehaviour
         m_aBulletAgs = new BulletAgs();
         nID = MyTools.GetGeneralID();
         m_bDie = false;
+        m_aKiller = null;
         // A pooled fighter counts toward a wave only when its spawner says so again.
         bEnemyWave = false;
         m_aCurSkill = null;
@@ -294,6 +304,7 @@ public class ControlBase : MonoBehaviour
         aData.CurHP = aData.CurHP - fHurt;
         if (aData.CurHP <= 0)
         {
+            aControlBase.m_aKiller = this;
             aControlBase.Die();
             nKillNum++;
             BuffActiveKillControll(aControlBase, null != aSkill ? aSkill.m_aSkillData.nSN : 0);

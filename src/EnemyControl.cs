@@ -22,6 +22,15 @@ public class EnemyControl : AIControl
     }
 
     /// <summary>
+    /// The skills are the ones listed now: a mode may have given the enemy others since it came.
+    /// </summary>
+    public override void InitSkill()
+    {
+        m_aPlayerData.m_ltSkillData = ltSkillData;
+        base.InitSkill();
+    }
+
+    /// <summary>
     /// A wave enemy's death counts toward clearing its wave; a boss's counts through Cmd_BossDie.
     /// </summary>
     public override void Die()

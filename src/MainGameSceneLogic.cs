@@ -1,3 +1,4 @@
+using SimpleJSON;
 using UnityEngine;
 
 /// <summary>
@@ -39,7 +40,25 @@ public class MainGameSceneLogic : LogicSceneBase
         m_aMainUI.m_aSceneLogic = this;
         m_aMainUI.Init();
         m_aMainUI.Open();
-        m_aSceneManager = PublicConst.m_eCurSceneType == T_CopeSceneType.E_TaFang ? new TaFangSceneManager(this) : new MySceneManager(this);
+        switch (PublicConst.m_eCurSceneType)
+        {
+            case T_CopeSceneType.E_TaFang:
+                m_aSceneManager = new TaFangSceneManager(this);
+                break;
+            case T_CopeSceneType.E_Daluandou:
+                // The brawl's list has a brawler for each hero, in the hero table's order.
+                JSONNode aAllHero = Singleton<AllSkillData>.Instance.m_aAllHeroData;
+                for (int i = 0; i < aAllHero.Count; i++)
+                {
+                    if (aAllHero[i]["nSN"] == Singleton<GameData>.Instance.SelectHeroSN)
+                        nDaluandouIndex = i;
+                }
+                m_aSceneManager = new DaLuanDouSceneManager(this);
+                break;
+            default:
+                m_aSceneManager = new MySceneManager(this);
+                break;
+        }
         m_aSceneManager.Init();
         Singleton<UIManager>.Instance.OnOpenLoading(false);
     }

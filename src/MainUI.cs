@@ -18,6 +18,7 @@ public class MainUI : UILogicBase
     ShowVictoryLogicUI m_aEndUI;
     ShuijinReawardLogicUI m_aShuijinReawardUI;
     TaFangSelectHeroLogicUI m_aTaFangSelectUI;
+    DaLuanDouSelectSkillUI m_aDaLuanDouSelectSkillUI;
     Dictionary<int, float> m_mapSkillCD = new Dictionary<int, float>();
 
     PlayerControl Player
@@ -69,6 +70,9 @@ public class MainUI : UILogicBase
         Singleton<CommandManager>.Instance.VAddListener(OnRefreshPlayerSkill, CommandType.CmdType_RefreshPlayerSkill);
         Singleton<CommandManager>.Instance.VAddListener(OnShowTaFangSelectHero, CommandType.CmdType_ShowTaFangSelectHero);
         Singleton<CommandManager>.Instance.VAddListener(OnShowTaFangSelectSkill, CommandType.CmdType_ShowTaFangSelectSkill);
+        Singleton<CommandManager>.Instance.VAddListener(OnShowDaLuanDouSelectSkill, CommandType.CmdType_ShowDaLuanDouSelectSkill);
+        Singleton<CommandManager>.Instance.VAddListener(OnShowPlayerDefeat, CommandType.CmdType_ShowPlayerDefeat);
+        Singleton<CommandManager>.Instance.VAddListener(OnGouFeiSelectBuff, CommandType.CmdType_GouFeiSelectBuff);
     }
 
     protected override void RemoveListener()
@@ -83,6 +87,9 @@ public class MainUI : UILogicBase
         Singleton<CommandManager>.Instance.VRemoveListener(OnRefreshPlayerSkill, CommandType.CmdType_RefreshPlayerSkill);
         Singleton<CommandManager>.Instance.VRemoveListener(OnShowTaFangSelectHero, CommandType.CmdType_ShowTaFangSelectHero);
         Singleton<CommandManager>.Instance.VRemoveListener(OnShowTaFangSelectSkill, CommandType.CmdType_ShowTaFangSelectSkill);
+        Singleton<CommandManager>.Instance.VRemoveListener(OnShowDaLuanDouSelectSkill, CommandType.CmdType_ShowDaLuanDouSelectSkill);
+        Singleton<CommandManager>.Instance.VRemoveListener(OnShowPlayerDefeat, CommandType.CmdType_ShowPlayerDefeat);
+        Singleton<CommandManager>.Instance.VRemoveListener(OnGouFeiSelectBuff, CommandType.CmdType_GouFeiSelectBuff);
     }
 
     void OnMoveJoystick(Vector2 vDir, bool bEnd)
@@ -102,7 +109,8 @@ public class MainUI : UILogicBase
     }
 
     /// <summary>
-    /// A fighter that comes gets its HP bar, one that goes loses it.
+    /// A fighter that comes gets its HP bar, one that goes loses it; in the brawl and hook modes its
+    /// killer is named.
     /// </summary>
     void OnControllSpawn(IEngineCommandData cmd)
     {
@@ -111,11 +119,23 @@ public class MainUI : UILogicBase
         if (!aCmd.bSpawn)
         {
             m_UIDev.DelMonsterHP(aCmd.nID);
+            bool bKillTips = PublicConst.m_eCurSceneType == T_CopeSceneType.E_Daluandou || PublicConst.m_eCurSceneType == T_CopeSceneType.E_Goufei;
+            if (bKillTips && null != a && null != a.m_aKiller)
+                m_UIDev.ShowKillTips(FighterName(a.m_aKiller), FighterName(a));
         }
         else if (null != a && a != Player)
         {
             m_UIDev.ShowMonsterHP(a.nID, a.m_eCamp, a.bEnemyWave, a.transform.position, a.m_aPlayerData.CurHP, a.m_aPlayerData.CurMaxHP);
         }
+    }
+
+    /// <summary>
+    /// A hero or a brawler by its hero's name, anything else by its object's.
+    /// </summary>
+    static string FighterName(ControlBase a)
+    {
+        string strName = Singleton<AllSkillData>.Instance.m_aAllHeroData[a.nSN.ToString()]["m_strItemName"].Value;
+        return string.IsNullOrEmpty(strName) ? a.name : strName;
     }
 
     void OnShowHurtValue(IEngineCommandData cmd)
@@ -187,6 +207,11 @@ public class MainUI : UILogicBase
         m_UIDev.SetDefense(aData.CurDefense);
         m_UIDev.SetPetTalkPos(Player.transform.position);
         m_UIDev.SetMoShie(Player.GetMoShiItem());
+        if (PublicConst.m_eCurSceneType == T_CopeSceneType.E_Daluandou)
+            m_UIDev.SetShengyuNum(Singleton<PlayerManager>.Instance.GetEnemyWaveCount());
+        else if (PublicConst.m_eCurSceneType == T_CopeSceneType.E_Goufei)
+            m_UIDev.SetGouFeiRank(string.Format(StringData.goufei_3, Singleton<PlayerManager>.Instance.GetKillRank(Player)));
+        m_UIDev.SetJiSha(Player.nKillNum);
         foreach (ControlBase a in Singleton<PlayerManager>.Instance.GetAllControlBase())
         {
             if (null == a || a == Player || a.bDie)
@@ -301,6 +326,46 @@ public class MainUI : UILogicBase
         Cmd_ShowTaFangSelectSkill aCmd = cmd as Cmd_ShowTaFangSelectSkill;
         TaFangSelectUI.SetSkillData(aCmd.ltSkillData, aCmd._ltBuffDataBase, aCmd.nLayer);
         TaFangSelectUI.Open();
+    }
+
+    void OnShowDaLuanDouSelectSkill(IEngineCommandData cmd)
+    {
+        Cmd_ShowDaLuanDouSelectSkill aCmd = cmd as Cmd_ShowDaLuanDouSelectSkill;
+        if (null == m_aDaLuanDouSelectSkillUI)
+        {
+            m_aDaLuanDouSelectSkillUI = new DaLuanDouSelectSkillUI();
+            m_aDaLuanDouSelectSkillUI.Init();
+        }
+        m_aDaLuanDouSelectSkillUI.SetData(aCmd.ltCurSkillData, aCmd.ltSkillData, aCmd.bKill);
+        m_aDaLuanDouSelectSkillUI.Open();
+    }
+
+    /// <summary>
+    /// A brawl lost on rank ends in the defeat screen.
+    /// </summary>
+    void OnShowPlayerDefeat(IEngineCommandData cmd)
+    {
+        if (m_bEnd)
+            return;
+        m_bEnd = true;
+        m_UIDev.ShowPlayerDie();
+    }
+
+    /// <summary>
+    /// A kill in the hook mode offers three of the hook mode's buffs; the battle waits for the pick.
+    /// </summary>
+    void OnGouFeiSelectBuff(IEngineCommandData cmd)
+    {
+        List<BuffDataBase> ltAll = new List<BuffDataBase>(Singleton<ResouceLoadManager>.Instance.LoadAllNoInstance<BuffDataBase>(PublicConst.GouFeiBuffPath));
+        List<BuffDataBase> ltBuff = new List<BuffDataBase>();
+        while (ltBuff.Count < 3 && ltAll.Count > 0)
+        {
+            BuffDataBase a = ltAll[Random.Range(0, ltAll.Count)];
+            ltAll.Remove(a);
+            ltBuff.Add(a);
+        }
+        m_aSceneLogic.bPuse = true;
+        m_UIDev.ShowSelectBuff(ltBuff, Player.nKillNum, false);
     }
 
     /// <summary>

@@ -43,7 +43,8 @@ public class MySceneManager
     public virtual void Init()
     {
         m_aCopeSceneData = PublicConst.m_aCurCopeScene;
-        arrPuTongPath = LoadLines(PublicConst.PuTongPath);
+        // The hook mode's common enemies are the hook fighters.
+        arrPuTongPath = LoadLines(PublicConst.m_eCurSceneType == T_CopeSceneType.E_Goufei ? PublicConst.GouFeiPath : PublicConst.PuTongPath);
         arrJingYingPath = LoadLines(PublicConst.JingYingPath);
         arrBossPath = LoadLines(PublicConst.BossPath);
         nSceneDataIndex = 0;
@@ -54,11 +55,15 @@ public class MySceneManager
         Singleton<CommandManager>.Instance.VAddListener(OnPlayerDieCmd, CommandType.CmdType_PlayerDie);
         Singleton<CommandManager>.Instance.VAddListener(OnSpawnItemCmd, CommandType.CmdType_SpawnItem);
         Singleton<CommandManager>.Instance.VAddListener(OnControllSpawnCmd, CommandType.CmdType_ControllSpawn);
-        // Tower defence begins with a hero to pick.
+        // Tower defence begins with a hero to pick, the brawl with a skill to take.
         if (PublicConst.m_eCurSceneType == T_CopeSceneType.E_TaFang)
+        {
             GetTaFangRandomHero();
-        else
-            NextSceneData();
+            return;
+        }
+        NextSceneData();
+        if (PublicConst.m_eCurSceneType == T_CopeSceneType.E_Daluandou)
+            GetDaluandouRandomSkill();
     }
 
     internal virtual void Release()
@@ -334,6 +339,12 @@ public class MySceneManager
         {
             Singleton<GameData>.Instance.SetEndLessLayer(nSceneDataIndex);
             ShowRewardUI(0);
+        }
+        else if (PublicConst.m_eCurSceneType == T_CopeSceneType.E_Goufei)
+        {
+            Singleton<GameData>.Instance.m_aSaveData.m_aPlayGameSaveData.m_nLeiJiGouFeiVictory++;
+            Singleton<ChengJiuManager>.Instance.CheckLeijiGouFeiVictory();
+            ShowRewardUI(Singleton<PlayerManager>.Instance.GetKillRank(Singleton<PlayerManager>.Instance.PlayerControlCom));
         }
         else
         {

@@ -187,6 +187,14 @@ public class PlayerManager : Singleton<PlayerManager>
         return m_ltControlBase.FindAll(a => null != a && !a.bDie && a.bEnemyWave).Count;
     }
 
+    /// <summary>
+    /// A fighter's place by kills: one more than the number of others with more kills.
+    /// </summary>
+    public int GetKillRank(ControlBase self)
+    {
+        return 1 + m_ltControlBase.FindAll(a => null != a && a != self && a.nKillNum > self.nKillNum).Count;
+    }
+
     public List<ControlBase> GetAllControlBase()
     {
         return m_ltControlBase;

@@ -12,6 +12,9 @@ namespace UnityEngine
         public Vector2 offset;
     }
 
+    /// <summary>Marks the body a child's colliders belong to: their collision messages reach it too.</summary>
+    public class Rigidbody2D : Component { }
+
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
@@ -69,6 +72,12 @@ namespace UnityEngine
             var collision = new Collision2D { collider = other, contacts = new[] { new ContactPoint2D { normal = n } } };
             foreach (MonoBehaviour b in self.gameObject.m_ltComponents.OfType<MonoBehaviour>().ToArray())
                 PlayerLoop.Send(b, strMessage, collision);
+            // A collider on a child of a body also tells the body.
+            Transform aBody = self.transform.parent;
+            while (aBody != null && aBody.GetComponent<Rigidbody2D>() == null) aBody = aBody.parent;
+            if (aBody != null && self.GetComponent<Rigidbody2D>() == null)
+                foreach (MonoBehaviour b in aBody.gameObject.m_ltComponents.OfType<MonoBehaviour>().ToArray())
+                    PlayerLoop.Send(b, strMessage, collision);
         }
 
         /// <summary>n is the normal from b toward a.</summary>

@@ -46,14 +46,15 @@ public class HookBodyCom : MonoBehaviour
     {
         if (!bMove)
             return;
-        fCurLength += (bForward ? fForWardMoveSpeed : -fBackMoveSpeed) * PublicConst.fDeltaTime;
-        bool bEnd = bForward ? fCurLength >= fLength : fCurLength <= 0;
-        fCurLength = Mathf.Clamp(fCurLength, 0, fLength);
-        SetLength();
-        if (bEnd)
+        // The end is told a frame after it is reached, once the hook's head has come to the tip.
+        if (bForward ? fCurLength >= fLength : fCurLength <= 0)
         {
             bMove = false;
             OnMoveEndEvent?.Invoke();
+            return;
         }
+        fCurLength += (bForward ? fForWardMoveSpeed : -fBackMoveSpeed) * PublicConst.fDeltaTime;
+        fCurLength = Mathf.Clamp(fCurLength, 0, fLength);
+        SetLength();
     }
 }

@@ -82,7 +82,10 @@ public class AllSkillData : Singleton<AllSkillData>
         return lt;
     }
 
-    string[] LoadLines(string strPath)
+    /// <summary>
+    /// A text list of the design data, one entry a line.
+    /// </summary>
+    public string[] LoadLines(string strPath)
     {
         return MyTools.RemoveRAndEmpty(Singleton<ResouceLoadManager>.Instance.LoadNoInstance<TextAsset>(strPath).text.Split('\n'));
     }

@@ -44,9 +44,9 @@ public class MySceneManager
     {
         m_aCopeSceneData = PublicConst.m_aCurCopeScene;
         // The hook mode's common enemies are the hook fighters.
-        arrPuTongPath = LoadLines(PublicConst.m_eCurSceneType == T_CopeSceneType.E_Goufei ? PublicConst.GouFeiPath : PublicConst.PuTongPath);
-        arrJingYingPath = LoadLines(PublicConst.JingYingPath);
-        arrBossPath = LoadLines(PublicConst.BossPath);
+        arrPuTongPath = Singleton<AllSkillData>.Instance.LoadLines(PublicConst.m_eCurSceneType == T_CopeSceneType.E_Goufei ? PublicConst.GouFeiPath : PublicConst.PuTongPath);
+        arrJingYingPath = Singleton<AllSkillData>.Instance.LoadLines(PublicConst.JingYingPath);
+        arrBossPath = Singleton<AllSkillData>.Instance.LoadLines(PublicConst.BossPath);
         nSceneDataIndex = 0;
         nGoldNum = 0;
         m_bGameEnd = false;
@@ -74,12 +74,6 @@ public class MySceneManager
         Singleton<CommandManager>.Instance.VRemoveListener(OnSpawnItemCmd, CommandType.CmdType_SpawnItem);
         Singleton<CommandManager>.Instance.VRemoveListener(OnControllSpawnCmd, CommandType.CmdType_ControllSpawn);
         m_aDelayTime.Clear();
-    }
-
-    string[] LoadLines(string strPath)
-    {
-        TextAsset aText = Singleton<ResouceLoadManager>.Instance.LoadNoInstance<TextAsset>(strPath);
-        return null == aText ? new string[0] : MyTools.RemoveRAndEmpty(aText.text.Split('\n'));
     }
 
     /// <summary>
@@ -265,7 +259,7 @@ public class MySceneManager
     /// </summary>
     protected void SpawnSpeiceEnemy()
     {
-        string[] arrPath = LoadLines(PublicConst.SpeiceEnemyPath);
+        string[] arrPath = Singleton<AllSkillData>.Instance.LoadLines(PublicConst.SpeiceEnemyPath);
         if (arrPath.Length == 0)
             return;
         EnemyPath a = GetMonsterPath(new string[] { arrPath[Random.Range(0, arrPath.Length)] }, 0)[0];

@@ -10,15 +10,6 @@ public class BattleRuleTests
 {
     const string Hud = "UIRoot/HUDParent/MainUI";
 
-    static PlayerControl Hero => Singleton<PlayerManager>.Instance.PlayerControlCom;
-
-    static void StartBattle()
-    {
-        GameRun.Start();
-        UnityEngine.Random.InitState(1);
-        GameRun.Do("tap UIRoot/MenuParent/NewLobbyUI/BattlePage/StartButton", "wait 0.1");
-    }
-
     static int ActiveBullets(string strName)
     {
         Transform aSpawn = GameRun.Active("Spawn").transform;
@@ -34,10 +25,10 @@ public class BattleRuleTests
     [Fact]
     public void DamageFollowsDefenceCritAndDodge()
     {
-        StartBattle();
+        GameRun.StartBattle();
         GameRun.Do("wait 2.5");
         ControlBase aEnemy = Singleton<PlayerManager>.Instance.GetAllControlBase().Find(c => c.m_eCamp == T_Camp.Enemy);
-        Dictionary<T_BaseCharacterAttribute, float> mapHero = Hero.m_aPlayerData.m_mapBaseAttribute;
+        Dictionary<T_BaseCharacterAttribute, float> mapHero = GameRun.Hero.m_aPlayerData.m_mapBaseAttribute;
         Dictionary<T_BaseCharacterAttribute, float> mapEnemy = aEnemy.m_aPlayerData.m_mapBaseAttribute;
         mapHero[T_BaseCharacterAttribute.E_Crit] = 0;
         mapHero[T_BaseCharacterAttribute.E_CritValue] = 1;
@@ -46,24 +37,24 @@ public class BattleRuleTests
         mapEnemy[T_BaseCharacterAttribute.E_PhysicsDefense] = 500;
         mapEnemy[T_BaseCharacterAttribute.E_MaxHP] = 10000;
         aEnemy.m_aPlayerData.CurHP = 10000;
-        int nSkillID = Hero.m_ltSkill[0].m_nSkillId;
+        int nSkillID = GameRun.Hero.m_ltSkill[0].m_nSkillId;
 
         // Defence cuts the damage by PublicConst.nDefenseScale / (nDefenseScale + defence).
-        HurtAgs aHit = Hero.HurtCharacter(nSkillID, 100, aEnemy);
+        HurtAgs aHit = GameRun.Hero.HurtCharacter(nSkillID, 100, aEnemy);
         Assert.False(aHit.bCrit);
         Assert.Equal(66.667f, aHit.fHurt, 2);
         Assert.Equal(9933.333f, aEnemy.m_aPlayerData.CurHP, 2);
 
         // A sure crit adds CritValue times the damage.
         mapHero[T_BaseCharacterAttribute.E_Crit] = 1;
-        HurtAgs aCrit = Hero.HurtCharacter(nSkillID, 100, aEnemy);
+        HurtAgs aCrit = GameRun.Hero.HurtCharacter(nSkillID, 100, aEnemy);
         Assert.True(aCrit.bCrit);
         Assert.Equal(133.333f, aCrit.fHurt, 2);
 
         // Dodge above the attacker's hit always misses.
         mapEnemy[T_BaseCharacterAttribute.E_Dodge] = 0.75f;
         mapHero[T_BaseCharacterAttribute.E_MingZhong] = -0.5f;
-        HurtAgs aMiss = Hero.HurtCharacter(nSkillID, 100, aEnemy);
+        HurtAgs aMiss = GameRun.Hero.HurtCharacter(nSkillID, 100, aEnemy);
         Assert.Equal(0, aMiss.fHurt);
         Assert.Equal(9800, aEnemy.m_aPlayerData.CurHP, 2);
     }
@@ -71,20 +62,20 @@ public class BattleRuleTests
     [Fact]
     public void ABuffAddsItsValueForItsTime()
     {
-        StartBattle();
-        float fAttack = Hero.m_aPlayerData.CurAttack;
+        GameRun.StartBattle();
+        float fAttack = GameRun.Hero.m_aPlayerData.CurAttack;
         // The second skill button holds 狂暴: attack +50% for 5 s.
         GameRun.Do("tap " + Hud + "/Skills/SkillButton1/Button", "wait 0.1");
-        Assert.Equal(fAttack + Hero.m_aPlayerData.BaseAttack * 0.5f, Hero.m_aPlayerData.CurAttack, 3);
+        Assert.Equal(fAttack + GameRun.Hero.m_aPlayerData.BaseAttack * 0.5f, GameRun.Hero.m_aPlayerData.CurAttack, 3);
 
         GameRun.Do("wait 5");
-        Assert.Equal(fAttack, Hero.m_aPlayerData.CurAttack, 3);
+        Assert.Equal(fAttack, GameRun.Hero.m_aPlayerData.CurAttack, 3);
     }
 
     [Fact]
     public void ASkillWaitsForItsCooldown()
     {
-        StartBattle();
+        GameRun.StartBattle();
         const string Attack = Hud + "/Skills/AttackButton/Button";
         GameRun.Do("tap " + Attack);
         Assert.Equal(3, ActiveBullets("Knife"));
@@ -100,7 +91,7 @@ public class BattleRuleTests
     [Fact]
     public void APathGoesAroundAWall()
     {
-        StartBattle();
+        GameRun.StartBattle();
         // The map has a wall at x = 17 from y = 11 to 13, below its top row of walls.
         List<NodeItem> ltPath = Singleton<AStartFindPath>.Instance.FindingPath(new Vector2(15.5f, 12.5f), new Vector2(19.5f, 12.5f), 0.4f);
         Assert.Equal(new Vector2(19.5f, 12.5f), ltPath[ltPath.Count - 1].vPos);

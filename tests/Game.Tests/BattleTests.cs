@@ -10,18 +10,6 @@ public class BattleTests
 {
     const string Hud = "UIRoot/HUDParent/MainUI";
 
-    static PlayerControl Hero => Singleton<PlayerManager>.Instance.PlayerControlCom;
-
-    static List<ControlBase> Enemies() =>
-        Singleton<PlayerManager>.Instance.GetAllControlBase().FindAll(c => null != c && !c.bDie && c.m_eCamp == T_Camp.Enemy);
-
-    static void StartBattle()
-    {
-        GameRun.Start();
-        UnityEngine.Random.InitState(1);
-        GameRun.Do("tap UIRoot/MenuParent/NewLobbyUI/BattlePage/StartButton", "wait 0.1");
-    }
-
     /// <summary>The commands of the kind that the battle sends from now on.</summary>
     static List<IEngineCommandData> Listen(CommandType eType)
     {
@@ -30,23 +18,10 @@ public class BattleTests
         return lt;
     }
 
-    /// <summary>Waits for the next wave and has the hero kill each of its enemies.</summary>
-    static List<ControlBase> KillWave()
-    {
-        GameRun.Do("wait 2.5");
-        List<ControlBase> ltWave = Enemies();
-        foreach (ControlBase a in ltWave)
-        {
-            Hero.HurtCharacter(Hero.m_ltSkill[0].m_nSkillId, 1E+07f, a);
-        }
-        GameRun.Do("wait 0.5");
-        return ltWave;
-    }
-
     [Fact]
     public void StartShowsTheHudAndTheHeroAndRestGoesBack()
     {
-        StartBattle();
+        GameRun.StartBattle();
         Assert.Null(GameRun.Active("UIRoot/MenuParent/NewLobbyUI"));
         Assert.Equal("600/600", GameRun.Text(Hud + "/PlayerHP/Text"));
         Assert.Equal(new Vector2(3, 7.5f), (Vector2)GameRun.Active("Spawn/Hero1").transform.position);
@@ -61,24 +36,24 @@ public class BattleTests
     [Fact]
     public void TheMoveJoystickMovesTheHero()
     {
-        StartBattle();
+        GameRun.StartBattle();
         GameRun.Do("move " + Hud + "/MoveJoystick 1 0", "wait 0.5", "release " + Hud + "/MoveJoystick");
-        Vector2 vPos = Hero.GetPos();
-        Assert.Equal(3 + Hero.m_aPlayerData.CurMoveSpeed * 0.5f, vPos.x, 1);
+        Vector2 vPos = GameRun.Hero.GetPos();
+        Assert.Equal(3 + GameRun.Hero.m_aPlayerData.CurMoveSpeed * 0.5f, vPos.x, 1);
         Assert.Equal(7.5f, vPos.y, 3);
 
         GameRun.Do("wait 0.5");
-        Assert.Equal(vPos, Hero.GetPos());
+        Assert.Equal(vPos, GameRun.Hero.GetPos());
     }
 
     [Fact]
     public void TheAttackButtonsSkillHurtsAnEnemyInRange()
     {
-        StartBattle();
+        GameRun.StartBattle();
         GameRun.Do("wait 2.5");
-        ControlBase aEnemy = Enemies()[0];
+        ControlBase aEnemy = GameRun.Foes()[0];
         // Out of the hero's view, so the auto attack stays quiet, and strong enough to live.
-        aEnemy.SetPos(Hero.GetPos() + new Vector2(4.5f, 0));
+        aEnemy.SetPos(GameRun.Hero.GetPos() + new Vector2(4.5f, 0));
         aEnemy.m_aPlayerData.m_mapBaseAttribute[T_BaseCharacterAttribute.E_MaxHP] = 1000;
         aEnemy.m_aPlayerData.CurHP = 1000;
         GameRun.Do("tap " + Hud + "/Skills/AttackButton/Button", "wait 0.4");
@@ -93,13 +68,14 @@ public class BattleTests
     [Fact]
     public void ClearingTheWavesSendsTheVictory()
     {
-        StartBattle();
+        GameRun.StartBattle();
         List<IEngineCommandData> ltVictory = Listen(CommandType.CmdType_PlayerVictory);
         int nShown = 0;
         GameRun.Active(Hud).GetComponent<MainUIDev>().OnShowVictoryUIEvent = n => nShown++;
         for (int i = 0; i < 4 && ltVictory.Count == 0; i++)
         {
-            KillWave();
+            GameRun.KillWave();
+            GameRun.Do("wait 0.5");
         }
         GameRun.Do("wait 1.5");
         Assert.NotEmpty(ltVictory);
@@ -110,32 +86,34 @@ public class BattleTests
     }
 
     [Fact]
-    public void AHeroLeftIdleAmongEnemiesDies()
+    public void AHeroLeftIdleAmongEnemiesDiesAndTheDefeatShows()
     {
-        StartBattle();
+        GameRun.StartBattle();
         List<IEngineCommandData> ltDie = Listen(CommandType.CmdType_PlayerDie);
         GameRun.Do("wait 2.5");
-        foreach (ControlBase a in Enemies())
+        foreach (ControlBase a in GameRun.Foes())
         {
-            a.SetPos(Hero.GetPos() + new Vector2(2, 0));
+            a.SetPos(GameRun.Hero.GetPos() + new Vector2(2, 0));
         }
-        Hero.m_aPlayerData.m_mapBaseAttribute[T_BaseCharacterAttribute.E_RevertHP] = 0;
-        Hero.m_aPlayerData.CurHP = 1;
-        GameRun.Do("wait 10");
+        GameRun.Hero.m_aPlayerData.m_mapBaseAttribute[T_BaseCharacterAttribute.E_RevertHP] = 0;
+        GameRun.Hero.m_aPlayerData.CurHP = 1;
+        GameRun.Do("wait 12");
 
-        Assert.True(Hero.bDie);
-        Assert.Equal(Hero.nID, ((Cmd_PlayerDie)Assert.Single(ltDie)).nID);
+        Assert.True(GameRun.Hero.bDie);
+        Assert.Equal(GameRun.Hero.nID, ((Cmd_PlayerDie)Assert.Single(ltDie)).nID);
+        Assert.Equal(StringData.shibai_1, GameRun.Text("UIRoot/MenuParent/EndUI/Result/Victory/Text"));
     }
 
     [Fact]
     public void ClearingAWaveBringsTheNextWave()
     {
-        StartBattle();
-        List<ControlBase> ltFirst = KillWave();
+        GameRun.StartBattle();
+        List<ControlBase> ltFirst = GameRun.KillWave();
+        GameRun.Do("wait 0.5");
         Assert.Equal(new[] { 0, 0 }, ltFirst.ConvertAll(a => ((EnemyControl)a).nEnemyType));
 
         GameRun.Do("wait 2.5");
-        List<ControlBase> ltSecond = Enemies();
+        List<ControlBase> ltSecond = GameRun.Foes();
         Assert.Equal(new[] { 0, 1 }, ltSecond.ConvertAll(a => ((EnemyControl)a).nEnemyType));
         // The cope scene's values for an elite replace the prefab's.
         Assert.Equal(250, ltSecond[1].m_aPlayerData.CurMaxHP);

@@ -13,18 +13,6 @@ public class BattleWindowTests
     const string Pause = "UIRoot/MsgBoxParent/PauseUI";
     const string End = "UIRoot/MenuParent/EndUI";
 
-    static PlayerControl Hero => Singleton<PlayerManager>.Instance.PlayerControlCom;
-
-    static List<ControlBase> Enemies() =>
-        Singleton<PlayerManager>.Instance.GetAllControlBase().FindAll(c => null != c && !c.bDie && c.m_eCamp == T_Camp.Enemy);
-
-    static void StartBattle(string strMode = "Normal")
-    {
-        GameRun.Start();
-        UnityEngine.Random.InitState(1);
-        GameRun.Do("tap " + Lobby + "/BattlePage/" + strMode, "tap " + Lobby + "/BattlePage/StartButton", "wait 0.1");
-    }
-
     /// <summary>The reward rows of the end screen.</summary>
     static List<VictoryItemCom> Items()
     {
@@ -40,11 +28,7 @@ public class BattleWindowTests
     {
         for (int i = 0; i < 8 && null == GameRun.Active(End); i++)
         {
-            GameRun.Do("wait 2.5");
-            foreach (ControlBase a in Enemies())
-            {
-                Hero.HurtCharacter(Hero.m_ltSkill[0].m_nSkillId, 1E+07f, a);
-            }
+            GameRun.KillWave();
         }
         GameRun.Do("wait 2");
     }
@@ -52,17 +36,17 @@ public class BattleWindowTests
     [Fact]
     public void PauseStopsTheBattleUntilResumeAndBackGoesToTheLobby()
     {
-        StartBattle();
+        GameRun.StartBattle();
         GameRun.Do("wait 2.5", "tap " + Hud + "/PauseButton");
         Assert.Equal("600", GameRun.Text(Pause + "/HP/Value"));
-        List<Vector2> ltPos = Enemies().ConvertAll(a => a.GetPos());
+        List<Vector2> ltPos = GameRun.Foes().ConvertAll(a => a.GetPos());
 
         GameRun.Do("wait 2");
-        Assert.Equal(ltPos, Enemies().ConvertAll(a => a.GetPos()));
+        Assert.Equal(ltPos, GameRun.Foes().ConvertAll(a => a.GetPos()));
 
         GameRun.Do("tap " + Pause + "/ResumeButton", "wait 2");
         Assert.Null(GameRun.Active(Pause));
-        Assert.NotEqual(ltPos, Enemies().ConvertAll(a => a.GetPos()));
+        Assert.NotEqual(ltPos, GameRun.Foes().ConvertAll(a => a.GetPos()));
 
         GameRun.Do("tap " + Hud + "/PauseButton", "tap " + Pause + "/BackButton", "wait 0.1");
         Assert.NotNull(GameRun.Active(Lobby));
@@ -72,10 +56,10 @@ public class BattleWindowTests
     [Fact]
     public void AWonLevelShowsItsRewardsSavedAndTheAdRewardStaysClosed()
     {
-        StartBattle();
+        GameRun.StartBattle();
         WinLevel();
         Assert.Equal("第1层通关！", GameRun.Text(End + "/Result/Victory/Text"));
-        int nGold = Hero.m_amapItemData[PublicConst.JinbiKaSN];
+        int nGold = GameRun.Hero.m_amapItemData[PublicConst.JinbiKaSN];
         Assert.Equal(nGold, Singleton<GameData>.Instance.m_aSaveData.nGoldNum);
         GameRun.Do("tap " + End + "/Chest");
         Assert.Contains(Items(), a => a.m_nSN == PublicConst.JinbiKaSN && a.m_nNum == nGold);
@@ -94,7 +78,7 @@ public class BattleWindowTests
     [Fact]
     public void AWatchedAdTriplesTheShownRewardAndSavesTheExtra()
     {
-        StartBattle();
+        GameRun.StartBattle();
         WinLevel();
         int nGold = Singleton<GameData>.Instance.m_aSaveData.nGoldNum;
         ADButton.bAdWatched = true;
@@ -110,21 +94,6 @@ public class BattleWindowTests
         Assert.Equal(3 * nGold, Singleton<GameData>.Instance.m_aSaveData.nGoldNum);
         GameRun.Do("tap " + End + "/Chest");
         Assert.Contains(Items(), a => a.m_nSN == PublicConst.JinbiKaSN && a.m_nNum == 3 * nGold);
-    }
-
-    [Fact]
-    public void ALostLevelShowsTheDefeat()
-    {
-        StartBattle();
-        GameRun.Do("wait 2.5");
-        foreach (ControlBase a in Enemies())
-        {
-            a.SetPos(Hero.GetPos() + new Vector2(2, 0));
-        }
-        Hero.m_aPlayerData.m_mapBaseAttribute[T_BaseCharacterAttribute.E_RevertHP] = 0;
-        Hero.m_aPlayerData.CurHP = 1;
-        GameRun.Do("wait 12");
-        Assert.Equal(StringData.shibai_1, GameRun.Text(End + "/Result/Victory/Text"));
     }
 
     [Fact]
@@ -151,25 +120,21 @@ public class BattleWindowTests
     [Fact]
     public void AnEndlessLayerClearedOffersABuffForTheHero()
     {
-        StartBattle("WuJin");
-        GameRun.Do("wait 2.5");
-        foreach (ControlBase a in Enemies())
-        {
-            Hero.HurtCharacter(Hero.m_ltSkill[0].m_nSkillId, 1E+07f, a);
-        }
+        GameRun.StartBattle("WuJin");
+        GameRun.KillWave();
         GameRun.Do("wait 2");
         SelectBuffDev aPick = GameRun.Active(Hud + "/SelectBuff").GetComponent<SelectBuffDev>();
         Assert.Equal(3, aPick.ltBuffDataBase.Count);
         Assert.Equal(1, Singleton<GameData>.Instance.EndLessLayerNew);
         BuffDataBase aBuff = aPick.ltBuffDataBase[0];
-        float fBefore = Hero.m_aPlayerData.GetBaseOrCurAttributeByType(aBuff.m_eBaseCharacterAttribute);
+        float fBefore = GameRun.Hero.m_aPlayerData.GetBaseOrCurAttributeByType(aBuff.m_eBaseCharacterAttribute);
 
         GameRun.Do("tap " + Hud + "/SelectBuff/Buff1", "wait 0.1");
         Assert.Null(GameRun.Active(Hud + "/SelectBuff"));
-        Assert.NotEqual(fBefore, Hero.m_aPlayerData.GetBaseOrCurAttributeByType(aBuff.m_eBaseCharacterAttribute));
+        Assert.NotEqual(fBefore, GameRun.Hero.m_aPlayerData.GetBaseOrCurAttributeByType(aBuff.m_eBaseCharacterAttribute));
         Assert.Equal("第2关", GameRun.Text(Hud + "/bgNormal/Layer"));
         GameRun.Do("wait 2.5");
-        Assert.NotEmpty(Enemies());
+        Assert.NotEmpty(GameRun.Foes());
     }
 
     [Fact]

@@ -11,27 +11,6 @@ public class BrawlAndHookTests
     const string Swap = "UIRoot/PopUIParent/DaLuanDouSelectSkillUI";
     const string End = "UIRoot/MenuParent/EndUI";
 
-    static PlayerControl Hero => Singleton<PlayerManager>.Instance.PlayerControlCom;
-
-    static List<ControlBase> Others() =>
-        Singleton<PlayerManager>.Instance.GetAllControlBase().FindAll(c => null != c && !c.bDie && c != Hero);
-
-    static void StartMode(string strMode)
-    {
-        GameRun.Start();
-        UnityEngine.Random.InitState(1);
-        GameRun.Do("tap UIRoot/MenuParent/NewLobbyUI/BattlePage/" + strMode, "tap UIRoot/MenuParent/NewLobbyUI/BattlePage/StartButton", "wait 0.1");
-    }
-
-    /// <summary>The hero hits until the fighter is dead; a hit may be dodged.</summary>
-    static void Kill(ControlBase a)
-    {
-        while (!a.bDie)
-        {
-            Hero.HurtCharacter(Hero.m_ltSkill[0].m_nSkillId, 1E+07f, a);
-        }
-    }
-
     /// <summary>The hero's hook, while it is out; the enemies throw hooks too.</summary>
     static BulletHook HeroHook()
     {
@@ -39,7 +18,7 @@ public class BrawlAndHookTests
         for (int i = 0; i < aSpawn.childCount; i++)
         {
             BulletHook a = aSpawn.GetChild(i).GetComponent<BulletHook>();
-            if (null != a && a.gameObject.activeInHierarchy && a.m_aControl == Hero)
+            if (null != a && a.gameObject.activeInHierarchy && a.m_aControl == GameRun.Hero)
                 return a;
         }
         return null;
@@ -48,36 +27,36 @@ public class BrawlAndHookTests
     [Fact]
     public void ABrawlStartsWithASkillSwapAndTheBrawlersLeft()
     {
-        StartMode("Daluandou");
+        GameRun.StartBattle("Daluandou");
         DaLuanDouSelectSkillDev aSwap = GameRun.Active(Swap).GetComponent<DaLuanDouSelectSkillDev>();
         string strSkill = aSwap.ltSkillText[0].text;
         GameRun.Do("tap " + Swap + "/Skills/Skill1", "tap " + Swap + "/Slots/Slot2", "wait 2.5");
 
         Assert.Null(GameRun.Active(Swap));
-        Assert.Equal(strSkill, Hero.m_ltSkill[2].m_aSkillData.m_strSkillName);
+        Assert.Equal(strSkill, GameRun.Hero.m_ltSkill[2].m_aSkillData.m_strSkillName);
         Assert.Equal(string.Format(StringData.daluandou_1, 3), GameRun.Text(Hud + "/bgDaluandou/Shengyu"));
-        List<ControlBase> ltBrawler = Others();
+        List<ControlBase> ltBrawler = GameRun.Foes();
         Assert.Equal(3, ltBrawler.Count);
         Assert.Equal(3, new HashSet<T_Camp>(ltBrawler.ConvertAll(a => a.m_eCamp)).Count);
-        Assert.DoesNotContain(ltBrawler, a => a.nSN == Hero.nSN);
+        Assert.DoesNotContain(ltBrawler, a => a.nSN == GameRun.Hero.nSN);
     }
 
     [Fact]
     public void TheLastBrawlerStandingWinsWithKillTips()
     {
-        StartMode("Daluandou");
+        GameRun.StartBattle("Daluandou");
         GameRun.Do("tap " + Swap + "/SkipButton", "wait 2.5");
-        ControlBase aFirst = Others()[0];
-        Kill(aFirst);
+        ControlBase aFirst = GameRun.Foes()[0];
+        GameRun.Kill(aFirst);
         GameRun.Do("wait 0.1");
         Assert.Equal(string.Format(StringData.daluandou_3, "剑客", Singleton<AllSkillData>.Instance.m_aAllHeroData[aFirst.nSN.ToString()]["m_strItemName"].Value),
             GameRun.Text(Hud + "/DaluandouKillTips/Text"));
         // A kill offers the fallen brawler's skills.
         GameRun.Do("tap " + Swap + "/SkipButton");
 
-        foreach (ControlBase a in Others())
+        foreach (ControlBase a in GameRun.Foes())
         {
-            Kill(a);
+            GameRun.Kill(a);
         }
         GameRun.Do("wait 2");
         Assert.Equal(string.Format(StringData.daluandou_4, 1), GameRun.Text(End + "/Result/Victory/Text"));
@@ -87,11 +66,11 @@ public class BrawlAndHookTests
     [Fact]
     public void AHeroFallingBeforeTheOthersIsDefeated()
     {
-        StartMode("Daluandou");
+        GameRun.StartBattle("Daluandou");
         GameRun.Do("tap " + Swap + "/SkipButton", "wait 2.5");
         List<IEngineCommandData> ltDefeat = new List<IEngineCommandData>();
         Singleton<CommandManager>.Instance.VAddListener(ltDefeat.Add, CommandType.CmdType_ShowPlayerDefeat);
-        Others()[0].HurtCharacter(0, 1E+07f, Hero);
+        GameRun.Foes()[0].HurtCharacter(0, 1E+07f, GameRun.Hero);
         GameRun.Do("wait 2");
 
         Assert.Single(ltDefeat);
@@ -102,20 +81,20 @@ public class BrawlAndHookTests
     [Fact]
     public void TheHookGoesOutPullsAnEnemyBackAndReturns()
     {
-        StartMode("Goufei");
+        GameRun.StartBattle("Goufei");
         GameRun.Do("wait 2.5");
-        ControlBase aEnemy = Others()[0];
+        ControlBase aEnemy = GameRun.Foes()[0];
         aEnemy.bGouFei = false;
         aEnemy.m_aPlayerData.m_mapBaseAttribute[T_BaseCharacterAttribute.E_MaxHP] = 10000;
         aEnemy.m_aPlayerData.CurHP = 10000;
-        aEnemy.SetPos(Hero.GetPos() + new Vector2(2.5f, 0));
+        aEnemy.SetPos(GameRun.Hero.GetPos() + new Vector2(2.5f, 0));
         GameRun.Do("tap " + Hud + "/Skills/AttackButton/Button", "wait 0.1");
         BulletHook aHook = HeroHook();
         Assert.NotNull(aHook);
 
         GameRun.Do("wait 0.5");
         Assert.True(aEnemy.m_aPlayerData.CurHP < 10000);
-        Assert.True(Vector2.Distance(aEnemy.GetPos(), Hero.GetPos()) < 2.5f);
+        Assert.True(Vector2.Distance(aEnemy.GetPos(), GameRun.Hero.GetPos()) < 2.5f);
 
         // Back in the pool, or thrown again by an enemy.
         GameRun.Do("wait 2");
@@ -125,24 +104,24 @@ public class BrawlAndHookTests
     [Fact]
     public void AHookKillOffersTheBuffPick()
     {
-        StartMode("Goufei");
+        GameRun.StartBattle("Goufei");
         GameRun.Do("wait 2.5");
-        Kill(Others()[0]);
+        GameRun.Kill(GameRun.Foes()[0]);
         GameRun.Do("wait 0.1");
         SelectBuffDev aPick = GameRun.Active(Hud + "/SelectBuff").GetComponent<SelectBuffDev>();
         BuffDataBase aBuff = aPick.ltBuffDataBase[0];
 
         GameRun.Do("tap " + Hud + "/SelectBuff/Buff1", "wait 0.1");
-        Assert.NotNull(Hero.m_aPlayerData.GetBuffBySN(aBuff.nSN));
+        Assert.NotNull(GameRun.Hero.m_aPlayerData.GetBuffBySN(aBuff.nSN));
         Assert.Equal(string.Format(StringData.goufei_3, 1), GameRun.Text(Hud + "/GouFeiRank/Text"));
     }
 
     [Fact]
     public void TheHooksLengthAndSpeedsComeFromTheHerosRouGouAgs()
     {
-        StartMode("Goufei");
-        RouGouAgs aAgs = Hero.m_aBulletAgs.m_aRouGouAgs;
-        Assert.Same(Hero.m_aPawn.m_aRouGouAgs, aAgs);
+        GameRun.StartBattle("Goufei");
+        RouGouAgs aAgs = GameRun.Hero.m_aBulletAgs.m_aRouGouAgs;
+        Assert.Same(GameRun.Hero.m_aPawn.m_aRouGouAgs, aAgs);
         // Values unlike the hook's and its segments' own.
         aAgs.nLen = 4;
         aAgs.fForWardMoveSpeed = 12;

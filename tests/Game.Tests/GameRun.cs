@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -33,6 +34,38 @@ static class GameRun
         PublicConst.m_aCurCopeScene = null;
         PublicConst.m_nCurCopeSceneIndex = 0;
         Program.Boot();
+    }
+
+    public static PlayerControl Hero => Singleton<PlayerManager>.Instance.PlayerControlCom;
+
+    /// <summary>A new run that starts a battle of the mode from the lobby, its randomness seeded.</summary>
+    public static void StartBattle(string strMode = "Normal")
+    {
+        Start();
+        UnityEngine.Random.InitState(1);
+        Do("tap UIRoot/MenuParent/NewLobbyUI/BattlePage/" + strMode, "tap UIRoot/MenuParent/NewLobbyUI/BattlePage/StartButton", "wait 0.1");
+    }
+
+    /// <summary>The living fighters not on the hero's side.</summary>
+    public static List<ControlBase> Foes() =>
+        Singleton<PlayerManager>.Instance.GetAllControlBase().FindAll(c => null != c && !c.bDie && c.m_eCamp != Hero.m_eCamp);
+
+    /// <summary>The hero hits until the fighter is dead; a hit may be dodged.</summary>
+    public static void Kill(ControlBase a)
+    {
+        while (!a.bDie)
+        {
+            Hero.HurtCharacter(Hero.m_ltSkill[0].m_nSkillId, 1E+07f, a);
+        }
+    }
+
+    /// <summary>Waits for the next wave and has the hero kill it.</summary>
+    public static List<ControlBase> KillWave()
+    {
+        Do("wait 2.5");
+        List<ControlBase> ltWave = Foes();
+        ltWave.ForEach(Kill);
+        return ltWave;
     }
 
     /// <summary>Runs host commands, one a line.</summary>

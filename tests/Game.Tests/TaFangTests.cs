@@ -9,23 +9,10 @@ public class TaFangTests
     const string Hud = "UIRoot/HUDParent/MainUI";
     const string Pick = "UIRoot/MenuParent/TaFangSelectHero";
 
-    static PlayerControl Hero => Singleton<PlayerManager>.Instance.PlayerControlCom;
-
-    static void StartTaFang()
-    {
-        GameRun.Start();
-        UnityEngine.Random.InitState(1);
-        GameRun.Do("tap UIRoot/MenuParent/NewLobbyUI/BattlePage/TaFang", "tap UIRoot/MenuParent/NewLobbyUI/BattlePage/StartButton", "wait 0.1");
-    }
-
-    /// <summary>Lets the level's enemies come and has the hero kill them; the next window follows.</summary>
+    /// <summary>Has the hero kill the level's enemies; the next window follows.</summary>
     static void ClearLevel()
     {
-        GameRun.Do("wait 2.5");
-        foreach (ControlBase a in Singleton<PlayerManager>.Instance.GetAllControlBase().FindAll(c => null != c && !c.bDie && c.m_eCamp == T_Camp.Enemy))
-        {
-            Hero.HurtCharacter(Hero.m_ltSkill[0].m_nSkillId, 1E+07f, a);
-        }
+        GameRun.KillWave();
         GameRun.Do("wait 2");
     }
 
@@ -35,7 +22,7 @@ public class TaFangTests
     [Fact]
     public void ALevelStartsAfterTheHeroPickWithItsLayerAndMoShiShown()
     {
-        StartTaFang();
+        GameRun.StartBattle("TaFang");
         Assert.Equal("第0关", GameRun.Text(Pick + "/Heroes/TopText"));
         Assert.Null(GameRun.Active(Hud + "/Skills"));
 
@@ -48,7 +35,7 @@ public class TaFangTests
     [Fact]
     public void ThePickedHeroFightsAsAnAIHero()
     {
-        StartTaFang();
+        GameRun.StartBattle("TaFang");
         GameRun.Do("tap " + Pick + "/Heroes/Hero1");
         PlayerControl aAIHero = Singleton<PlayerManager>.Instance.m_ltAIPlayerControl[1];
         Assert.IsType<AIPlayerControl>(aAIHero);
@@ -61,23 +48,23 @@ public class TaFangTests
     [Fact]
     public void ABoughtSkillCostsItsPriceAndTheHeroUsesItThenTheRunEnds()
     {
-        StartTaFang();
+        GameRun.StartBattle("TaFang");
         GameRun.Do("tap " + Pick + "/Heroes/Hero1");
         ClearLevel();
         // After the first level comes the shop, with the MoShi the level paid.
         Assert.Null(GameRun.Active(Pick + "/Heroes"));
-        Assert.Equal(Singleton<AllSkillData>.Instance.m_aConfigData.TaFangAddMoShi, Hero.nMoShiNum);
-        int nItem = ShopItems().FindIndex(a => a.bSkill && int.Parse(a.m_aLv.text) <= Hero.nMoShiNum);
+        Assert.Equal(Singleton<AllSkillData>.Instance.m_aConfigData.TaFangAddMoShi, GameRun.Hero.nMoShiNum);
+        int nItem = ShopItems().FindIndex(a => a.bSkill && int.Parse(a.m_aLv.text) <= GameRun.Hero.nMoShiNum);
         TaFangButtonSkillDev aItem = ShopItems()[nItem];
         int nPrice = int.Parse(aItem.m_aLv.text);
 
         GameRun.Do("tap " + Pick + "/Shop/Items/Item" + (nItem + 1) + "/UseButton", "tap " + Pick + "/Shop/LeftDown/Slot2");
-        Assert.Equal(Singleton<AllSkillData>.Instance.m_aConfigData.TaFangAddMoShi - nPrice, Hero.nMoShiNum);
-        BaseSkill aBought = Hero.m_ltSkill[2];
+        Assert.Equal(Singleton<AllSkillData>.Instance.m_aConfigData.TaFangAddMoShi - nPrice, GameRun.Hero.nMoShiNum);
+        BaseSkill aBought = GameRun.Hero.m_ltSkill[2];
         Assert.Equal(aItem.m_aSkillData.nSN, aBought.m_aSkillData.nSN);
 
         GameRun.Do("tap " + Pick + "/Shop/NextButton", "wait 10");
-        Assert.True(Hero.m_aMapUseSkill.ContainsKey(aBought.m_aSkillData.nSN));
+        Assert.True(GameRun.Hero.m_aMapUseSkill.ContainsKey(aBought.m_aSkillData.nSN));
 
         ClearLevel();
         ClearLevel();
@@ -87,20 +74,20 @@ public class TaFangTests
     [Fact]
     public void ABuyWithTooLittleMoShiIsRefused()
     {
-        StartTaFang();
+        GameRun.StartBattle("TaFang");
         GameRun.Do("tap " + Pick + "/Heroes/Hero1");
         ClearLevel();
-        int nItem = ShopItems().FindIndex(a => int.Parse(a.m_aLv.text) > Hero.nMoShiNum);
+        int nItem = ShopItems().FindIndex(a => int.Parse(a.m_aLv.text) > GameRun.Hero.nMoShiNum);
         GameRun.Do("tap " + Pick + "/Shop/Items/Item" + (nItem + 1) + "/UseButton", "wait 0.1");
         Assert.Equal(StringData.moshibugou, GameRun.Text("UIRoot/LoadingParent/TipsUI/MidTips/Text"));
-        Assert.Equal(Singleton<AllSkillData>.Instance.m_aConfigData.TaFangAddMoShi, Hero.nMoShiNum);
+        Assert.Equal(Singleton<AllSkillData>.Instance.m_aConfigData.TaFangAddMoShi, GameRun.Hero.nMoShiNum);
         Assert.Null(GameRun.Active(Pick + "/Shop/BG"));
     }
 
     [Fact]
     public void TheShopDrawsByTheCopeScenesWeightsAtItsPrices()
     {
-        StartTaFang();
+        GameRun.StartBattle("TaFang");
         // Only skills are drawn when the buff and god skill weights are 0.
         PublicConst.m_aCurCopeScene.ltTaFangSkillBuffW = new List<int> { 0, 1, 0 };
         GameRun.Do("tap " + Pick + "/Heroes/Hero1");

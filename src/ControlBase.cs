@@ -301,7 +301,7 @@ public class ControlBase : MonoBehaviour
         if (m_aPlayerData.CurSuckBlood > 0)
             m_aPlayerData.AddAttributeByType(T_BaseCharacterAttribute.E_HP, Mathf.Min(fHurt * m_aPlayerData.CurSuckBlood, m_aPlayerData.CurMaxHP - m_aPlayerData.CurHP), true);
         ShowHurt(aControlBase, fHurt, ags.bCrit ? Cmd_ShowHurtValue.HurtType.E_Crit : Cmd_ShowHurtValue.HurtType.E_Normal);
-        aData.CurHP = aData.CurHP - fHurt;
+        aData.CurHP = Mathf.Max(aData.CurHP - fHurt, 0);
         if (aData.CurHP <= 0)
         {
             aControlBase.m_aKiller = this;

@@ -145,11 +145,13 @@ public class MainUI : UILogicBase
     }
 
     /// <summary>
-    /// The first end of the battle is shown; a victory sent again by the boss's own AI is not.
+    /// The end screen opens on the first victory sent once the scene manager has ended the battle,
+    /// when the rewards it lists are in the save; a victory sent before that, by a boss's own AI,
+    /// opens nothing.
     /// </summary>
     void OnPlayerVictory(IEngineCommandData cmd)
     {
-        if (m_bEnd)
+        if (m_bEnd || !m_aSceneLogic.m_aSceneManager.m_bGameEnd)
             return;
         m_bEnd = true;
         m_aVictoryCmd = cmd as Cmd_PlayerVictory;

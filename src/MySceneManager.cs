@@ -20,7 +20,7 @@ public class MySceneManager
     protected int nSceneDataIndex;
     protected int nEnemyWaveCount;
     protected int nGoldNum;
-    protected bool m_bGameEnd;
+    public bool m_bGameEnd;
     /// <summary>
     /// An endless cope scene ends after this many layers.
     /// </summary>

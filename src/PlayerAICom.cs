@@ -250,9 +250,10 @@ public class PlayerAICom : MonoBehaviour
     {
 
         Vector2 v = m_OwnControl.GetPos();
-        // Right of x = 13 the path goes to the target; otherwise it goes to a point 10 units
-        // further right, e.g. from x = 4 to x = 14, and only if that point is a map node.
-        if (v.x > 13)
+        // Right of x = 13, or with the target behind, the path goes to the target; otherwise it
+        // goes to a point 10 units further right, e.g. from x = 4 to x = 14, and only if that
+        // point is a map node.
+        if (v.x > 13 || m_aTargetControl.GetPos().x < v.x)
         {
             ltNode = Singleton<AStartFindPath>.Instance.FindingPath(m_OwnControl.GetPos(), m_aTargetControl.GetPos(), m_OwnControl.fPlayerR);
         }

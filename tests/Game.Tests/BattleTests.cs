@@ -100,8 +100,20 @@ public class BattleTests
         GameRun.Do("wait 12");
 
         Assert.True(GameRun.Hero.bDie);
+        Assert.Equal("0/600", GameRun.Text(Hud + "/PlayerHP/Text"));
         Assert.Equal(GameRun.Hero.nID, ((Cmd_PlayerDie)Assert.Single(ltDie)).nID);
         Assert.Equal(StringData.shibai_1, GameRun.Text("UIRoot/MenuParent/EndUI/Result/Victory/Text"));
+    }
+
+    [Fact]
+    public void AnEnemyWithEnemyAIComWalksFromFarOffToAnIdleHero()
+    {
+        GameRun.StartBattle();
+        GameRun.Do("wait 2.5");
+        ControlBase aWalker = GameRun.Foes().Find(a => a.GetComponent<EnemyAICom>() != null);
+        Assert.True(Vector2.Distance(aWalker.GetPos(), GameRun.Hero.GetPos()) > 2 * aWalker.fViewDis);
+        GameRun.Do("wait 5");
+        Assert.True(Vector2.Distance(aWalker.GetPos(), GameRun.Hero.GetPos()) <= aWalker.fViewDis);
     }
 
     [Fact]

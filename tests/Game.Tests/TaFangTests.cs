@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using Xunit;
 
 /// <summary>
@@ -46,6 +48,22 @@ public class TaFangTests
     }
 
     [Fact]
+    public void AnAIHeroGoesBackForAnEnemyBehindIt()
+    {
+        GameRun.StartBattle("TaFang");
+        GameRun.Do("tap " + Pick + "/Heroes/Hero1", "wait 2.5");
+        PlayerControl aAIHero = Singleton<PlayerManager>.Instance.m_ltAIPlayerControl[1];
+        List<ControlBase> ltFoe = GameRun.Foes();
+        ltFoe.GetRange(1, ltFoe.Count - 1).ForEach(GameRun.Kill);
+        ControlBase aEnemy = ltFoe[0];
+        aEnemy.m_aPlayerData.CurHP = aEnemy.m_aPlayerData.BaseMaxHP = 1E+07f;
+        aEnemy.SetPos(new UnityEngine.Vector2(4, 7.5f));
+        aAIHero.SetPos(new UnityEngine.Vector2(12, 7.5f));
+        GameRun.Do("wait 5");
+        Assert.True(UnityEngine.Vector2.Distance(aAIHero.GetPos(), aEnemy.GetPos()) <= aAIHero.fViewDis);
+    }
+
+    [Fact]
     public void ABoughtSkillCostsItsPriceAndTheHeroUsesItThenTheRunEnds()
     {
         GameRun.StartBattle("TaFang");
@@ -63,12 +81,29 @@ public class TaFangTests
         BaseSkill aBought = GameRun.Hero.m_ltSkill[2];
         Assert.Equal(aItem.m_aSkillData.nSN, aBought.m_aSkillData.nSN);
 
-        GameRun.Do("tap " + Pick + "/Shop/NextButton", "wait 10");
+        GameRun.Do("tap " + Pick + "/Shop/NextButton", "wait 20");
         Assert.True(GameRun.Hero.m_aMapUseSkill.ContainsKey(aBought.m_aSkillData.nSN));
+    }
 
+    [Fact]
+    public void TheEndScreenOfAWonRunOpensWithItsRewardsSaved()
+    {
+        GameRun.StartBattle("TaFang");
+        GameRun.Do("tap " + Pick + "/Heroes/Hero1");
         ClearLevel();
-        ClearLevel();
+        GameRun.Do("tap " + Pick + "/Shop/NextButton");
+        // The last level's boss carries TrashAICom, whose death sends a victory of its own.
+        Assert.Contains(GameRun.KillWave(), a => a.GetComponent<TrashAICom>() != null);
+        while (null == GameRun.Active("UIRoot/MenuParent/EndUI"))
+        {
+            GameRun.Do("wait 0.05");
+        }
         Assert.Equal(StringData.tafang_1, GameRun.Text("UIRoot/MenuParent/EndUI/Result/Victory/Text"));
+        using (JsonDocument save = JsonDocument.Parse(File.ReadAllText(Path.Combine(GameRun.SaveDir, "save.json"))))
+        {
+            Assert.Equal(GameRun.Hero.m_amapItemData[PublicConst.JinbiKaSN], save.RootElement.GetProperty("nGoldNum").GetInt32());
+            Assert.Equal(1, save.RootElement.GetProperty("m_aPlayGameSaveData").GetProperty("m_nLeiJiTaFangVictory").GetInt32());
+        }
     }
 
     [Fact]

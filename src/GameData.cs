@@ -78,6 +78,8 @@ public class GameData : Singleton<GameData>
         aPlay.m_nLianxuDenglu = (aPlay.m_lLastDengluTime != 0 && aLast.Date == aNow.Date.AddDays(-1)) ? aPlay.m_nLianxuDenglu + 1 : 1;
         aPlay.m_nLeiJiDenglu += 1;
         aPlay.m_lLastDengluTime = aNow.ToBinary();
+        // A new day's first battle draws a new global event.
+        aPlay.nGlobeEventType = 0;
     }
 
     public void SavePlayerData()

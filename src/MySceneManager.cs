@@ -477,18 +477,18 @@ public class MySceneManager
     }
 
     /// <summary>
-    /// nCount cards: each a skill card of a quality drawn by ltSkillWeight, or a missile card when
-    /// no skill of that quality can take one.
+    /// nCount draws of MyTools.GetRandomReaward by the skill and pet weights, each dropped; the
+    /// gold of the draws that found nothing drops once.
     /// </summary>
     protected void DoRealSpawnItemByEnemy(Vector3 vPos, int nBlengID, int nCount, List<float> ltSkillWeight, List<float> ltPetWeight)
     {
-        for (int i = 0; i < nCount; i++)
+        int nGold = 0;
+        foreach (int nSN in MyTools.GetRandomReaward(nCount, ltSkillWeight, ltPetWeight, ref nGold))
         {
-            List<int> ltSkill = Singleton<GameData>.Instance.GetUnLockAndNotFullCardNumSkillByQuality(MyTools.RandomFun(ltSkillWeight));
-            if (ltSkill.Count > 0)
-                DropItem(vPos, nBlengID, 6, ltSkill[Random.Range(0, ltSkill.Count)], 1);
+            if (nSN == PublicConst.JinbiKaSN)
+                DoRealSpawnGoldByEnemy(vPos, nBlengID, nGold);
             else
-                DropItem(vPos, nBlengID, PublicConst.DaodanKaSN, PublicConst.DaodanKaSN, 1);
+                DropItem(vPos, nBlengID, nSN < PublicConst.SkillSNStart ? nSN : 6, nSN, 1);
         }
     }
 

@@ -79,12 +79,6 @@ namespace BehaviorDesigner.Runtime
             m_mapEvents[name] = a + handler;
         }
 
-        /// <summary>Calls the handlers registered for the event, at once.</summary>
-        public void SendEvent(string name)
-        {
-            if (m_mapEvents.TryGetValue(name, out System.Action a)) a();
-        }
-
         /// <summary>The tree variable of the name, made of the type when it is new.</summary>
         internal SharedVariable Variable(string name, Type type)
         {

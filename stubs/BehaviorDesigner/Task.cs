@@ -5,8 +5,8 @@ using System.Linq;
 
 namespace BehaviorDesigner.Runtime.Tasks
 {
-    /// <summary>What a task's update says. Numbered as in Unity, where 0 is an Inactive this runtime does not use.</summary>
-    public enum TaskStatus { Failure = 1, Success, Running }
+    /// <summary>What a task's update says.</summary>
+    public enum TaskStatus { Failure, Success, Running }
 
     /// <summary>
     /// A node of a tree. OnAwake once when the tree starts; OnStart when the task begins to run;

@@ -14,7 +14,6 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation
     {
-        public bool isDone => true;
     }
 
     public class UnityWebRequest : IDisposable

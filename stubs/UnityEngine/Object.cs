@@ -63,7 +63,6 @@ namespace UnityEngine
             foreach (Type t in components.Where(t => !typeof(Transform).IsAssignableFrom(t))) AddComponent(t);
         }
 
-        public bool activeSelf => m_bActiveSelf;
         public bool activeInHierarchy =>
             m_bActiveSelf && !m_bDestroyed && (transform.parent == null ? !m_bAsset : transform.parent.gameObject.activeInHierarchy);
 

@@ -73,6 +73,44 @@ public class BattleRuleTests
     }
 
     [Fact]
+    public void SkillCardsRaiseTheSavedLevelUpToFullAndTheLevelRaisesTheSkillsBuff()
+    {
+        GameRun.Start();
+        int nFull = MyTools.GetSkillFullLv(2002);
+        for (int i = 0; i < nFull; i++)
+        {
+            Singleton<GameData>.Instance.AddItem(2002, 1);
+        }
+        Assert.Equal(nFull, Singleton<GameData>.Instance.GetSkillLvBySN(2002));
+        Assert.DoesNotContain(2002, Singleton<GameData>.Instance.GetUnLockAndNotFullCardNumSkill());
+
+        GameRun.StartBattle(bKeepSave: true);
+        float fAttack = GameRun.Hero.m_aPlayerData.CurAttack;
+        // At the full level 狂暴 doubles the attack instead of adding half.
+        GameRun.Do("tap " + Hud + "/Skills/SkillButton1/Button", "wait 0.1");
+        Assert.Equal(fAttack + GameRun.Hero.m_aPlayerData.BaseAttack, GameRun.Hero.m_aPlayerData.CurAttack, 3);
+    }
+
+    [Fact]
+    public void TheDaysGlobalEventActsOnTheHeroAndANewDayDrawsAnother()
+    {
+        GameRun.StartBattle(nGlobeEvent: 0);
+        int nEvent = Singleton<GameData>.Instance.m_aSaveData.m_aPlayGameSaveData.nGlobeEventType;
+        // This seed draws E_SkillFull: the hero's skills fight at their full level.
+        Assert.Equal("43", Singleton<AllSkillData>.Instance.m_aAllRandomGlobeData[nEvent.ToString()]["m_aGlobeType"].Value);
+        Assert.Equal(1, Singleton<GameData>.Instance.GetSkillLvBySN(2002));
+        Assert.Equal(MyTools.GetSkillFullLv(2002), GameRun.Hero.m_ltSkill.Find(a => null != a && a.m_aSkillData.nSN == 2002).nLv);
+
+        PlayGameSaveData aPlay = Singleton<GameData>.Instance.m_aSaveData.m_aPlayGameSaveData;
+        aPlay.m_lLastDengluTime = System.DateTime.Now.AddDays(-1).ToBinary();
+        Singleton<GameData>.Instance.SavePlayerData();
+        GameRun.Start(true);
+        Assert.Equal(0, Singleton<GameData>.Instance.m_aSaveData.m_aPlayGameSaveData.nGlobeEventType);
+        GameRun.StartBattle(nGlobeEvent: 0, bKeepSave: true);
+        Assert.NotEqual(0, Singleton<GameData>.Instance.m_aSaveData.m_aPlayGameSaveData.nGlobeEventType);
+    }
+
+    [Fact]
     public void ASkillWaitsForItsCooldown()
     {
         GameRun.StartBattle();

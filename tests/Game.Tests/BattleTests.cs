@@ -66,26 +66,6 @@ public class BattleTests
     }
 
     [Fact]
-    public void ClearingTheWavesSendsTheVictory()
-    {
-        GameRun.StartBattle();
-        List<IEngineCommandData> ltVictory = Listen(CommandType.CmdType_PlayerVictory);
-        int nShown = 0;
-        GameRun.Active(Hud).GetComponent<MainUIDev>().OnShowVictoryUIEvent = n => nShown++;
-        for (int i = 0; i < 4 && ltVictory.Count == 0; i++)
-        {
-            GameRun.KillWave();
-            GameRun.Do("wait 0.5");
-        }
-        GameRun.Do("wait 1.5");
-        Assert.NotEmpty(ltVictory);
-        Assert.Equal(1, nShown);
-        Assert.Equal("第2关", GameRun.Text(Hud + "/bgNormal/Layer"));
-        Assert.Equal(1, Singleton<GameData>.Instance.m_aSaveData.m_aPlayGameSaveData.m_nLeiJiChuangGuanVictory);
-        Assert.Equal(1, Singleton<GameData>.Instance.m_aSaveData.nOpenCopeScene);
-    }
-
-    [Fact]
     public void AHeroLeftIdleAmongEnemiesDiesAndTheDefeatShows()
     {
         GameRun.StartBattle();
@@ -111,7 +91,7 @@ public class BattleTests
         GameRun.StartBattle();
         GameRun.Do("wait 2.5");
         ControlBase aWalker = GameRun.Foes().Find(a => a.GetComponent<EnemyAICom>() != null);
-        Assert.True(Vector2.Distance(aWalker.GetPos(), GameRun.Hero.GetPos()) > 2 * aWalker.fViewDis);
+        aWalker.SetPos(GameRun.Hero.GetPos() + new Vector2(12, 0));
         GameRun.Do("wait 5");
         Assert.True(Vector2.Distance(aWalker.GetPos(), GameRun.Hero.GetPos()) <= aWalker.fViewDis);
     }

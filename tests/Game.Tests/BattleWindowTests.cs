@@ -76,6 +76,31 @@ public class BattleWindowTests
     }
 
     [Fact]
+    public void DropsFollowTheWeightsIntoSkillCardsAndPetFragmentsInTheSave()
+    {
+        GameRun.StartBattle();
+        // Each enemy drops one draw, a card of a first-quality skill or a white pet fragment.
+        foreach (ItemRandomWeight a in Singleton<AllSkillData>.Instance.m_aConfigData.ltPuTongWeight)
+        {
+            a.fGoldWeight = a.fHeroWeight = 0;
+            a.ltRandomNumWeight = new List<int> { 0, 1 };
+            a.ltRandomSkillWeight = new List<float> { 1, 0, 0, 0, 0, 1, 0 };
+            a.ltRandomPetWeight = new List<float> { 1, 0, 0, 0 };
+        }
+        WinLevel();
+        Dictionary<int, int> mapItem = GameRun.Hero.m_amapItemData;
+        Assert.True(mapItem[PublicConst.PetDebris0SN] > 0);
+        Assert.Equal(mapItem[PublicConst.PetDebris0SN], Singleton<GameData>.Instance.m_aSaveData.ltPetDebrisNum[0]);
+        mapItem.Remove(PublicConst.PetDebris0SN);
+        Assert.NotEmpty(mapItem);
+        foreach (KeyValuePair<int, int> a in mapItem)
+        {
+            Assert.Equal(T_Quality.E_Lev1, Singleton<AllSkillData>.Instance.GetSkillDataBySN(a.Key).m_eQuality);
+            Assert.Equal(1 + a.Value, Singleton<GameData>.Instance.GetSkillLvBySN(a.Key));
+        }
+    }
+
+    [Fact]
     public void AWatchedAdTriplesTheShownRewardAndSavesTheExtra()
     {
         GameRun.StartBattle();

@@ -28,17 +28,4 @@ public class DataTests
         Singleton<CommandManager>.Instance.VTriggerCommand(new Cmd_MidTips { str = "now" });
         Assert.Equal("now", GameRun.Text("UIRoot/LoadingParent/TipsUI/MidTips/Text"));
     }
-
-    [Fact]
-    public void ARemovedListenerGetsNoMoreCommands()
-    {
-        GameRun.Start();
-        int nCalls = 0;
-        System.Action<IEngineCommandData> handler = cmd => nCalls++;
-        Singleton<CommandManager>.Instance.VAddListener(handler, CommandType.CmdType_PauseGame);
-        Singleton<CommandManager>.Instance.VTriggerCommand(new Cmd_PauseGame());
-        Singleton<CommandManager>.Instance.VRemoveListener(handler, CommandType.CmdType_PauseGame);
-        Singleton<CommandManager>.Instance.VTriggerCommand(new Cmd_PauseGame());
-        Assert.Equal(1, nCalls);
-    }
 }

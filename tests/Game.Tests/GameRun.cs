@@ -38,11 +38,15 @@ static class GameRun
 
     public static PlayerControl Hero => Singleton<PlayerManager>.Instance.PlayerControlCom;
 
-    /// <summary>A new run that starts a battle of the mode from the lobby, its randomness seeded.</summary>
-    public static void StartBattle(string strMode = "Normal")
+    /// <summary>
+    /// A new run, or one on the same save, that starts a battle of the mode from the lobby, its
+    /// randomness seeded and the day's global event the given one (0 draws one).
+    /// </summary>
+    public static void StartBattle(string strMode = "Normal", int nGlobeEvent = 1, bool bKeepSave = false)
     {
-        Start();
+        Start(bKeepSave);
         UnityEngine.Random.InitState(1);
+        Singleton<GameData>.Instance.m_aSaveData.m_aPlayGameSaveData.nGlobeEventType = nGlobeEvent;
         Do("tap UIRoot/MenuParent/NewLobbyUI/BattlePage/" + strMode, "tap UIRoot/MenuParent/NewLobbyUI/BattlePage/StartButton", "wait 0.1");
     }
 

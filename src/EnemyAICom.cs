@@ -31,10 +31,9 @@ public class EnemyAICom : PlayerAICom
             ltNode = Singleton<AStartFindPath>.Instance.FindingPath(m_OwnControl.GetPos(), m_aTargetControl.GetPos(), m_OwnControl.fPlayerR);
             m_aCurNode = null;
         }
-        if (null == m_aCurNode && null != ltNode && ltNode.Count > 0)
+        if (null == m_aCurNode)
         {
-            m_aCurNode = ltNode[0];
-            ltNode.RemoveAt(0);
+            GetNextNode();
         }
         if (null != m_aCurNode)
         {

@@ -271,7 +271,7 @@ public class PlayerAICom : MonoBehaviour
         GetNextNode();
     }
     //获取下一个位置
-    private void GetNextNode()
+    protected void GetNextNode()
     {
         // An empty or missing path leaves the fighter with no node, so UpdateMoveToTarget tries
         // again next tick.

@@ -44,14 +44,15 @@ public class AutoSelectSkill : BTConditionalBase
     }
 
     /// <summary>
-    /// Re-arms the countdown whenever the task ends, so picks are spaced at least fSkillIntervalCD
-    /// apart.
+    /// Re-arms the countdown when the task ends with a pick, so picks are spaced at least
+    /// fSkillIntervalCD apart; a failed tick keeps counting down.
     /// </summary>
     public override void OnEnd()
     {
         base.OnEnd();
 
-        fCD = fSkillIntervalCD;
+        if (fCD <= 0)
+            fCD = fSkillIntervalCD;
     }
 
 

@@ -35,6 +35,7 @@ public class BaseBuff
     public BaseBuff(BuffDataBase _aBuffData, int _nOwnId, int nLv, int nSkillSN)
     {
         m_nOwnId = _nOwnId;
+        this.nSkillSN = nSkillSN;
 
         m_aBuffData = _aBuffData;
 

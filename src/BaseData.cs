@@ -142,14 +142,11 @@ public class BaseData
     {
         get
         {
-            // A stored HP above the cap is clamped in the map, but this read then returns
-            // 10000*10000 instead of the clamped value. Only later reads see the cap.
+            // A stored HP above the cap is clamped in the map, and this read returns the cap.
             if (m_mapBaseAttribute[T_BaseCharacterAttribute.E_HP] > MyTools.GetShangXianByType(T_BaseCharacterAttribute.E_HP))
             {
                 m_mapBaseAttribute[T_BaseCharacterAttribute.E_HP] = MyTools.GetShangXianByType(T_BaseCharacterAttribute.E_HP);
-                // 10000 * 10000 is int math (100,000,000), which still fits in int before it is
-                // converted to float.
-                return 10000 * 10000;
+                return m_mapBaseAttribute[T_BaseCharacterAttribute.E_HP];
             }
             else
             {
@@ -364,6 +361,9 @@ public class BaseData
             m_ltAllBuff.Add(item);
             m_mapActiveTypeBuff[item.m_aBuffData.m_eBuffActiveType].Add(item);
         }
+        // Cleared before the tick so each queued buff is moved exactly once, and a buff queued by
+        // AddBuff during this tick's loop waits for the next tick.
+        ltAddBuff.Clear();
         foreach (var item in m_ltAllBuff)
         {
             item.Tick(fDalteTime);
@@ -377,10 +377,6 @@ public class BaseData
             m_aControl.DelBuff(item);
         }
         ltDelBuff.Clear();
-        // Cleared after the tick so each queued buff is moved exactly once. A buff queued by
-        // AddBuff during this tick's loop would be lost, since the queue is cleared without being
-        // read again.
-        ltAddBuff.Clear();
     }
     /// <summary>
     /// 1s的Tick 比如闪电天降这样的需要1s触发一次10%当前生命值的Buff

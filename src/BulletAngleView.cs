@@ -52,13 +52,13 @@ public class BulletAngleView : BulletBaseView
             // Guards the division below; with a count of 0, the loop below spawns nothing anyway.
             nLastAllNum = 1;
         }
-        // The step is 2 × (nAngle / count), using integer division. For example, nAngle 60 and 3
-        // bullets give a step of 40, so the bullets fire at start-60, start-20 and start+20.
-        // nAngle 50 gives 16 × 2 = 32.
+        // The step is 2 × (nAngle / count), using integer division, and the fan is centred on the
+        // start angle. For example, nAngle 60 and 3 bullets give a step of 40, so the bullets fire
+        // at start-40, start and start+40; a single bullet fires at the start angle.
         int _nAngle = m_aBulletBaseViewData.nAngle / nLastAllNum;
         _nAngle *= 2;
         for (int i = 0; i < nAllNum; i++){
-            float fA = fStartAngle + i * _nAngle - m_aBulletBaseViewData.nAngle;
+            float fA = fStartAngle + (i - (nAllNum - 1) / 2f) * _nAngle;
             SpwanBulletByAngle(fA);
         }
     }

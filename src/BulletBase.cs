@@ -275,7 +275,7 @@ public class BulletBase : MonoBehaviour
         List<ControlBase> a = GetHurtControlBase(com);
         foreach (ControlBase b in a)
         {
-            if (null != b && !b.bDie)
+            if (null != b && !b.bDie && null != m_aControl)
             {
                 m_aControl.HurtCharacter(nSkillID, nHurtValue, b);
             }

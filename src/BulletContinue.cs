@@ -147,7 +147,7 @@ public class BulletContinue : BulletBase
         }
         if (null != com && !com.bDie)
         {
-            if (bHurt)
+            if (bHurt && null != m_aControl)
             {
                 m_aControl.HurtCharacter(nSkillID, nHurtValue, com);
             }
@@ -214,7 +214,7 @@ public class BulletContinue : BulletBase
         }
         foreach (ControlBase b in mapControlBase.Keys)
         {
-            if (null != b && !b.bDie)
+            if (null != b && !b.bDie && null != m_aControl)
             {
                 m_aControl.HurtCharacter(nSkillID, nHurtValue, b);
             }
@@ -231,10 +231,10 @@ public class BulletContinue : BulletBase
             foreach (BaseBuff aBuff in mapControlBase[b])
             {
                 b.DelBuff(aBuff);
-                if (bMoveToCenter)
-                {
-                    b.MoveVector = Vector2.zero;
-                }
+            }
+            if (bMoveToCenter)
+            {
+                b.MoveVector = Vector2.zero;
             }
 
         }

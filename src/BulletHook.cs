@@ -325,11 +325,12 @@ public class BulletHook : BulletBase {
         {
             Singleton<ResouceLoadManager>.Instance.DestroyObj(item.transform);
         }
-        m_ltBody.Clear();
-        if (null != m_aCurBody)
+        // The current segment is the chain's last entry, already returned above.
+        if (null != m_aCurBody && !m_ltBody.Contains(m_aCurBody))
         {
             Singleton<ResouceLoadManager>.Instance.DestroyObj(m_aCurBody.transform);
         }
+        m_ltBody.Clear();
         m_aCurBody = null;
         m_aHead.transform.localPosition = Vector3.zero;
         m_aHead.transform.localRotation = Quaternion.identity;

@@ -36,8 +36,9 @@ public class BulletIntervalTimeAngleView : BulletBaseView
         // 15, then 30. If nAllNum is zero (0 configured, or the skill-up factor truncates it to
         // 0), this throws DivideByZeroException.
         nStep  = m_aBulletBaseViewData.nAngle / nAllNum;
-        // The step spans both sides of nAngle, so index i aims at fStartAngle + i*nStep - nAngle.
-        // With nAngle 60 and step 30, that is -60, -30, 0, 30 relative to the start.
+        // The fan is centred on the start angle, so index i aims at
+        // fStartAngle + (i - (nAllNum - 1) / 2) * nStep. With nAngle 60 and step 30, that is -45,
+        // -15, 15 and 45 relative to the start; a single bullet aims at the start.
         nStep *= 2;
 
         Vector3 v = transform.position;
@@ -61,7 +62,7 @@ public class BulletIntervalTimeAngleView : BulletBaseView
                 break;
         }
 
-        // The first bullet fires immediately at index 0, the leftmost edge of the fan. The
+        // The first bullet fires immediately at index 0, the lowest angle of the fan. The
         // remaining nAllNum-1 are paced by Update.
         SpawBulletByIndex(0, v);
 
@@ -141,7 +142,7 @@ public class BulletIntervalTimeAngleView : BulletBaseView
 
     void SpawBulletByIndex(int nIndex, Vector3 v)
     {
-        float fTmpAngle = fStartAngle + nIndex * nStep - m_aBulletBaseViewData.nAngle;
+        float fTmpAngle = fStartAngle + (nIndex - (nAllNum - 1) / 2f) * nStep;
         SpawBullet(m_aBulletBaseViewData.strObjPath, v, fTmpAngle);
     }
 

@@ -29,14 +29,15 @@ public class BulletTimeContinue : BulletBase
     }
 
     /// <summary>
-    /// Damages every target returned by GetHurtControlBase, skipping null and dead ones.
+    /// Damages every target returned by GetHurtControlBase, skipping null and dead ones; a bullet
+    /// with no caster deals no damage.
     /// </summary>
     protected override void Hurt(ControlBase com)
     {
         List<ControlBase> aHurtControlBases = GetHurtControlBase(com);
         foreach (var item in aHurtControlBases)
         {
-            if (null != item && !item.bDie)
+            if (null != item && !item.bDie && null != m_aControl)
             {
                 m_aControl.HurtCharacter(nSkillID, nHurtValue, item);
             }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Scales linearly from the scale at Start to vToScale over fAllTime seconds, then holds.
+/// Scales linearly from the scale at Awake to vToScale over fAllTime seconds, then holds.
 /// </summary>
 public class ChangeScale : MonoBehaviour {
     public Vector3 vToScale;
@@ -11,7 +11,7 @@ public class ChangeScale : MonoBehaviour {
     private Vector3 vStartScale;
     private float fScale;
 
-    void Start () {
+    void Awake () {
         vStartScale = transform.localScale;
 	}
 	
@@ -26,7 +26,7 @@ public class ChangeScale : MonoBehaviour {
     private void OnEnable()
     {
         fTime = 0;
-        // vStartScale is only set in Start, so on the first enable it is still zero.
+        // vStartScale is set in Awake, which runs before the first enable.
         transform.localScale = vStartScale;
     }
 }

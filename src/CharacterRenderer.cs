@@ -18,7 +18,7 @@ public class CharacterRenderer : MonoBehaviour
     {
         animator = GetComponent<Animator>();
         m_aAnimation = GetComponent<Animation>();
-        m_aAnimatorOverrideController = animator.GetComponent<AnimatorOverrideController>();
+        m_aAnimatorOverrideController = animator.runtimeAnimatorController as AnimatorOverrideController;
     }
 
     void Start()
@@ -35,7 +35,7 @@ public class CharacterRenderer : MonoBehaviour
         var animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
         v = direction;
 
-        // Facing is kept in lastDirection, and movename always takes the left-facing name from the
+        // Facing is kept in lastDirection, and movename takes the name for that facing from the
         // chosen array.
         string[] directionArray = null;
         // Speeds under 0.01 count as standing still, so a tiny drift does not restart the run
@@ -52,7 +52,7 @@ public class CharacterRenderer : MonoBehaviour
             lastDirection = DirectionToIndex(direction);
         }
 
-        movename = directionArray[0];
+        movename = directionArray[lastDirection];
     }
 
     public void PlayAttackAni(float fspeed)

@@ -330,10 +330,8 @@ class ChengJiuManager : Singleton<ChengJiuManager>
     }
     public void CheckKillEnemy60(T_CopeSceneType aType, int nEnemySN, bool bLeiJi,int nSkill)
     {
-        // E_Type59 is also the cumulative type in CheckKillEnemy58. In the E_Daluandou scene both
-        // checks can never run for the same kill, because their scene filters exclude each other.
         if (aType != T_CopeSceneType.E_Daluandou) return;
-        int nType = !bLeiJi ? (int)T_ChengJiuFinishType.E_Type59 : (int)T_ChengJiuFinishType.E_Type60;
+        int nType = !bLeiJi ? (int)T_ChengJiuFinishType.E_Type60 : (int)T_ChengJiuFinishType.E_Type61;
         DoCheckKillOneEnemyByOnSkill(nType, nEnemySN, nSkill);
     }
     public void CheckKillEnemy62(T_CopeSceneType aType, bool bLeiJi, int nSkill)

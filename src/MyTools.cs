@@ -34,12 +34,19 @@ public class MyTools
 
     public static T DeepCopyByReflection<T>(T obj)
     {
-        // Strings and value types are returned as they are. Other types need a parameterless
-        // constructor. Static fields are copied as well. A field whose copy throws, such as a null
-        // value, keeps its default.
-        if (obj is string || (obj.GetType().IsValueType == true))
+        // Null, strings and value types are returned as they are. Arrays are copied element by
+        // element. Other types need a parameterless constructor. Static fields are copied as well.
+        // A field whose copy throws keeps its default.
+        if (obj == null || obj is string || (obj.GetType().IsValueType == true))
         {
             return obj;
+        }
+        if (obj is Array arr)
+        {
+            Array copy = Array.CreateInstance(obj.GetType().GetElementType(), arr.Length);
+            for (int i = 0; i < arr.Length; i++)
+                copy.SetValue(DeepCopyByReflection(arr.GetValue(i)), i);
+            return (T)(object)copy;
         }
         object retval = Activator.CreateInstance(obj.GetType());
         FieldInfo[] fields = obj.GetType().GetFields(BindingFlags.Public |
@@ -125,6 +132,10 @@ public class MyTools
             return Singleton<MapManager>.Instance.GetRandomNode().vPos;
         }
         NodeItem aStartNode = Singleton<AStartFindPath>.Instance.getItem(vStartPos);
+        if (aStartNode == null)
+        {
+            return vStartPos;
+        }
         // Up to 30 random nodes are tried. The start position is returned if none lies at least nR
         // away.
         for (int i = 0; i < 30; i++)
@@ -144,6 +155,10 @@ public class MyTools
             return Singleton<MapManager>.Instance.GetRandomNode().vPos;
         }
         NodeItem aStartNode = Singleton<AStartFindPath>.Instance.getItem(vStartPos);
+        if (aStartNode == null)
+        {
+            return vStartPos;
+        }
         for (int i = 0; i < 30; i++)
         {
             NodeItem aNode = Singleton<MapManager>.Instance.GetRandomNode();
@@ -1051,7 +1066,7 @@ public class MyTools
                         ltShopData.Add(aSaveData);
                     }
                 }
-                else                 //英雄
+                else if (nTotal > 0)                 //英雄
                 {
                     ShopCardSaveData aSaveData = new ShopCardSaveData();
                     aSaveData.nSN = 2;

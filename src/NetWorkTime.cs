@@ -12,7 +12,8 @@ public class NetWorkTime : MonoBehaviour
     public string monthAndDay = "";
     void Start()
     {
-        Debug.Log(GetBeijingTime().ToString());
+        // The request blocks its thread, so it runs off the main thread.
+        System.Threading.Tasks.Task.Run(() => Debug.Log(GetBeijingTime().ToString()));
     }
 
     void Update()
@@ -42,7 +43,8 @@ public class NetWorkTime : MonoBehaviour
     }
     /// <summary>
     /// A HEAD request reads only the HTTP Date header. This call is synchronous and blocks the
-    /// calling thread, and on any exception it falls back to the local time.
+    /// calling thread (Start runs it on another), and on any exception it falls back to the local
+    /// time.
     /// </summary>
     public static DateTime GetBeijingTime()
     {

@@ -113,7 +113,7 @@ public class PlayerManager : Singleton<PlayerManager>
 
     bool IsEnemy(ControlBase self, ControlBase other)
     {
-        return null != other && other != self && !other.bDie && other.gameObject.activeInHierarchy && other.m_eCamp != self.m_eCamp;
+        return null != self && null != other && other != self && !other.bDie && other.gameObject.activeInHierarchy && other.m_eCamp != self.m_eCamp;
     }
 
     public List<ControlBase> GetEnemyByDis(Vector3 vPos, float fDis, ControlBase self)

@@ -51,7 +51,7 @@ internal class RandomEventManager : Singleton<RandomEventManager>
 		Debug.Log("GetGlobeEventData nSN " + m_aCurGlobeEvent["nSN"].Value);
 		
 		int globeType = int.Parse(m_aCurGlobeEvent["m_aGlobeType"].Value);
-		float nValue = float.Parse(m_aCurGlobeEvent["m_aValue"].Value);
+		float nValue = float.Parse(m_aCurGlobeEvent["m_aValue"].Value, System.Globalization.CultureInfo.InvariantCulture);
 
 		// Only one event is active at a time, so the map is cleared and then holds exactly one
 		// type with its value.

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class ShowLobbyPlayerData : MonoBehaviour
@@ -25,20 +26,20 @@ public class ShowLobbyPlayerData : MonoBehaviour
     {
         SimpleJSON.JSONNode aJson = Singleton<AllSkillData>.Instance.m_aAllHeroData[nHeroSN.ToString()];
         int m_nMaxHp = int.Parse(aJson["m_nMaxHp"].Value);
-        float m_nRevertHp = float.Parse(aJson["m_nRevertHp"].Value);
+        float m_nRevertHp = float.Parse(aJson["m_nRevertHp"].Value, CultureInfo.InvariantCulture);
         int m_nMaxAttack = int.Parse(aJson["m_nMaxAttack"].Value);
         int m_nDefense = int.Parse(aJson["m_nDefense"].Value);
 
-        float m_nCrit = float.Parse(aJson["m_nCrit"].Value);
-        float m_nCritValue = float.Parse(aJson["m_nCritValue"].Value);
-        float m_nDoge = float.Parse(aJson["m_nDoge"].Value);
+        float m_nCrit = float.Parse(aJson["m_nCrit"].Value, CultureInfo.InvariantCulture);
+        float m_nCritValue = float.Parse(aJson["m_nCritValue"].Value, CultureInfo.InvariantCulture);
+        float m_nDoge = float.Parse(aJson["m_nDoge"].Value, CultureInfo.InvariantCulture);
         int m_nMaxMp = int.Parse(aJson["m_nMaxMp"].Value);
 
 
-        float m_nAttackSpeed = float.Parse(aJson["m_nAttackSpeed"].Value);
+        float m_nAttackSpeed = float.Parse(aJson["m_nAttackSpeed"].Value, CultureInfo.InvariantCulture);
         int m_nMoveSpeed = int.Parse(aJson["m_nMoveSpeed"].Value);
-        float m_nBlood = float.Parse(aJson["m_nBlood"].Value);
-        float m_nRevertMp = float.Parse(aJson["m_nRevertMp"].Value);
+        float m_nBlood = float.Parse(aJson["m_nBlood"].Value, CultureInfo.InvariantCulture);
+        float m_nRevertMp = float.Parse(aJson["m_nRevertMp"].Value, CultureInfo.InvariantCulture);
 
         // The last argument is presumably the display format: 0 for integers and 1 for fractional
         // stats.

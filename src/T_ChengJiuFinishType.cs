@@ -28,6 +28,7 @@ public enum T_ChengJiuFinishType
     E_Type58 = 58,
     E_Type59 = 59,
     E_Type60 = 60,
+    E_Type61 = 61,
     E_Type62 = 62,
     E_Type63 = 63,
     E_Type64 = 64,

@@ -115,6 +115,7 @@ namespace UnityEngine
     /// <summary>No animation plays: parameters are taken and dropped.</summary>
     public class Animator : Behaviour
     {
+        public RuntimeAnimatorController runtimeAnimatorController;
         public void SetBool(string name, bool value) { }
         public void SetFloat(string name, float value) { }
         public void SetTrigger(string name) { }
@@ -123,8 +124,9 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo { }
     public class Animation : Behaviour { }
-    /// <summary>An asset, not a component: GetComponent finds none.</summary>
-    public class AnimatorOverrideController : Object { }
+    /// <summary>Assets, not components: GetComponent finds none.</summary>
+    public class RuntimeAnimatorController : Object { }
+    public class AnimatorOverrideController : RuntimeAnimatorController { }
 
     public class Grid : Behaviour { }
 

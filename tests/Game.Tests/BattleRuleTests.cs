@@ -10,17 +10,23 @@ public class BattleRuleTests
 {
     const string Hud = "UIRoot/HUDParent/MainUI";
 
-    static int ActiveBullets(string strName)
+    /// <summary>The start angles of the active bullets of that name, in order.</summary>
+    static List<float> Angles(string strName)
     {
         Transform aSpawn = GameRun.Active("Spawn").transform;
-        int n = 0;
+        List<float> lt = new List<float>();
         for (int i = 0; i < aSpawn.childCount; i++)
         {
             if (aSpawn.GetChild(i).name == strName && aSpawn.GetChild(i).gameObject.activeInHierarchy)
-                n++;
+                lt.Add(aSpawn.GetChild(i).GetComponent<BulletBase>().fStartAngle);
         }
-        return n;
+        lt.Sort();
+        return lt;
     }
+
+    static int ActiveBullets(string strName) => Angles(strName).Count;
+
+    static GameObject Load(string strPath) => Singleton<ResouceLoadManager>.Instance.LoadObj(strPath);
 
     [Fact]
     public void DamageFollowsDefenceCritAndDodge()
@@ -57,6 +63,49 @@ public class BattleRuleTests
         HurtAgs aMiss = GameRun.Hero.HurtCharacter(nSkillID, 100, aEnemy);
         Assert.Equal(0, aMiss.fHurt);
         Assert.Equal(9800, aEnemy.m_aPlayerData.CurHP, 2);
+
+        // HP stored above its cap reads as the cap.
+        aEnemy.m_aPlayerData.CurHP = 2E+06f;
+        Assert.Equal(MyTools.GetShangXianByType(T_BaseCharacterAttribute.E_HP), aEnemy.m_aPlayerData.CurHP);
+    }
+
+    [Fact]
+    public void FansOfBulletsAreCentredOnTheirAim()
+    {
+        GameRun.StartBattle();
+        int nSkillID = GameRun.Hero.m_ltSkill[0].m_nSkillId;
+        // Four shots over 40 degrees each side are 20 apart.
+        GameRun.Hero.FreeBullet(null, nSkillID, Load("Prefer/Skill/Bullet/Fan"), 1, 90, 1, 1);
+        Assert.Equal(new List<float> { 60, 80, 100, 120 }, Angles("EnemyShot"));
+
+        GameObject aSpray = Load("Prefer/Skill/Bullet/TotemSpray");
+        aSpray.GetComponent<BulletIntervalTimeAngleView>().m_aBulletBaseViewData.nNum = 1;
+        GameRun.Hero.FreeBullet(null, nSkillID, aSpray, 1, 90, 1, 1);
+        Assert.Equal(new List<float> { 90 }, Angles("Arrow"));
+    }
+
+    [Fact]
+    public void ABulletWithNoCasterEndsOnAHitAndAPullingAreaLetsGoWhenItEnds()
+    {
+        GameRun.StartBattle();
+        GameRun.Do("wait 2.5");
+        ControlBase aEnemy = GameRun.Foes()[0];
+        GameObject aShot = Load("Prefer/Skill/Bullet/EnemyShot");
+        aShot.transform.position = aEnemy.GetColliderPos();
+        aShot.GetComponent<BulletBase>().Init(0, 10, 0, T_Camp.Player, T_PlayerType.Player, null, null, 1, 1);
+        GameRun.Do("wait 0.1");
+        Assert.False(aShot.activeInHierarchy);
+
+        // An area that adds no buffs, pulling to its centre.
+        GameObject aField = Load("Prefer/Skill/Bullet/TotemField");
+        BulletContinue aPull = aField.GetComponent<BulletContinue>();
+        aPull.ltBuffDataBase.Clear();
+        aField.transform.position = aEnemy.GetColliderPos() + new Vector2(1, 0);
+        GameRun.Hero.FreeBullet(null, GameRun.Hero.m_ltSkill[0].m_nSkillId, aField, 1, 0, 1, 1);
+        GameRun.Do("wait 0.1");
+        Assert.NotEqual(Vector2.zero, aEnemy.MoveVector);
+        aPull.DoDestroy();
+        Assert.Equal(Vector2.zero, aEnemy.MoveVector);
     }
 
     [Fact]
@@ -67,6 +116,7 @@ public class BattleRuleTests
         // The second skill button holds 狂暴: attack +50% for 5 s.
         GameRun.Do("tap " + Hud + "/Skills/SkillButton1/Button", "wait 0.1");
         Assert.Equal(fAttack + GameRun.Hero.m_aPlayerData.BaseAttack * 0.5f, GameRun.Hero.m_aPlayerData.CurAttack, 3);
+        Assert.Equal(2002, GameRun.Hero.m_aPlayerData.m_ltAllBuff.Find(a => a.m_aBuffData.m_eBaseCharacterAttribute == T_BaseCharacterAttribute.E_Attack).nSkillSN);
 
         GameRun.Do("wait 5");
         Assert.Equal(fAttack, GameRun.Hero.m_aPlayerData.CurAttack, 3);

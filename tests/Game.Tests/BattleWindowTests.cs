@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -166,9 +167,20 @@ public class BattleWindowTests
     public void TheHeroPageShowsTheSelectedHerosStats()
     {
         GameRun.Start();
-        GameRun.Do("tap " + Lobby + "/Pages/Hero");
+        CultureInfo aCulture = CultureInfo.CurrentCulture;
+        // A device whose decimal separator is a comma reads the table's numbers all the same.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            GameRun.Do("tap " + Lobby + "/Pages/Hero");
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = aCulture;
+        }
         Assert.Equal("600", GameRun.Text("UIRoot/MsgBoxParent/ShowHeroDataUI/Data/HP/Value"));
         Assert.Equal("40", GameRun.Text("UIRoot/MsgBoxParent/ShowHeroDataUI/Data/Attack/Value"));
+        Assert.Equal("10%", GameRun.Text("UIRoot/MsgBoxParent/ShowHeroDataUI/Data/baoji/Value"));
 
         GameRun.Do("tap UIRoot/MsgBoxParent/ShowHeroDataUI/CloseButton");
         Assert.Null(GameRun.Active("UIRoot/MsgBoxParent/ShowHeroDataUI"));

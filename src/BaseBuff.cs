@@ -86,7 +86,7 @@ public class BaseBuff
                     m_nAttackNum = (int)(nSkillLV * buffUPData.fStep + m_nAttackNum);
                     break;
                 case T_BuffUp.E_PercentValue:
-                    m_fPercentValue = (int)(nSkillLV * buffUPData.fStep + m_fPercentValue);
+                    m_fPercentValue = nSkillLV * buffUPData.fStep + m_fPercentValue;
                     break;
                 case T_BuffUp.E_ActiveWeight:
                     fActiveWeight = nSkillLV * buffUPData.fStep + fActiveWeight;

@@ -48,7 +48,7 @@ public class BulletIntervalTimeAngleView : BulletBaseView
                 v = transform.position;
                 break;
             case T_SkillPosType.E_Random:
-                v = MyTools.GetRandomPos(transform.position, 0);
+                v = MyTools.GetRandomPos(transform.position, nRandomR);
                 break;
             case T_SkillPosType.E_Enemy:
                 if (null == m_aBulletBase.m_aEnemyControl)
@@ -114,7 +114,7 @@ public class BulletIntervalTimeAngleView : BulletBaseView
                         v = transform.position;
                         break;
                     case T_SkillPosType.E_Random:
-                        v = MyTools.GetRandomPos(transform.position, 0);
+                        v = MyTools.GetRandomPos(transform.position, nRandomR);
                         break;
                     case T_SkillPosType.E_Enemy:
                         if (null == m_aBulletBase.m_aEnemyControl)

@@ -54,7 +54,7 @@ public class BulletIntervalTimeView : BulletBaseView
                 v = transform.position;
                 break;
             case T_SkillPosType.E_Random:
-                v = MyTools.GetRandomPos(transform.position, 0);
+                v = MyTools.GetRandomPos(transform.position, nRandomR);
                 break;
             case T_SkillPosType.E_Enemy:
                 if (null == m_aBulletBase.m_aEnemyControl)
@@ -117,7 +117,7 @@ public class BulletIntervalTimeView : BulletBaseView
                         v = transform.position;
                         break;
                     case T_SkillPosType.E_Random:
-                        v = MyTools.GetRandomPos(transform.position, 0);
+                        v = MyTools.GetRandomPos(transform.position, nRandomR);
                         break;
                     case T_SkillPosType.E_Enemy:
                         if (null == m_aBulletBase.m_aEnemyControl)

@@ -241,8 +241,8 @@ public class MainUIDev : UIDevBase
     {
         m_aPetTalk.SetActive(true);
         m_aTalkText.text = strTalk;
-        // Each call schedules its own close. A new talk within 4 s can be closed early by the
-        // previous call's timer.
+        // A new talk cancels the previous call's close, so each talk shows for 4 s.
+        CancelInvoke("ClosePetTalk");
         Invoke("ClosePetTalk", 4f);
     }
 

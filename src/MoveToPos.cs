@@ -117,9 +117,10 @@ public class MoveToPos : BTActiveBase
 
     void SeekPath()
     {
-        // Cleared first so that an unreachable target leaves no stale path behind, and the next
-        // update succeeds at once.
+        // Cleared first so that an unreachable target leaves no stale path or node behind, and the
+        // next update succeeds at once.
         ltNode = null;
+        m_aCurNode = null;
 
         NodeItem ItemStart = Singleton<AStartFindPath>.Instance.getItem(MoveToTargetPos.Value);
         NodeItem ItemEnd = Singleton<AStartFindPath>.Instance.getItem(MyBehaviorTree.m_OwnControl.GetPos());

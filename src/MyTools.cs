@@ -413,7 +413,7 @@ public class MyTools
         {
             fTmp *= 100;
             float fTmpStep = (aSkillUPDescribe.fStep * 100);
-            str = str + fTmp + "%" + "(<color=#ff5502>" + "+" + fTmpStep + "%</color>)";
+            str = str + fTmp + "%" + "(<color=#ff5502>" + (fTmpStep >= 0 ? "+" : "") + fTmpStep + "%</color>)";
         }
         return str;
     }
@@ -890,7 +890,7 @@ public class MyTools
             yield return webRequest.SendWebRequest();
             if (webRequest.isHttpError || webRequest.isNetworkError)
             {
-                Debug.LogError(webRequest.error + "\n" + webRequest.downloadHandler.text);
+                Debug.LogError(webRequest.error + "\n" + webRequest.downloadHandler?.text);
                 yield break;
             }
 
@@ -921,9 +921,9 @@ public class MyTools
             string strDateTime = response.GetResponseHeader("date");
             response.Close();
             DateTime GmtTime;
-            // The parse result is not checked. A failed parse still sets bNetTime true and returns
-            // default(DateTime) plus 8 hours.
-            GMTStrParse(strDateTime, out GmtTime);
+            // A failed parse returns the local time, as a failed request does.
+            if (!GMTStrParse(strDateTime, out GmtTime))
+                return System.DateTime.Now;
             bNetTime = true;
             DateTime dateTime = GmtTime.AddHours(8);
             Debug.Log("2222222222222222 " + dateTime.ToString());

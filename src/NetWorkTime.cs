@@ -57,10 +57,11 @@ public class NetWorkTime : MonoBehaviour
             string date = webResponse.GetResponseHeader("date");
             webResponse.Close();
             DateTime dt;
-            GMTStrParse(date, out dt);
+            if (!GMTStrParse(date, out dt))
+                return DateTime.Now;
             Debug.Log("aaaaaaaaaaa");
-            // The Date header is GMT, so adding 8 hours gives UTC+8. If parsing fails, dt is
-            // DateTime.MinValue plus 8 hours.
+            // The Date header is GMT, so adding 8 hours gives UTC+8. If parsing fails, the local
+            // time is returned.
             return dt.AddHours(8);
         }
         catch(Exception ex)

@@ -35,5 +35,6 @@ public class PlaySpriteAni : MonoBehaviour
    {
       fCurTime = 0;
       nIndex = 0;
+      m_aSprite.sprite = ltSprite[nIndex];
    }
 }

@@ -22,9 +22,9 @@ public class ResouceLoadManager : Singleton<ResouceLoadManager>
         GameObject aSpawn = GameObject.Find("Spawn");
         Transform parent = aSpawn ? aSpawn.transform : null;
         GameObject aPrefab = aOjb as GameObject;
-        // A null result from Resources.Load means the path is wrong; it is logged and null is
-        // returned, so callers must check for null.
-        if (null != aOjb)
+        // A null result from Resources.Load, or an asset that is not a GameObject, means the path
+        // is wrong; it is logged and null is returned, so callers must check for null.
+        if (null != aPrefab)
         {
             return EngineFactory.EnemyPool.Spawn(aPrefab.transform, parent).gameObject;
         }

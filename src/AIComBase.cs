@@ -48,7 +48,7 @@ public class AIComBase:MonoBehaviour
     //自己，策略，目标
     public virtual void Init(AIControl _OwnControl, ControlBase _Target)
     {
-        this.m_OwnControl = _OwnControl;
+        m_OwnControl = _OwnControl;
         m_aTargetControl = _Target;
     }
 
@@ -56,8 +56,8 @@ public class AIComBase:MonoBehaviour
     public BaseSkill GetRandomSkill()
     {
         // The owner must have at least one skill.
-        int m = UnityEngine.Random.Range(0, m_OwnControl.m_ltSkill.Count);
-        return m_OwnControl.m_ltSkill[m];
+        int nIndex = Random.Range(0, m_OwnControl.m_ltSkill.Count);
+        return m_OwnControl.m_ltSkill[nIndex];
     }
 
     //死时
@@ -65,16 +65,16 @@ public class AIComBase:MonoBehaviour
     {
         if (!string.IsNullOrEmpty(strDestroyEffectPath))
         {
-            GameObject obj = Singleton<ResouceLoadManager>.Instance.LoadObj(strDestroyEffectPath);
-            obj.transform.position = this.transform.position;
+            GameObject aEffectObj = Singleton<ResouceLoadManager>.Instance.LoadObj(strDestroyEffectPath);
+            aEffectObj.transform.position = transform.position;
         }
     }
 
     public virtual void Release()
     {
-        this.m_bPause = false;
-        this.m_bStart = false;
-        this.m_OwnControl = null;
+        m_bPause = false;
+        m_bStart = false;
+        m_OwnControl = null;
         m_aTargetControl = null;
         fSeekInterval = fAllSeekInterval;
         m_aCurNode = null;
@@ -108,7 +108,7 @@ public class AIComBase:MonoBehaviour
                 m_aTargetControl = Singleton<PlayerManager>.Instance.GetNearEnemyControlBase(m_OwnControl, float.MaxValue);
                 if (null == m_aTargetControl)
                 {
-                    Vector3 vPos=  MyTools.GetRandomPos(this.transform.position,0);
+                    Vector3 vPos=  MyTools.GetRandomPos(transform.position,0);
                     ltNode = Singleton<AStartFindPath>.Instance.FindingPath(m_OwnControl.GetPos(), vPos, m_OwnControl.fPlayerR);
                     GetNextNode();
                 }

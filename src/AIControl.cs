@@ -39,8 +39,7 @@ public class AIControl : ControlBase
             m_aAI.Init(this, m_aEnemyControl);
         }
 
-        var aPlayerAICom = GetComponent<EnemyAICom>();
-        m_aPlayerAICom = aPlayerAICom;
+        m_aPlayerAICom = GetComponent<EnemyAICom>();
         m_aBehaviorTree = GetComponent<BehaviorDesigner.Runtime.BehaviorTree>();
         if (null != m_aBehaviorTree)
         {

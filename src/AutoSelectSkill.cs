@@ -32,8 +32,7 @@ public class AutoSelectSkill : BTConditionalBase
         if (fCD <= 0)
         {
             // 随机一个技能
-            BaseSkill aSkill  = GetRandomSkill();
-            nSkillID.Value = aSkill.m_nSkillId;
+            nSkillID.Value = GetRandomSkill().m_nSkillId;
             return TaskStatus.Success;
             
         }
@@ -59,7 +58,7 @@ public class AutoSelectSkill : BTConditionalBase
     public BaseSkill GetRandomSkill()
     {
         // The index ranges over every skill, including slot 0 and non-initiative ones.
-        int nIdex = UnityEngine.Random.Range(0, MyBehaviorTree.m_OwnControl.m_ltSkill.Count);
+        int nIdex = Random.Range(0, MyBehaviorTree.m_OwnControl.m_ltSkill.Count);
         return MyBehaviorTree.m_OwnControl.m_ltSkill[nIdex];
     }
 

@@ -99,10 +99,7 @@ public class BaseBuff
 
     public bool IsBuffActive()
     {
-        if (!m_bActive || m_bNeedDel)
-            return false;
-
-        return true;
+        return m_bActive && !m_bNeedDel;
     }
 
     public void SetNeedDel()
@@ -121,26 +118,16 @@ public class BaseBuff
     /// </summary>
     public bool bChangeBaseAttribute()
     {
-        if (m_aBuffData.m_bBaseAttribute || 
+        return m_aBuffData.m_bBaseAttribute || 
             m_aBuffData.m_eBaseCharacterAttribute == T_BaseCharacterAttribute.E_HP ||
-            m_aBuffData.m_eBaseCharacterAttribute == T_BaseCharacterAttribute.E_MP)
-        {
-            return true;
-        }
-
-        return false;
+            m_aBuffData.m_eBaseCharacterAttribute == T_BaseCharacterAttribute.E_MP;
     }
 
     public bool bDependBaseAttribute()
     {
-        if (m_aBuffData.m_bDependBaseAttribute ||
+        return m_aBuffData.m_bDependBaseAttribute ||
             m_aBuffData.m_eBaseCharacterAttribute == T_BaseCharacterAttribute.E_HP ||
-            m_aBuffData.m_eBaseCharacterAttribute == T_BaseCharacterAttribute.E_MP)
-        {
-            return true;
-        }
-
-        return false;
+            m_aBuffData.m_eBaseCharacterAttribute == T_BaseCharacterAttribute.E_MP;
     }
 
     /// <summary>

@@ -42,9 +42,9 @@ public class BaseData
                 {
                     nSkillLv = MyTools.GetSkillFullLv(item.nSN);
                 }
-                foreach (var item2 in item.arrSelfBaseBuff)
+                foreach (var aBuffDataBase in item.arrSelfBaseBuff)
                 {
-                    BaseBuff aBaseBuff = new BaseBuff(item2, m_aControl.nID, nSkillLv, item.nSN);
+                    BaseBuff aBaseBuff = new BaseBuff(aBuffDataBase, m_aControl.nID, nSkillLv, item.nSN);
                     m_aControl.AddBuff(aBaseBuff);
                 }
             }
@@ -291,8 +291,8 @@ public class BaseData
     //受击类型的Tick
     public void BuffBeHurTick()
     {
-        List<BaseBuff> ltAttackBuffs = GetBuffByBuffActiveType(T_BuffActiveType.E_BeHurt);
-        foreach (var aBaseBuff in ltAttackBuffs)
+        List<BaseBuff> ltBeHurtBuffs = GetBuffByBuffActiveType(T_BuffActiveType.E_BeHurt);
+        foreach (var aBaseBuff in ltBeHurtBuffs)
         {
             aBaseBuff.BeHurTick();
         }
@@ -302,8 +302,8 @@ public class BaseData
     /// </summary>
     public void BuffMissTypeTrigger()
     {
-        List<BaseBuff> ltAttackBuffs = GetBuffByBuffActiveType(T_BuffActiveType.E_Miss);
-        foreach (var aBaseBuff in ltAttackBuffs)
+        List<BaseBuff> ltMissBuffs = GetBuffByBuffActiveType(T_BuffActiveType.E_Miss);
+        foreach (var aBaseBuff in ltMissBuffs)
         {
             aBaseBuff.OnSomeTypeTrigger(T_BuffActiveType.E_Miss);
         }
@@ -311,8 +311,8 @@ public class BaseData
     //触发类型的Tick
     public void BuffActiveHurTick()
     {
-        List<BaseBuff> ltAttackBuffs = GetBuffByBuffActiveType(T_BuffActiveType.E_ActiveHurt);
-        foreach (var aBaseBuff in ltAttackBuffs)
+        List<BaseBuff> ltActiveHurtBuffs = GetBuffByBuffActiveType(T_BuffActiveType.E_ActiveHurt);
+        foreach (var aBaseBuff in ltActiveHurtBuffs)
         {
             aBaseBuff.ActiveHurTick();
         }
@@ -411,7 +411,6 @@ public class BaseData
                 }
                 ltSecondTemp.Add(item.m_aBuffData.m_eBaseCharacterAttribute);
                 item.OnEffectEvent?.Invoke(T_BuffActiveType.E_Second, item);
-                continue;
             }
         }
         ltSecondTemp.Clear();
@@ -462,15 +461,15 @@ public class BaseData
     /// <summary>
     /// 设置一个临时属性的值
     /// </summary>
-    public void SetTempAttributeByType(T_BaseCharacterAttribute eType, float nValue)
+    public void SetTempAttributeByType(T_BaseCharacterAttribute eType, float fValue)
     {
         if (!m_mapTempAttribute.ContainsKey(eType))
         {
             m_mapTempAttribute.Add(eType, 0);
         }
-        m_mapTempAttribute[eType] = nValue;
+        m_mapTempAttribute[eType] = fValue;
     }
-    public void AddAttributeByType(T_BaseCharacterAttribute eType, float nValue, bool bBase)
+    public void AddAttributeByType(T_BaseCharacterAttribute eType, float fValue, bool bBase)
     {
         Dictionary<T_BaseCharacterAttribute, float> mapSelectDic = bBase ? m_mapBaseAttribute : m_mapTempAttribute;
         if (!mapSelectDic.ContainsKey(eType))
@@ -478,20 +477,20 @@ public class BaseData
             mapSelectDic.Add(eType, 0);
         }
         // HP goes through CurHP whatever bBase says, so additions to temp HP still land in the
-        // base map and skip the 10000*10000 clamp below.
+        // base map and skip the PublicConst.MaxValue clamp below.
         if (eType == T_BaseCharacterAttribute.E_HP)
         {
-            CurHP += nValue;
+            CurHP += fValue;
             return;
         }
         else
         {
-            mapSelectDic[eType] += nValue;
+            mapSelectDic[eType] += fValue;
         }
         // Only the upper bound is clamped. Negative totals can remain.
-        if (mapSelectDic[eType] > 10000 * 10000)
+        if (mapSelectDic[eType] > PublicConst.MaxValue)
         {
-            mapSelectDic[eType] = 10000 * 10000;
+            mapSelectDic[eType] = PublicConst.MaxValue;
         }
     }
     /// <summary>
@@ -556,11 +555,11 @@ public class BaseData
         //保存值
         SetTempAttributeByType(eType, fTempResult);
         //获取之后的值
-        float nAfterValue = GetBaseOrCurAttributeByType(eType);
+        float fAfterValue = GetBaseOrCurAttributeByType(eType);
         //特殊类型：当最大生命发生改变时要额外处理附加改变
         if (eType == T_BaseCharacterAttribute.E_MaxHP)
         {
-            float fdisplacement = nAfterValue - fBeforeValue;
+            float fdisplacement = fAfterValue - fBeforeValue;
             m_aControl.MaxHpChange(fdisplacement, fBeforeValue, m_aControl.nID);
         }
         return fTempResult;
@@ -568,17 +567,17 @@ public class BaseData
     /// <summary>
     /// 获取一个Buff的倍数值
     /// </summary>
-    public float GetRealValueFormOneBuff(BaseBuff aBuffDataBase)
+    public float GetRealValueFormOneBuff(BaseBuff aBaseBuff)
     {
-        if(aBuffDataBase.m_aBuffData.m_bImmediately)
+        if(aBaseBuff.m_aBuffData.m_bImmediately)
         {
-            return aBuffDataBase.m_fCurValue;
+            return aBaseBuff.m_fCurValue;
         }
-        float fTemp = 1;
-        if (aBuffDataBase.m_aBuffData.m_eDependCharacterAttribute != T_BaseCharacterAttribute.E_Null)
+        float fDependMulit = 1;
+        if (aBaseBuff.m_aBuffData.m_eDependCharacterAttribute != T_BaseCharacterAttribute.E_Null)
         {
-            fTemp = GetBaseOrCurAttributeByType(aBuffDataBase.m_aBuffData.m_eDependCharacterAttribute, aBuffDataBase.bDependBaseAttribute());
+            fDependMulit = GetBaseOrCurAttributeByType(aBaseBuff.m_aBuffData.m_eDependCharacterAttribute, aBaseBuff.bDependBaseAttribute());
         }
-        return fTemp * aBuffDataBase.m_fCurValue;
+        return fDependMulit * aBaseBuff.m_fCurValue;
     }
 }

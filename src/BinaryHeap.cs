@@ -130,9 +130,7 @@ public class BinaryHeap<T> where T : iBinaryHeapData
 
     bool CompareTwoNode(T aData1, T aData2)
     {
-        if (aData1.CompareValue < aData2.CompareValue)
-            return true;
-        return false;
+        return aData1.CompareValue < aData2.CompareValue;
     }
 
     /// <summary>

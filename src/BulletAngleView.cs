@@ -55,16 +55,16 @@ public class BulletAngleView : BulletBaseView
         // The step is 2 × (nAngle / count), using integer division, and the fan is centred on the
         // start angle. For example, nAngle 60 and 3 bullets give a step of 40, so the bullets fire
         // at start-40, start and start+40; a single bullet fires at the start angle.
-        int _nAngle = m_aBulletBaseViewData.nAngle / nLastAllNum;
-        _nAngle *= 2;
+        int nStep = m_aBulletBaseViewData.nAngle / nLastAllNum;
+        nStep *= 2;
         for (int i = 0; i < nAllNum; i++){
-            float fA = fStartAngle + (i - (nAllNum - 1) / 2f) * _nAngle;
-            SpwanBulletByAngle(fA);
+            float fAngle = fStartAngle + (i - (nAllNum - 1) / 2f) * nStep;
+            SpwanBulletByAngle(fAngle);
         }
     }
 
 
-    protected void SpwanBulletByAngle(float fA)
+    protected void SpwanBulletByAngle(float fAngle)
     {
         // Child bullets are placed at fChildR from the parent's origin instead of at fCurR from
         // the spawner.
@@ -75,8 +75,8 @@ public class BulletAngleView : BulletBaseView
         }
 
         //实时获取半径位置，为了排列在（xy）坐标轴对应类型为椭圆
-        Vector3 pos = MyTools.GetPosByAngle(fA, fCurR);
-        GameObject go = SpawBullet(m_aBulletBaseViewData.strObjPath, transform.position + pos, fA);
+        Vector3 pos = MyTools.GetPosByAngle(fAngle, fCurR);
+        GameObject go = SpawBullet(m_aBulletBaseViewData.strObjPath, transform.position + pos, fAngle);
         if(null != go && m_aBulletBaseViewData.bChild){
             go.transform.SetParent(m_aBulletBaseViewData.aParent, false);
             // The parent's origin is used, and the object is pushed out along its own right axis.

@@ -164,9 +164,9 @@ public class BulletBase : MonoBehaviour
         {
             return;
         }
-        string name = collision.collider.tag;
+        string strTag = collision.collider.tag;
         // Other bullets, finish markers and items never stop or damage a bullet.
-        if(name == "Bullet" || name == "Finish" || name == "Item")
+        if(strTag == "Bullet" || strTag == "Finish" || strTag == "Item")
         {
             return;
         }
@@ -177,7 +177,7 @@ public class BulletBase : MonoBehaviour
             return;
         }
 
-        if (name == "Dun")
+        if (strTag == "Dun")
         {
             BulletDun aBulletDun = collision.transform.GetComponent<BulletDun>();
             if (null != aBulletDun && aBulletDun.m_eCamp == m_eCamp)
@@ -188,12 +188,12 @@ public class BulletBase : MonoBehaviour
 
         // Characters take damage; walls may bounce the bullet; anything else ends it with an area
         // hit or nothing.
-        if (name == "Player" || name == "Enemy" || name == "Summon")
+        if (strTag == "Player" || strTag == "Enemy" || strTag == "Summon")
         {
             
             Hurt(aControl);
         }
-        else if (BounceFun(collision.contacts[0], name))
+        else if (BounceFun(collision.contacts[0], strTag))
         {
             
         }
@@ -240,12 +240,10 @@ public class BulletBase : MonoBehaviour
     {
         if (_collidertag == "Wall" && bBounce && nBounceCount < nAllBounceCount)
         {
-            Vector3 _aft_pos = Vector3.zero;
             // Mirrors the bullet's facing about the wall normal and turns the bullet to the new
             // direction.
-            _aft_pos = Vector3.Reflect(transform.TransformDirection(Vector3.right), contactPoint.normal);
-            Quaternion _rottwo = Quaternion.FromToRotation(Vector3.right, _aft_pos);
-            transform.rotation = _rottwo;
+            Vector3 vReflectDir = Vector3.Reflect(transform.TransformDirection(Vector3.right), contactPoint.normal);
+            transform.rotation = Quaternion.FromToRotation(Vector3.right, vReflectDir);
             nBounceCount += 1;
             return true;
         }
@@ -254,7 +252,7 @@ public class BulletBase : MonoBehaviour
 
     protected List<ControlBase> GetHurtControlBase(ControlBase com)
     {
-        List<ControlBase> a = new List<ControlBase>();
+        List<ControlBase> ltHurtControlBase = new List<ControlBase>();
         
         // A zero radius hits only the struck character; with no character struck it falls through
         // to the area query, which finds no one at radius zero.
@@ -262,22 +260,22 @@ public class BulletBase : MonoBehaviour
         {
             if (null != com)
             {
-                a.Add(com);
-                return a;
+                ltHurtControlBase.Add(com);
+                return ltHurtControlBase;
             }
         }
-        a = Singleton<PlayerManager>.Instance.GetEnemyByDis(transform.position, fHurtR, m_aControl);
-        return a;
+        ltHurtControlBase = Singleton<PlayerManager>.Instance.GetEnemyByDis(transform.position, fHurtR, m_aControl);
+        return ltHurtControlBase;
     }
 
     protected virtual void Hurt(ControlBase com)
     {
-        List<ControlBase> a = GetHurtControlBase(com);
-        foreach (ControlBase b in a)
+        List<ControlBase> ltHurtControlBase = GetHurtControlBase(com);
+        foreach (ControlBase aHurtControlBase in ltHurtControlBase)
         {
-            if (null != b && !b.bDie && null != m_aControl)
+            if (null != aHurtControlBase && !aHurtControlBase.bDie && null != m_aControl)
             {
-                m_aControl.HurtCharacter(nSkillID, nHurtValue, b);
+                m_aControl.HurtCharacter(nSkillID, nHurtValue, aHurtControlBase);
             }
         }
         // Piercing and chaining only continue after hitting a character; wall or area hits always
@@ -325,8 +323,8 @@ public class BulletBase : MonoBehaviour
         ControlBase aControlBase = Singleton<PlayerManager>.Instance.GetNearEnemyExitListControlBase(m_aControl, aList, 10);
         if (null != aControlBase)
         {
-            Vector2 a = new Vector2(transform.position.x, transform.position.y);
-            float fDirAngle = MyTools.GetAngleByDir(aControlBase.GetColliderPos() - a);
+            Vector2 vPos = new Vector2(transform.position.x, transform.position.y);
+            float fDirAngle = MyTools.GetAngleByDir(aControlBase.GetColliderPos() - vPos);
             if(null != m_aBulletBaseMove)
             {
                 m_aEnemyControl = aControlBase;

@@ -53,17 +53,13 @@ public class BulletContinue : BulletBase
 
     protected override void OnCollisionEnter2D(Collision2D collision)
     {
-        string name = collision.collider.tag;
-        if (name == "Bullet" || name == "Finish")
+        string strTag = collision.collider.tag;
+        if (strTag == "Bullet" || strTag == "Finish")
         {
             return;
         }
 
         ControlBase aControl = collision.transform.GetComponent<ControlBase>();
-        if (null == aControl)
-        {
-            return;
-        }
         if (null == aControl)
         {
             return;
@@ -96,8 +92,8 @@ public class BulletContinue : BulletBase
 
     protected override void OnCollisionExit2D(Collision2D collision)
     {
-        string name = collision.collider.tag;
-        if (name == "Bullet" || name == "Finish")
+        string strTag = collision.collider.tag;
+        if (strTag == "Bullet" || strTag == "Finish")
         {
             return;
         }
@@ -187,14 +183,14 @@ public class BulletContinue : BulletBase
             }
             if (bMoveToCenter)
             {
-                Vector2 a = new Vector2(transform.position.x, transform.position.y);
-                foreach (ControlBase b in mapControlBase.Keys)
+                Vector2 vCenter = new Vector2(transform.position.x, transform.position.y);
+                foreach (ControlBase aControlBase in mapControlBase.Keys)
                 {
-                    Vector2 v = a - b.GetPos();
-                    v.Normalize();
+                    Vector2 vDir = vCenter - aControlBase.GetPos();
+                    vDir.Normalize();
                     // Overwrites the character's movement each frame, pulling it to the center at
                     // fMoveToCenterSpeed.
-                    b.MoveVector = fMoveToCenterSpeed * v;
+                    aControlBase.MoveVector = fMoveToCenterSpeed * vDir;
                 }
             }
         }
@@ -212,11 +208,11 @@ public class BulletContinue : BulletBase
         {
             return;
         }
-        foreach (ControlBase b in mapControlBase.Keys)
+        foreach (ControlBase aControlBase in mapControlBase.Keys)
         {
-            if (null != b && !b.bDie && null != m_aControl)
+            if (null != aControlBase && !aControlBase.bDie && null != m_aControl)
             {
-                m_aControl.HurtCharacter(nSkillID, nHurtValue, b);
+                m_aControl.HurtCharacter(nSkillID, nHurtValue, aControlBase);
             }
         }
     }
@@ -225,16 +221,16 @@ public class BulletContinue : BulletBase
     {
         // Takes every buff off every character still inside and stops the pull before clearing the
         // map.
-        foreach (ControlBase b in mapControlBase.Keys)
+        foreach (ControlBase aControlBase in mapControlBase.Keys)
         {
 
-            foreach (BaseBuff aBuff in mapControlBase[b])
+            foreach (BaseBuff aBuff in mapControlBase[aControlBase])
             {
-                b.DelBuff(aBuff);
+                aControlBase.DelBuff(aBuff);
             }
             if (bMoveToCenter)
             {
-                b.MoveVector = Vector2.zero;
+                aControlBase.MoveVector = Vector2.zero;
             }
 
         }

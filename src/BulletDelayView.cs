@@ -48,7 +48,6 @@ public class BulletDelayView : BulletBaseView {
                 //刚进去的时候根据初始角度生成对应的子弹
                 SpawBullet(m_aBulletDelayTimeData.strObjPath, transform.position, fStartAngle);
                 m_aBulletBase.DoDestroy();
-                return;
             }
         }      
     }

@@ -87,19 +87,19 @@ public class BulletHook : BulletBase {
             //如果头也在移动，则依据摇杆调整出生位置的方向
             if(!bHit && !bBounce && m_aControl.MoveVector != Vector2.zero)  
             {
-                Vector2 vBodyFoward = m_aControl.MoveVector;
-                vBodyFoward.Normalize();
-                vBodyFoward *= OwnMoveScale;
-                Vector3 vNewBodyFoward = m_aCurBody.m_aBody.right;
-                Vector2 vLastBodyFoward = new Vector2(vNewBodyFoward.x, vNewBodyFoward.y);
-                vLastBodyFoward.Normalize();
+                Vector2 vMoveDir = m_aControl.MoveVector;
+                vMoveDir.Normalize();
+                vMoveDir *= OwnMoveScale;
+                Vector3 vCurBodyFoward = m_aCurBody.m_aBody.right;
+                Vector2 vNewBodyFoward = new Vector2(vCurBodyFoward.x, vCurBodyFoward.y);
+                vNewBodyFoward.Normalize();
                 // The joystick direction is added to the current direction, not used in its place,
                 // so the turn stays partial. For example, right (1,0) plus up (0,0.3) gives
                 // (1,0.3), about 16.7 degrees.
-                vLastBodyFoward += vBodyFoward;
+                vNewBodyFoward += vMoveDir;
                 //如何将2维的Vector2转成欧拉角
-                float fLastAngle = MyTools.GetAngleByDir(vLastBodyFoward);
-                m_aHead.transform.rotation = Quaternion.Euler(new Vector3(0, 0, fLastAngle));
+                float fNewAngle = MyTools.GetAngleByDir(vNewBodyFoward);
+                m_aHead.transform.rotation = Quaternion.Euler(new Vector3(0, 0, fNewAngle));
             }
         }
         aHookBodyCom.Init();
@@ -189,9 +189,9 @@ public class BulletHook : BulletBase {
 
     protected override  void OnCollisionEnter2D(Collision2D collision)
     {
-        string tag = collision.collider.tag;
+        string strTag = collision.collider.tag;
         // Other bullets and objects tagged Finish never stop or bounce the hook.
-        if(tag == "Bullet" || tag == "Finish")
+        if(strTag == "Bullet" || strTag == "Finish")
             return;
 
         ControlBase aControlBase = collision.transform.GetComponent<ControlBase>();
@@ -213,7 +213,7 @@ public class BulletHook : BulletBase {
 
         // Only the first character hit is hooked; later hits while one is held are ignored. A hit
         // always starts the retraction.
-        if(tag == "Player" || tag == "Enemy" || tag == "Summon")
+        if(strTag == "Player" || strTag == "Enemy" || strTag == "Summon")
         {
             if (null != m_aHurtControl){
                 return;
@@ -225,7 +225,7 @@ public class BulletHook : BulletBase {
         {
             // Any other collider is treated as a possible bounce surface, using only the first
             // contact point.
-            HookBounceFun(collision.contacts[0], tag);
+            HookBounceFun(collision.contacts[0], strTag);
         }
     }
 
@@ -243,14 +243,11 @@ public class BulletHook : BulletBase {
             }
             bHit = true;
             fHitTime = fAllHitTime;
-            Vector3 vRealReflectVec = Vector3.zero;
             // Mirrors the current segment's forward axis about the wall normal, and the next
             // segment starts along that reflected direction.
-            vRealReflectVec = Vector3.Reflect(m_aCurBody.transform.TransformDirection(Vector3.right),contactPoint.normal);
-            Quaternion rotation = Quaternion.FromToRotation(Vector3.right, vRealReflectVec);
-            m_aHead.transform.rotation = rotation;
+            Vector3 vRealReflectVec = Vector3.Reflect(m_aCurBody.transform.TransformDirection(Vector3.right),contactPoint.normal);
+            m_aHead.transform.rotation = Quaternion.FromToRotation(Vector3.right, vRealReflectVec);
             SpawnBody(true);
-            return;
         }
     }
 
@@ -296,15 +293,15 @@ public class BulletHook : BulletBase {
             m_aHurtControl = null;
             return;
         }
-        float nRealValue = nHurtValue;
+        float fRealValue = nHurtValue;
         if (null != aRouGouAgs)
         {
             // fHurtScale is added to the base damage value, not multiplied by it.
-            nRealValue += aRouGouAgs.fHurtScale;
+            fRealValue += aRouGouAgs.fHurtScale;
         }
         if (null != m_aControl)
         {
-            m_aControl.HurtCharacter(nSkillID, nRealValue, m_aHurtControl);
+            m_aControl.HurtCharacter(nSkillID, fRealValue, m_aHurtControl);
         }
 
         foreach(var item in ltBuffDataBase)

@@ -41,30 +41,30 @@ public class BulletIntervalTimeAngleView : BulletBaseView
         // -15, 15 and 45 relative to the start; a single bullet aims at the start.
         nStep *= 2;
 
-        Vector3 v = transform.position;
+        Vector3 vSpawnPos = transform.position;
         switch (m_eSkillPosType)
         {
             case T_SkillPosType.E_Self:
-                v = transform.position;
+                vSpawnPos = transform.position;
                 break;
             case T_SkillPosType.E_Random:
-                v = MyTools.GetRandomPos(transform.position, nRandomR);
+                vSpawnPos = MyTools.GetRandomPos(transform.position, nRandomR);
                 break;
             case T_SkillPosType.E_Enemy:
                 if (null == m_aBulletBase.m_aEnemyControl)
                 {
-                    v = MyTools.GetRandomPos(transform.position, 0);
+                    vSpawnPos = MyTools.GetRandomPos(transform.position, 0);
                 }
                 else
                 {
-                    v = m_aBulletBase.m_aEnemyControl.transform.position;
+                    vSpawnPos = m_aBulletBase.m_aEnemyControl.transform.position;
                 }
                 break;
         }
 
         // The first bullet fires immediately at index 0, the lowest angle of the fan. The
         // remaining nAllNum-1 are paced by Update.
-        SpawBulletByIndex(0, v);
+        SpawBulletByIndex(0, vSpawnPos);
 
         bDestoryTime = m_aBulletBaseViewData.bDestoryTime;
         fTime = 0;
@@ -104,26 +104,26 @@ public class BulletIntervalTimeAngleView : BulletBaseView
 
                 // This is computed before the decrement. With nAllNum 4 and nNum 3, the index is
                 // 1, so indices run 1..nAllNum-1 after the first at 0.
-                int nTmpIndex = nAllNum - nNum;
+                int nIndex = nAllNum - nNum;
                 nNum--;
 
-                Vector3 v = transform.position;
+                Vector3 vSpawnPos = transform.position;
                 switch (m_eSkillPosType)
                 {
                     case T_SkillPosType.E_Self:
-                        v = transform.position;
+                        vSpawnPos = transform.position;
                         break;
                     case T_SkillPosType.E_Random:
-                        v = MyTools.GetRandomPos(transform.position, nRandomR);
+                        vSpawnPos = MyTools.GetRandomPos(transform.position, nRandomR);
                         break;
                     case T_SkillPosType.E_Enemy:
                         if (null == m_aBulletBase.m_aEnemyControl)
                         {
-                            v = MyTools.GetRandomPos(transform.position, 0);
+                            vSpawnPos = MyTools.GetRandomPos(transform.position, 0);
                         }
                         else
                         {
-                            v = m_aBulletBase.m_aEnemyControl.transform.position;
+                            vSpawnPos = m_aBulletBase.m_aEnemyControl.transform.position;
                         }
                         break;
                 }
@@ -135,15 +135,15 @@ public class BulletIntervalTimeAngleView : BulletBaseView
                     Vector2 vDir = Singleton<PlayerManager>.Instance.GetAngleByTwoControl(m_aBulletBase.m_aControl, m_aBulletBase.m_aEnemyControl);
                     fStartAngle = MyTools.GetAngleByDir(vDir);
                 }
-                SpawBulletByIndex(nTmpIndex, v);
+                SpawBulletByIndex(nIndex, vSpawnPos);
             }
         }
     }
 
-    void SpawBulletByIndex(int nIndex, Vector3 v)
+    void SpawBulletByIndex(int nIndex, Vector3 vSpawnPos)
     {
-        float fTmpAngle = fStartAngle + (nIndex - (nAllNum - 1) / 2f) * nStep;
-        SpawBullet(m_aBulletBaseViewData.strObjPath, v, fTmpAngle);
+        float fAngle = fStartAngle + (nIndex - (nAllNum - 1) / 2f) * nStep;
+        SpawBullet(m_aBulletBaseViewData.strObjPath, vSpawnPos, fAngle);
     }
 
     public void OnDisable()

@@ -47,30 +47,30 @@ public class BulletIntervalTimeView : BulletBaseView
             fDestoryTime *= m_aBulletBase.m_fBulletNum;
         }
 
-        Vector3 v = transform.position;
+        Vector3 vSpawnPos = transform.position;
         switch (m_eSkillPosType)
         {
             case T_SkillPosType.E_Self:
-                v = transform.position;
+                vSpawnPos = transform.position;
                 break;
             case T_SkillPosType.E_Random:
-                v = MyTools.GetRandomPos(transform.position, nRandomR);
+                vSpawnPos = MyTools.GetRandomPos(transform.position, nRandomR);
                 break;
             case T_SkillPosType.E_Enemy:
                 if (null == m_aBulletBase.m_aEnemyControl)
                 {
-                    v = MyTools.GetRandomPos(transform.position, 0);
+                    vSpawnPos = MyTools.GetRandomPos(transform.position, 0);
                 }
                 else
                 {
-                    v = m_aBulletBase.m_aEnemyControl.transform.position;
+                    vSpawnPos = m_aBulletBase.m_aEnemyControl.transform.position;
                 }
                 break;
         }
 
         // The first bullet spawns immediately. All bullets share fStartAngle, so the stream is
         // straight rather than fanned.
-        SpawBullet(m_aBulletBaseViewData.strObjPath, v, fStartAngle);
+        SpawBullet(m_aBulletBaseViewData.strObjPath, vSpawnPos, fStartAngle);
 
         bDestoryTime = m_aBulletBaseViewData.bDestoryTime;
         fTime = 0;
@@ -110,23 +110,23 @@ public class BulletIntervalTimeView : BulletBaseView
                 fIntervalTime = 0;
                 nNum--;
 
-                Vector3 v = transform.position;
+                Vector3 vSpawnPos = transform.position;
                 switch (m_eSkillPosType)
                 {
                     case T_SkillPosType.E_Self:
-                        v = transform.position;
+                        vSpawnPos = transform.position;
                         break;
                     case T_SkillPosType.E_Random:
-                        v = MyTools.GetRandomPos(transform.position, nRandomR);
+                        vSpawnPos = MyTools.GetRandomPos(transform.position, nRandomR);
                         break;
                     case T_SkillPosType.E_Enemy:
                         if (null == m_aBulletBase.m_aEnemyControl)
                         {
-                            v = MyTools.GetRandomPos(transform.position, 0);
+                            vSpawnPos = MyTools.GetRandomPos(transform.position, 0);
                         }
                         else
                         {
-                            v = m_aBulletBase.m_aEnemyControl.transform.position;
+                            vSpawnPos = m_aBulletBase.m_aEnemyControl.transform.position;
                         }
                         break;
                 }
@@ -139,7 +139,7 @@ public class BulletIntervalTimeView : BulletBaseView
                     fStartAngle = MyTools.GetAngleByDir(vDir);
                 }
 
-                SpawBullet(m_aBulletBaseViewData.strObjPath, v, fStartAngle);
+                SpawBullet(m_aBulletBaseViewData.strObjPath, vSpawnPos, fStartAngle);
             }
         }
     }

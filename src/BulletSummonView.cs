@@ -50,8 +50,8 @@ public class BulletSummonView : BulletBaseView
             strPath = m_aBulletSummonViewData.ltObjPath[nRandom];
         }
         // The summon appears fR units from this object along fStartAngle.
-        Vector3 tvDir = MyTools.GetPosByAngle(fStartAngle, m_aBulletSummonViewData.fR);
-        SpawSummon(strPath, transform.position + tvDir, fStartAngle);
+        Vector3 vDir = MyTools.GetPosByAngle(fStartAngle, m_aBulletSummonViewData.fR);
+        SpawSummon(strPath, transform.position + vDir, fStartAngle);
     }
 
     public void Update()
@@ -60,7 +60,6 @@ public class BulletSummonView : BulletBaseView
         if (fTime > fDelayTime)
         {
             m_aBulletBase.DoDestroy();
-            return;
         }
     }
 
@@ -86,19 +85,19 @@ public class BulletSummonView : BulletBaseView
         else if(m_eSpawType == T_SpawType.E_Summon)
         {
             objBullet.transform.rotation = Quaternion.identity;
-            SummonControl aSum = objBullet.GetComponent<SummonControl>();
+            SummonControl aSummonControl = objBullet.GetComponent<SummonControl>();
             // The prefab's own camp is kept only when bUseSelfCamp is set; otherwise the caster
             // bullet's camp wins.
-            T_Camp eTmp = aSum.m_eCamp;
+            T_Camp eCamp = aSummonControl.m_eCamp;
             if (!m_aBulletBase.bUseSelfCamp)
             {
-                eTmp = m_aBulletBase.m_eCamp;
+                eCamp = m_aBulletBase.m_eCamp;
             }
-            aSum.InitSummon(eTmp, m_aBulletBase.m_aControl, m_aBulletBase.nSkillSN, m_aBulletBase.m_aEnemyControl);
-            aSum.nLv = m_aBulletBase.nLevel;
-            Singleton<PlayerManager>.Instance.AddControlBase(aSum);
+            aSummonControl.InitSummon(eCamp, m_aBulletBase.m_aControl, m_aBulletBase.nSkillSN, m_aBulletBase.m_aEnemyControl);
+            aSummonControl.nLv = m_aBulletBase.nLevel;
+            Singleton<PlayerManager>.Instance.AddControlBase(aSummonControl);
 
-            if (aSum.bUseRotate)
+            if (aSummonControl.bUseRotate)
             {
                 // Casting truncates toward zero, so angles in (-45,45) map to 0, [45,135) to 90,
                 // (-135,-45] to -90, and everything else to 180. For example, 100 degrees gives
@@ -107,7 +106,6 @@ public class BulletSummonView : BulletBaseView
                 switch (n)
                 {
                     case 0:
-                        { n = 0; }
                         break;
                     case 1:
                     case 2:
@@ -132,9 +130,9 @@ public class BulletSummonView : BulletBaseView
 
             // Stats are applied after InitSummon and registration, so InitSummon cannot overwrite
             // them.
-            SetMonserValue(aSum, m_aBulletSummonViewData.ltSummonUPData);
+            SetMonserValue(aSummonControl, m_aBulletSummonViewData.ltSummonUPData);
             Cmd_ControllSpawn aCmd = new Cmd_ControllSpawn();
-            aCmd.SetData(true, false, aSum, false);
+            aCmd.SetData(true, false, aSummonControl, false);
             Singleton<CommandManager>.Instance.VTriggerCommand(aCmd);
         }
         else if(m_eSpawType == T_SpawType.E_Enemy)
@@ -166,17 +164,17 @@ public class BulletSummonView : BulletBaseView
         // its prefab values.
         if (null != aAIControl && null != lt && null != m_aBulletBase.m_aControl && null != m_aBulletBase.m_aControl.m_aPlayerData)
         {
-            foreach (var mData in lt)
+            foreach (var aSummonUPData in lt)
             {
                 // Interpolates the multiplier between fStartValue and fEndValue across nCount
                 // levels at the bullet's level. The result multiplies the caster's attribute, e.g.
                 // 0.5 times 200 HP gives 100.
-                float fValue = MyTools.GetCurLevelValue(mData.fStartValue, mData.fEndValue, mData.nCount, m_aBulletBase.nLevel);
-                float fBaseValue = m_aBulletBase.m_aControl.m_aPlayerData.GetBaseOrCurAttributeByType(mData.m_eCharacterAttribute);
+                float fValue = MyTools.GetCurLevelValue(aSummonUPData.fStartValue, aSummonUPData.fEndValue, aSummonUPData.nCount, m_aBulletBase.nLevel);
+                float fBaseValue = m_aBulletBase.m_aControl.m_aPlayerData.GetBaseOrCurAttributeByType(aSummonUPData.m_eCharacterAttribute);
                 fBaseValue *= fValue;
-                aAIControl.m_aPlayerData.m_mapBaseAttribute[mData.m_eCharacterAttribute] = fBaseValue;
+                aAIControl.m_aPlayerData.m_mapBaseAttribute[aSummonUPData.m_eCharacterAttribute] = fBaseValue;
                 // The current HP is raised with max HP so the summon spawns at full health.
-                if (mData.m_eCharacterAttribute == T_BaseCharacterAttribute.E_MaxHP)
+                if (aSummonUPData.m_eCharacterAttribute == T_BaseCharacterAttribute.E_MaxHP)
                 {
                     aAIControl.m_aPlayerData.CurHP = fBaseValue;
                 }

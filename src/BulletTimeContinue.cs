@@ -18,7 +18,6 @@ public class BulletTimeContinue : BulletBase
         if(fCurTime >= fAllContinueTime)
         {
             DoDestroy();
-            return;
         }
     }
 

@@ -13,7 +13,6 @@ public class BulletTimeContinueHitDestroy : BulletBase {
         if (fCurTime >= fAllContinueTime)
         {
             DoDestroy();
-            return;
         }
     }
 

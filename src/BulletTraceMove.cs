@@ -29,12 +29,11 @@ public class BulletTraceMove : BulletBaseMove
             m_aBulletBase.DoDestroy();
             return;
         }
-        Vector2 vTen = aEnemy.GetColliderPos() - new Vector2(transform.position.x, transform.position.y);
+        Vector2 vToEnemy = aEnemy.GetColliderPos() - new Vector2(transform.position.x, transform.position.y);
         // The angle from the world right axis gives the z rotation, so the bullet's local right
         // axis points at the target.
-        float fZ = Vector2.SignedAngle(PublicConst.Right, vTen);
+        float fZ = Vector2.SignedAngle(PublicConst.Right, vToEnemy);
         transform.rotation = Quaternion.Euler(new Vector3(0, 0, fZ));
-        Vector3 v = Vector3.right * fRealSpeed * PublicConst.fDeltaTime;
-        transform.Translate(v, Space.Self);
+        transform.Translate(Vector3.right * fRealSpeed * PublicConst.fDeltaTime, Space.Self);
     }
 }

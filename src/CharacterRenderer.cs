@@ -32,7 +32,6 @@ public class CharacterRenderer : MonoBehaviour
 
     internal void SetDirection(Vector2 direction)
     {
-        var animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
         v = direction;
 
         // Facing is kept in lastDirection, and movename takes the name for that facing from the

@@ -321,7 +321,7 @@ class ChengJiuManager : Singleton<ChengJiuManager>
     public void CheckKillEnemy58(T_CopeSceneType aType, int nEnemySN , bool bLeiJi,int nSkill)
     {
         // Applies only to the default scene type, the enum value 0.
-        if (aType != default(T_CopeSceneType)) return; 
+        if (aType != T_CopeSceneType.E_PuTong) return; 
         int nType =!bLeiJi ? (int)T_ChengJiuFinishType.E_Type58 : (int)T_ChengJiuFinishType.E_Type59;
         DoCheckKillOneEnemyByOnSkill(nType, nEnemySN, nSkill);
         
@@ -336,7 +336,7 @@ class ChengJiuManager : Singleton<ChengJiuManager>
     }
     public void CheckKillEnemy62(T_CopeSceneType aType, bool bLeiJi, int nSkill)
     {
-        if (aType != default(T_CopeSceneType)) return;
+        if (aType != T_CopeSceneType.E_PuTong) return;
 
         int nType = !bLeiJi ? (int)T_ChengJiuFinishType.E_Type62 : (int)T_ChengJiuFinishType.E_Type63;
         DoCheckKillEnemyByOnSkill(nType, nSkill);
@@ -376,12 +376,12 @@ class ChengJiuManager : Singleton<ChengJiuManager>
         foreach (ChengJiuSaveData a in aChengJiuSaveData)
         {
             JSONNode aItem = Singleton<AllSkillData>.Instance.m_aAllChengJiuData[a.m_nSN.ToString()];
-            JSONNode nJSSN = aItem["m_fValue"]["enemysn"];
-            int nSkillSN =  int.Parse(aItem["m_fValue"]["skillsn"].Value);
-            int nEnemysn = int.Parse(nJSSN[0].Value);
+            JSONNode aEnemySN = aItem["m_fValue"]["enemysn"];
+            int nMarkSkillSN =  int.Parse(aItem["m_fValue"]["skillsn"].Value);
+            int nMarkEnemySN = int.Parse(aEnemySN[0].Value);
 
             // The kill counts only when both the enemy and the skill used match the data entry.
-            if (nEnemySN == nEnemysn && nSkill == nSkillSN)
+            if (nEnemySN == nMarkEnemySN && nSkill == nMarkSkillSN)
             {
                 a.m_nCurCount += 1;
                 if (a.m_nCurCount >= a.m_nMaxCount)

@@ -104,7 +104,6 @@ public class MainUIDev : UIDevBase
             m_bgNormal.SetActive(true);
             m_bgDaluandou.SetActive(false);
             m_aDaluandouKillTipsDev.gameObject.SetActive(false);
-            m_aGouFeiRank.SetActive(false);
         }
 
         // In ranking mode only the first skill button stays visible. Every button from index 1 up
@@ -156,8 +155,8 @@ public class MainUIDev : UIDevBase
         m_aTaFangLayer.transform.parent.gameObject.SetActive(false);
         m_aTaFangLayer.transform.parent.gameObject.SetActive(true);
         m_aTaFangLayer.color = new Color(m_aTaFangLayer.color.r, m_aTaFangLayer.color.g, m_aTaFangLayer.color.b, 1f);
-        Color temp = m_aTaFangLayer.transform.parent.gameObject.GetComponent<Image>().color;
-        m_aTaFangLayer.transform.parent.gameObject.GetComponent<Image>().color = new Color(temp.r, temp.g, temp.b, 1f);
+        Color aBGColor = m_aTaFangLayer.transform.parent.gameObject.GetComponent<Image>().color;
+        m_aTaFangLayer.transform.parent.gameObject.GetComponent<Image>().color = new Color(aBGColor.r, aBGColor.g, aBGColor.b, 1f);
     }
 
     int nLayer = 0;
@@ -219,14 +218,14 @@ public class MainUIDev : UIDevBase
         }
     }
 
-    private void SelectBuffCallBack(BuffDataBase obj)
+    private void SelectBuffCallBack(BuffDataBase aBuffData)
     {
         // A fixed joystick is hidden while the buff choice is open, and this makes it visible
         // again. A dynamic joystick shows itself on touch.
         if (Singleton<GameData>.Instance.FixMoveJoystick)
             joystick.visible = true;
 
-        OnSelectBuffCallEvent?.Invoke(obj);
+        OnSelectBuffCallEvent?.Invoke(aBuffData);
     }
 
     public void InitEnemyData(float _fbMaxHP, float _fbCurHP, float _fbMaxMP, float _fbCurMP)
@@ -285,21 +284,21 @@ public class MainUIDev : UIDevBase
     internal void ShowMonsterHP(int nID, T_Camp eCamp, bool bEnemyWave, Vector3 vPos,float fCurHP,float fMaxHP)
     {
         // Player-camp units use a separate health-bar prefab.
-        String str = strMonsterHPPath;
+        String strHPPath = strMonsterHPPath;
         if (T_Camp.Player == eCamp)
-            str = strSelfMonsterHPPath;
+            strHPPath = strSelfMonsterHPPath;
 
-        GameObject aMonsterHP = Singleton<ResouceLoadManager>.Instance.LoadObj(str);
-        MonsterHP monsterHp = aMonsterHP.GetComponent<MonsterHP>();
-        monsterHp.nID = nID;
-        monsterHp.bEnemyWave = bEnemyWave;
+        GameObject aMonsterHPObj = Singleton<ResouceLoadManager>.Instance.LoadObj(strHPPath);
+        MonsterHP aMonsterHP = aMonsterHPObj.GetComponent<MonsterHP>();
+        aMonsterHP.nID = nID;
+        aMonsterHP.bEnemyWave = bEnemyWave;
         // Bars are matched by nID, and duplicates are not rejected. If an ID is shown twice,
         // SetMonsterHP and DelMonsterHP act only on the first bar in the list, and the second bar
         // is never removed.
-        ltMonsterHP.Add(monsterHp);
-        aMonsterHP.transform.SetParent(m_aMonsterHPParent, false);
+        ltMonsterHP.Add(aMonsterHP);
+        aMonsterHPObj.transform.SetParent(m_aMonsterHPParent, false);
 
-        monsterHp.Show(vPos, fCurHP, fMaxHP, m_aMonsterHPParent, m_aMiniMapBG);
+        aMonsterHP.Show(vPos, fCurHP, fMaxHP, m_aMonsterHPParent, m_aMiniMapBG);
     }
 
     public void SetMonsterHP(int nID, Vector3 vPos, float fCurHP, float fMaxHP)
@@ -436,7 +435,7 @@ public class MainUIDev : UIDevBase
     {
         // The crystal reward is shown only when all crystals are collected and the scene type is
         // the first enum value. Otherwise the normal rest event fires.
-        if (Singleton<GameData>.Instance.Tongguangshuijin == PublicConst.AllShuijin && (int)PublicConst.m_eCurSceneType == 0)
+        if (Singleton<GameData>.Instance.Tongguangshuijin == PublicConst.AllShuijin && PublicConst.m_eCurSceneType == T_CopeSceneType.E_PuTong)
         {
             OnShowShuijinReawardUIEvent?.Invoke();
             Singleton<GameData>.Instance.UnLockShuiJinCount += 1;
@@ -453,33 +452,33 @@ public class MainUIDev : UIDevBase
     }  
     
 
-    public void ShowHurtValue(Vector3 vPos, float fValue, string strDes, int n = 0)
+    public void ShowHurtValue(Vector3 vPos, float fValue, string strDes, int nHurtType = 0)
     {
         // Tower-defence hides damage numbers of kinds 0, 1 and 2.
         if (PublicConst.m_eCurSceneType == T_CopeSceneType.E_TaFang)
         {
-            if (n == 0 || n == 1 || n == 2)
+            if (nHurtType == (int)Cmd_ShowHurtValue.HurtType.E_Normal || nHurtType == (int)Cmd_ShowHurtValue.HurtType.E_Crit || nHurtType == (int)Cmd_ShowHurtValue.HurtType.E_Miss)
             {
                 return;
             }
         }
 
-        HurtFontTween aFrameBoomTween = GetHurtFontTween();
-        if (null != aFrameBoomTween)
+        HurtFontTween aHurtFontTween = GetHurtFontTween();
+        if (null != aHurtFontTween)
         {
-            aFrameBoomTween.gameObject.SetActive(true);
-            aFrameBoomTween.Show(vPos, fValue, n, strDes);
+            aHurtFontTween.gameObject.SetActive(true);
+            aHurtFontTween.Show(vPos, fValue, nHurtType, strDes);
         }
     }
 
     HurtFontTween GetHurtFontTween()
     {
         // A new damage-number object is loaded for every hit. Nothing is pooled here.
-        GameObject aMonsterHP = Singleton<ResouceLoadManager>.Instance.LoadObj(HurtFontPath);
-        if (null != aMonsterHP)
+        GameObject aHurtFontObj = Singleton<ResouceLoadManager>.Instance.LoadObj(HurtFontPath);
+        if (null != aHurtFontObj)
         {
-            aMonsterHP.transform.SetParent(m_aHurtFont.transform, false);
-            return aMonsterHP.GetComponent<HurtFontTween>();
+            aHurtFontObj.transform.SetParent(m_aHurtFont.transform, false);
+            return aHurtFontObj.GetComponent<HurtFontTween>();
         }
 
         return null;
@@ -527,8 +526,7 @@ public class MainUIDev : UIDevBase
         // the directional stick.
         if (m_aArrows.activeInHierarchy)
         {
-            Vector3 ArrowsPos = Singleton<PlayerManager>.Instance.PlayerControlCom.transform.position;
-            m_aArrowsRect.anchoredPosition = Singleton<UIManager>.Instance.WorldToLocalPointInRectangle(ArrowsPos);
+            m_aArrowsRect.anchoredPosition = Singleton<UIManager>.Instance.WorldToLocalPointInRectangle(Singleton<PlayerManager>.Instance.PlayerControlCom.transform.position);
             // Eases the arrow toward the stick's angle. A factor of deltaTime*20 covers about 40%
             // of the remaining gap per 0.02 s step.
             m_aArrows.transform.rotation = Quaternion.Slerp(m_aArrows.transform.rotation, QuaArraws, Time.deltaTime * 20);
@@ -536,8 +534,7 @@ public class MainUIDev : UIDevBase
         }
         else if (m_aPosBG.gameObject.activeInHierarchy)
         {
-            Vector3 PosBGPos = Singleton<PlayerManager>.Instance.PlayerControlCom.transform.position;
-            m_aPosBGRect.anchoredPosition = Singleton<UIManager>.Instance.WorldToLocalPointInRectangle(PosBGPos);
+            m_aPosBGRect.anchoredPosition = Singleton<UIManager>.Instance.WorldToLocalPointInRectangle(Singleton<PlayerManager>.Instance.PlayerControlCom.transform.position);
             float fWidth = m_aPosBGRect.rect.width / 2f;
             // A stick deflection of magnitude 1 puts the marker on the circle's rim. The resolved
             // point is then tested, and an invalid spot turns the preview red and cancels the cast
@@ -616,12 +613,12 @@ public class MainUIDev : UIDevBase
     {
     }
 
-    void AttackPressedValue(int nID, float arg0)
+    void AttackPressedValue(int nID, float fPressedTime)
     {
         //不确定方向的技能
         Cmd_AttackPressedValue aCmd_AttackPressedValue = new Cmd_AttackPressedValue();
         aCmd_AttackPressedValue.nAttackIndex = nID;
-        aCmd_AttackPressedValue.fPressedTime = arg0;
+        aCmd_AttackPressedValue.fPressedTime = fPressedTime;
         Singleton<CommandManager>.Instance.VQueueCommand(aCmd_AttackPressedValue);
     }
 
@@ -700,7 +697,7 @@ public class MainUIDev : UIDevBase
             }
             else
             {
-                SkillInputVector = Vector3.zero;
+                SkillInputVector = Vector2.zero;
             }
 
             Vector3 vTempPos = Camera.main.WorldToScreenPoint(vPosPlayer);
@@ -731,9 +728,9 @@ public class MainUIDev : UIDevBase
             AttackPressed(aSkillButton.nSkillID);
         });
 
-        aSkillButton.m_aButton.onPressedValue.AddListener((float arg0) =>
+        aSkillButton.m_aButton.onPressedValue.AddListener((float fPressedTime) =>
         {
-            AttackPressedValue(aSkillButton.nSkillID, arg0);
+            AttackPressedValue(aSkillButton.nSkillID, fPressedTime);
         });
 
         aSkillButton.m_aButton.onUp.AddListener(() =>
@@ -760,7 +757,7 @@ public class MainUIDev : UIDevBase
         // The pause panel is suppressed while an ad or a loading screen is showing.
         if (PublicConst.bShowAD || PublicConst.bShowLoading)
             return;
-        if ((OnShowPlayerDataEvent != null))
+        if (OnShowPlayerDataEvent != null)
         {
             OnShowPlayerDataEvent();
             return;
@@ -819,8 +816,8 @@ public class MainUIDev : UIDevBase
         m_aDaluandouKillTipsDev.ShowKillTips(strKillerName, strBeKilledName);
     }
 
-    public void SetGouFeiRank(String str)
+    public void SetGouFeiRank(String strRank)
     {
-        this.m_aRankText.text = str;
+        m_aRankText.text = strRank;
     }
 }

@@ -31,8 +31,7 @@ public class MapManager : Singleton<MapManager>
                     bWall = false;
                 }
 
-                var item = new NodeItem(bWall, v2, i, j);
-                map[i, j] = item;
+                map[i, j] = new NodeItem(bWall, v2, i, j);
             }
         }
 
@@ -54,7 +53,7 @@ public class MapManager : Singleton<MapManager>
             x = Random.Range(1, m_nW- 1);
             y = Random.Range(1, m_nH - 1);
 
-            if (map[x ,y].bWall == false)
+            if (!map[x ,y].bWall)
             {
                 break;
             }
@@ -81,7 +80,7 @@ public class MapManager : Singleton<MapManager>
     {
         if (x >= 0 && x < m_nW && y >= 0 && y < m_nH)
         {
-            if (map[x, y].bWall == false)
+            if (!map[x, y].bWall)
             {
                 return true;
             }
@@ -122,8 +121,6 @@ public class MapManager : Singleton<MapManager>
         int x = BaseItem.x;
         int y = BaseItem.y;
 
-        Vector2 vNormalGradient = Vector2.zero;
-
         if (BaseItem.bWall)
         {
             return fReallyDist;
@@ -140,8 +137,7 @@ public class MapManager : Singleton<MapManager>
         fDist = GetItemSDF(x, y - 1, p, fDist, vSize, ref SDFItem);
         fDist = GetItemSDF(x + 1, y - 1, p, fDist, vSize, ref SDFItem);
 
-        fReallyDist = fDist;
-        return fReallyDist;
+        return fDist;
     }
 
     /// <summary>
@@ -151,7 +147,7 @@ public class MapManager : Singleton<MapManager>
     float GetItemSDF(int x, int y, Vector2 p, float fDist, Vector2 _vSize,ref NodeItem SDFItem)
     {
 
-        if (AStartFindPath.Instance.GoodPlace(x, y) == false)
+        if (!AStartFindPath.Instance.GoodPlace(x, y))
         {
             return fDist;
         }
@@ -209,13 +205,10 @@ public class MapManager : Singleton<MapManager>
     public Vector2 GetBoxGradient(Vector2 vNewP, NodeItem WallItem)
     {
         // 求梯度。
-        float vx = WallItem.vPos.x;
-        float vy = WallItem.vPos.y;
-
         Vector2 v2 = vNewP - WallItem.vPos;
 
-        vx = v2.x;
-        vy = v2.y;
+        float vx = v2.x;
+        float vy = v2.y;
         Vector2 b = new Vector2(Mathf.Abs(vx), Mathf.Abs(vy)) - vSize;
 
         Vector2 vSign = new Vector2(Mathf.Sign(vx), Mathf.Sign(vy));

@@ -17,7 +17,7 @@ public class MonsterHP : MonoBehaviour
     /// switches to an edge marker on the minimap. Non-wave monsters always get the bar. If there is
     /// no player control, nothing is updated.
     /// </summary>
-    public void Show(Vector3 vPos,float fCurHP,float fMaxHP, Transform a, RectTransform vMiniMapCente)
+    public void Show(Vector3 vPos,float fCurHP,float fMaxHP, Transform aParent, RectTransform aMiniMapBG)
     {
         if (bEnemyWave)
         {
@@ -25,7 +25,7 @@ public class MonsterHP : MonoBehaviour
             {
                 if (Vector3.Distance(vPos, Singleton<PlayerManager>.Instance.PlayerControlCom.GetPos()) < 15)
                 {
-                    ShowHP(vPos,fCurHP, fMaxHP, a);
+                    ShowHP(vPos,fCurHP, fMaxHP, aParent);
                 }
                 else
                 {
@@ -35,15 +35,14 @@ public class MonsterHP : MonoBehaviour
                     aVec.Normalize();
                     // Scales the unit direction by half the minimap size so the marker sits on its
                     // edge: a 200x100 rect and direction (1,0) give (100,0).
-                    aVec = new Vector2(aVec.x * vMiniMapCente.sizeDelta.x/2f, aVec.y * vMiniMapCente.sizeDelta.y / 2f);
-                    Vector3 bbb = aVec;
-                    ShowPosUI(bbb, vMiniMapCente.gameObject);
+                    aVec = new Vector2(aVec.x * aMiniMapBG.sizeDelta.x/2f, aVec.y * aMiniMapBG.sizeDelta.y / 2f);
+                    ShowPosUI(aVec, aMiniMapBG.gameObject);
                 }
             }
         }
         else
         {
-            ShowHP(vPos, fCurHP, fMaxHP, a);
+            ShowHP(vPos, fCurHP, fMaxHP, aParent);
         }
     }
 
@@ -51,10 +50,10 @@ public class MonsterHP : MonoBehaviour
     /// Reparents under the given transform each call, so the bar follows whichever canvas is passed
     /// in.
     /// </summary>
-    void ShowHP(Vector3 vPos, float fCurHP, float fMaxHP, Transform a)
+    void ShowHP(Vector3 vPos, float fCurHP, float fMaxHP, Transform aParent)
     {
         m_aPosImage.gameObject.SetActive(false);
-        this.gameObject.transform.SetParent(a.transform, false);
+        this.gameObject.transform.SetParent(aParent, false);
         m_aHP.gameObject.SetActive(true);
         // Full health hides the bar. A zero max HP divides to infinity or NaN, which hides it as
         // well.
@@ -74,12 +73,12 @@ public class MonsterHP : MonoBehaviour
         }
     }
 
-    void ShowPosUI(Vector2 vPos,GameObject a)
+    void ShowPosUI(Vector2 vPos,GameObject aParent)
     {
         m_aPosImage.gameObject.SetActive(true);
         m_aHP.gameObject.SetActive(false);
         this.gameObject.SetActive(true);
-        this.gameObject.transform.SetParent(a.transform, false);
+        this.gameObject.transform.SetParent(aParent.transform, false);
         aRectTransform.anchoredPosition = vPos;
     }
 }

@@ -122,17 +122,17 @@ public class MoveToPos : BTActiveBase
         ltNode = null;
         m_aCurNode = null;
 
-        NodeItem ItemStart = Singleton<AStartFindPath>.Instance.getItem(MoveToTargetPos.Value);
-        NodeItem ItemEnd = Singleton<AStartFindPath>.Instance.getItem(MyBehaviorTree.m_OwnControl.GetPos());
+        NodeItem ItemTarget = Singleton<AStartFindPath>.Instance.getItem(MoveToTargetPos.Value);
+        NodeItem ItemOwner = Singleton<AStartFindPath>.Instance.getItem(MyBehaviorTree.m_OwnControl.GetPos());
 
-        if (ItemStart == null)
+        if (ItemTarget == null)
             return;
 
         // Centre of the target's grid cell, so a cell at (3, 4) gives (3.5, 4.5).
-        vEndPos = new Vector2((ItemStart.x + 0.5f), (ItemStart.y + 0.5f));
+        vEndPos = new Vector2((ItemTarget.x + 0.5f), (ItemTarget.y + 0.5f));
         // The path runs from the owner's cell to the target cell, with clearance for the owner's
         // radius fPlayerR.
-        ltNode = Singleton<AStartFindPath>.Instance.FindingPath(ItemEnd, ItemStart,  MyBehaviorTree.m_OwnControl.fPlayerR);
+        ltNode = Singleton<AStartFindPath>.Instance.FindingPath(ItemOwner, ItemTarget,  MyBehaviorTree.m_OwnControl.fPlayerR);
         GetNextNode();
     }
 

@@ -38,9 +38,9 @@ public class ShowPauseInLobbyData : MonoBehaviour
     /// </summary>
     public void OnOpenSoundButton()
     {
-        Cmd_OpenSound cmd_OpenSound = new Cmd_OpenSound();
-        cmd_OpenSound.bOpen = !Singleton<GameData>.Instance.OpenSound;
-        Singleton<CommandManager>.Instance.VTriggerCommand(cmd_OpenSound);
+        Cmd_OpenSound aCmd = new Cmd_OpenSound();
+        aCmd.bOpen = !Singleton<GameData>.Instance.OpenSound;
+        Singleton<CommandManager>.Instance.VTriggerCommand(aCmd);
         // This has to run after the command, because it shows whatever OpenSound holds at that
         // point.
         SetSoundButton();
@@ -54,14 +54,14 @@ public class ShowPauseInLobbyData : MonoBehaviour
     {
         if (Singleton<GameData>.Instance.OpenSound)
         {
-            m_aOpenSound.gameObject.SetActive(value: false);
-            m_aCloseSound.gameObject.SetActive(value: true);
+            m_aOpenSound.gameObject.SetActive(false);
+            m_aCloseSound.gameObject.SetActive(true);
             m_aSoundText.text = StringData.sound_1;
         }
         else
         {
-            m_aOpenSound.gameObject.SetActive(value: true);
-            m_aCloseSound.gameObject.SetActive(value: false);
+            m_aOpenSound.gameObject.SetActive(true);
+            m_aCloseSound.gameObject.SetActive(false);
             m_aSoundText.text = StringData.sound_2;
         }
     }
@@ -79,16 +79,16 @@ public class ShowPauseInLobbyData : MonoBehaviour
     {
         if (Singleton<GameData>.Instance.m_aSaveData.bShake)
         {
-            m_aOpenShake.gameObject.SetActive(value: true);
-            m_aCloseShake.gameObject.SetActive(value: false);
+            m_aOpenShake.gameObject.SetActive(true);
+            m_aCloseShake.gameObject.SetActive(false);
             m_aShakeText.text = StringData.shake_2;
             Singleton<GameData>.Instance.m_aSaveData.bShake = false;
             Singleton<GameData>.Instance.SavePlayerData();
         }
         else
         {
-            m_aOpenShake.gameObject.SetActive(value: false);
-            m_aCloseShake.gameObject.SetActive(value: true);
+            m_aOpenShake.gameObject.SetActive(false);
+            m_aCloseShake.gameObject.SetActive(true);
             m_aShakeText.text = StringData.shake_1;
             Singleton<GameData>.Instance.m_aSaveData.bShake = true;
             Singleton<GameData>.Instance.SavePlayerData();
@@ -103,14 +103,14 @@ public class ShowPauseInLobbyData : MonoBehaviour
     {
         if (Singleton<GameData>.Instance.m_aSaveData.bShake)
         {
-            m_aOpenShake.gameObject.SetActive(value: false);
-            m_aCloseShake.gameObject.SetActive(value: true);
+            m_aOpenShake.gameObject.SetActive(false);
+            m_aCloseShake.gameObject.SetActive(true);
             m_aShakeText.text = StringData.shake_1;
         }
         else
         {
-            m_aOpenShake.gameObject.SetActive(value: true);
-            m_aCloseShake.gameObject.SetActive(value: false);
+            m_aOpenShake.gameObject.SetActive(true);
+            m_aCloseShake.gameObject.SetActive(false);
             m_aShakeText.text = StringData.shake_2;
         }
     }
@@ -123,16 +123,16 @@ public class ShowPauseInLobbyData : MonoBehaviour
     {
         if (Singleton<GameData>.Instance.FixMoveJoystick)
         {
-            m_aOpenJoyStrick.gameObject.SetActive(value: false);
-            m_aCloseJoyStrick.gameObject.SetActive(value: true);
+            m_aOpenJoyStrick.gameObject.SetActive(false);
+            m_aCloseJoyStrick.gameObject.SetActive(true);
             m_aJoyStrickText.text = StringData.joyStrick_on;
             Singleton<GameData>.Instance.m_aSaveData.bFixMoveJoystick = false;
             Singleton<GameData>.Instance.SavePlayerData();
         }
         else
         {
-            m_aOpenJoyStrick.gameObject.SetActive(value: true);
-            m_aCloseJoyStrick.gameObject.SetActive(value: false);
+            m_aOpenJoyStrick.gameObject.SetActive(true);
+            m_aCloseJoyStrick.gameObject.SetActive(false);
             m_aJoyStrickText.text = StringData.joyStrick_off;
             Singleton<GameData>.Instance.m_aSaveData.bFixMoveJoystick = true;
             Singleton<GameData>.Instance.SavePlayerData();
@@ -147,13 +147,13 @@ public class ShowPauseInLobbyData : MonoBehaviour
     {
         if (!Singleton<GameData>.Instance.FixMoveJoystick)
         {
-            m_aOpenJoyStrick.gameObject.SetActive(value: false);
-            m_aCloseJoyStrick.gameObject.SetActive(value: true);
+            m_aOpenJoyStrick.gameObject.SetActive(false);
+            m_aCloseJoyStrick.gameObject.SetActive(true);
             m_aJoyStrickText.text = StringData.joyStrick_on;
             return;
         }
-        m_aOpenJoyStrick.gameObject.SetActive(value: true);
-        m_aCloseJoyStrick.gameObject.SetActive(value: false);
+        m_aOpenJoyStrick.gameObject.SetActive(true);
+        m_aCloseJoyStrick.gameObject.SetActive(false);
         m_aJoyStrickText.text = StringData.joyStrick_off;
     }
 }

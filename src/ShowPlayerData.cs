@@ -84,17 +84,17 @@ public class ShowPlayerData : MonoBehaviour
             m_aDefense.SetData("伤害:", aPlayerData.CurAttack + Singleton<PlayerManager>.Instance.PlayerControlCom.m_aBulletAgs.m_aRouGouAgs.fHurtScale, 0);
             m_abaoji.SetData("钩速:", Singleton<PlayerManager>.Instance.PlayerControlCom.m_aBulletAgs.m_aRouGouAgs.fForWardMoveSpeed, 0);
             m_abaoshang.SetData("移速:", aPlayerData.CurMoveSpeed, 0);
-            m_ashanbi.gameObject.SetActive(value: false);
-            m_ajianshang.gameObject.SetActive(value: false);
-            m_agongsu.gameObject.SetActive(value: false);
-            m_amovespeed.gameObject.SetActive(value: false);
-            m_axixue.gameObject.SetActive(value: false);
-            m_amingzhong.gameObject.SetActive(value: false);
+            m_ashanbi.gameObject.SetActive(false);
+            m_ajianshang.gameObject.SetActive(false);
+            m_agongsu.gameObject.SetActive(false);
+            m_amovespeed.gameObject.SetActive(false);
+            m_axixue.gameObject.SetActive(false);
+            m_amingzhong.gameObject.SetActive(false);
             return;
         }
         if (PublicConst.m_eCurSceneType == T_CopeSceneType.E_TaFang)
         {
-            m_aHead.SetActive(value: true);
+            m_aHead.SetActive(true);
             // Icons are filled by index for every AI control, so the icon list needs at least as
             // many entries as there are controls.
             for (int i = 0; i < Singleton<PlayerManager>.Instance.m_ltAIPlayerControl.Count; i++)
@@ -115,20 +115,20 @@ public class ShowPlayerData : MonoBehaviour
     /// A last argument of 1 shows the value as a percentage. For example, a crit of 0.15 displays
     /// as "15%".
     /// </summary>
-    private void SubShowData(BaseData playedata)
+    private void SubShowData(BaseData aPlayerData)
     {
-        m_aHP.SetData("血量:", playedata.CurMaxHP, 0);
-        m_aReverHP.SetData("回血:", playedata.CurRevertHPSpeed, 1);
-        m_aAttack.SetData("攻击:", playedata.CurAttack, 0);
-        m_aDefense.SetData("护甲:", playedata.CurDefense, 0);
-        m_abaoji.SetData("暴击:", playedata.CurCrit, 1);
-        m_abaoshang.SetData("爆伤:", playedata.CurCritValue, 1);
-        m_ashanbi.SetData("闪避:", playedata.CurDodge, 1);
-        m_ajianshang.SetData("能量:", playedata.CurMaxMP, 0);
-        m_agongsu.SetData("攻速:", playedata.CurAttackSpeed, 1);
-        m_amovespeed.SetData("移速:", playedata.CurMoveSpeed, 0);
-        m_axixue.SetData("吸血:", playedata.CurSuckBlood, 1);
-        m_amingzhong.SetData("回能:", playedata.CurRevertMPSpeed, 1);
+        m_aHP.SetData("血量:", aPlayerData.CurMaxHP, 0);
+        m_aReverHP.SetData("回血:", aPlayerData.CurRevertHPSpeed, 1);
+        m_aAttack.SetData("攻击:", aPlayerData.CurAttack, 0);
+        m_aDefense.SetData("护甲:", aPlayerData.CurDefense, 0);
+        m_abaoji.SetData("暴击:", aPlayerData.CurCrit, 1);
+        m_abaoshang.SetData("爆伤:", aPlayerData.CurCritValue, 1);
+        m_ashanbi.SetData("闪避:", aPlayerData.CurDodge, 1);
+        m_ajianshang.SetData("能量:", aPlayerData.CurMaxMP, 0);
+        m_agongsu.SetData("攻速:", aPlayerData.CurAttackSpeed, 1);
+        m_amovespeed.SetData("移速:", aPlayerData.CurMoveSpeed, 0);
+        m_axixue.SetData("吸血:", aPlayerData.CurSuckBlood, 1);
+        m_amingzhong.SetData("回能:", aPlayerData.CurRevertMPSpeed, 1);
     }
 
     /// <summary>
@@ -137,9 +137,9 @@ public class ShowPlayerData : MonoBehaviour
     /// </summary>
     public void OnOpenSoundButton()
     {
-        Cmd_OpenSound cmd_OpenSound = new Cmd_OpenSound();
-        cmd_OpenSound.bOpen = !Singleton<GameData>.Instance.OpenSound;
-        Singleton<CommandManager>.Instance.VTriggerCommand(cmd_OpenSound);
+        Cmd_OpenSound aCmd = new Cmd_OpenSound();
+        aCmd.bOpen = !Singleton<GameData>.Instance.OpenSound;
+        Singleton<CommandManager>.Instance.VTriggerCommand(aCmd);
         SetSoundButton();
     }
 
@@ -157,14 +157,14 @@ public class ShowPlayerData : MonoBehaviour
     {
         if (Singleton<GameData>.Instance.OpenSound)
         {
-            m_aOpenSound.gameObject.SetActive(value: false);
-            m_aCloseSound.gameObject.SetActive(value: true);
+            m_aOpenSound.gameObject.SetActive(false);
+            m_aCloseSound.gameObject.SetActive(true);
             m_aSoundText.text = StringData.sound_1;
         }
         else
         {
-            m_aOpenSound.gameObject.SetActive(value: true);
-            m_aCloseSound.gameObject.SetActive(value: false);
+            m_aOpenSound.gameObject.SetActive(true);
+            m_aCloseSound.gameObject.SetActive(false);
             m_aSoundText.text = StringData.sound_2;
         }
     }
@@ -173,16 +173,16 @@ public class ShowPlayerData : MonoBehaviour
     {
         if (Singleton<GameData>.Instance.m_aSaveData.bShake)
         {
-            m_aOpenShake.gameObject.SetActive(value: true);
-            m_aCloseShake.gameObject.SetActive(value: false);
+            m_aOpenShake.gameObject.SetActive(true);
+            m_aCloseShake.gameObject.SetActive(false);
             m_aShakeText.text = StringData.shake_2;
             Singleton<GameData>.Instance.m_aSaveData.bShake = false;
             Singleton<GameData>.Instance.SavePlayerData();
         }
         else
         {
-            m_aOpenShake.gameObject.SetActive(value: false);
-            m_aCloseShake.gameObject.SetActive(value: true);
+            m_aOpenShake.gameObject.SetActive(false);
+            m_aCloseShake.gameObject.SetActive(true);
             m_aShakeText.text = StringData.shake_1;
             Singleton<GameData>.Instance.m_aSaveData.bShake = true;
             Singleton<GameData>.Instance.SavePlayerData();
@@ -193,14 +193,14 @@ public class ShowPlayerData : MonoBehaviour
     {
         if (Singleton<GameData>.Instance.m_aSaveData.bShake)
         {
-            m_aOpenShake.gameObject.SetActive(value: false);
-            m_aCloseShake.gameObject.SetActive(value: true);
+            m_aOpenShake.gameObject.SetActive(false);
+            m_aCloseShake.gameObject.SetActive(true);
             m_aShakeText.text = StringData.shake_1;
         }
         else
         {
-            m_aOpenShake.gameObject.SetActive(value: true);
-            m_aCloseShake.gameObject.SetActive(value: false);
+            m_aOpenShake.gameObject.SetActive(true);
+            m_aCloseShake.gameObject.SetActive(false);
             m_aShakeText.text = StringData.shake_2;
         }
     }
@@ -216,20 +216,19 @@ public class ShowPlayerData : MonoBehaviour
             {
                 if (nIndex == i)
                 {
-                    ltMiniHeroIcon[i].SetSelect(_IsSelect: true);
+                    ltMiniHeroIcon[i].SetSelect(true);
                 }
                 else
                 {
-                    ltMiniHeroIcon[i].SetSelect(_IsSelect: false);
+                    ltMiniHeroIcon[i].SetSelect(false);
                 }
             }
-            ControlBase controlBaseByID = Singleton<PlayerManager>.Instance.GetControlBaseByID(nId);
+            ControlBase aControlBase = Singleton<PlayerManager>.Instance.GetControlBaseByID(nId);
             // The stats redraw only if the id still maps to a live control. Otherwise the
             // highlight moves but the numbers stay the same.
-            if (controlBaseByID != null)
+            if (aControlBase != null)
             {
-                BaseData aPlayerData = controlBaseByID.m_aPlayerData;
-                SubShowData(aPlayerData);
+                SubShowData(aControlBase.m_aPlayerData);
             }
         }
     }

@@ -11,13 +11,13 @@ public class ShowPlayerDataLable : MonoBehaviour
     public Text m_aDes;
 
     /// <summary>
-    /// If n is 0, the value is rounded to a whole number. Any other n multiplies the value by 100
+    /// If nPercent is 0, the value is rounded to a whole number. Any other nPercent multiplies the value by 100
     /// and appends %, so 0.256 becomes "26%".
     /// </summary>
-    public void SetData(string strDes, float fCurValue, int n)
+    public void SetData(string strDes, float fCurValue, int nPercent)
     {
         m_aDes.text = strDes;
-        if (n == 0)
+        if (nPercent == 0)
         {
             m_aCurValue.text = fCurValue.ToString("0");
         }

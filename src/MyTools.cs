@@ -37,7 +37,7 @@ public class MyTools
         // Null, strings and value types are returned as they are. Arrays are copied element by
         // element. Other types need a parameterless constructor. Static fields are copied as well.
         // A field whose copy throws keeps its default.
-        if (obj == null || obj is string || (obj.GetType().IsValueType == true))
+        if (obj == null || obj is string || obj.GetType().IsValueType)
         {
             return obj;
         }
@@ -63,8 +63,7 @@ public class MyTools
     public static Vector2 WorldToLocalPointInRectangle(Vector3 vWorldPos)
     {
         Vector2 vOut;
-        Vector3 aWorldPos = vWorldPos;
-        Vector3 aScreenPos = Camera.main.WorldToScreenPoint(aWorldPos);
+        Vector3 aScreenPos = Camera.main.WorldToScreenPoint(vWorldPos);
         RectTransformUtility.ScreenPointToLocalPointInRectangle(Singleton<UIManager>.Instance.UIRootRectTransform, aScreenPos, Singleton<UIManager>.Instance.UICamera, out vOut);
         return vOut;
     }
@@ -78,9 +77,7 @@ public class MyTools
     /// </summary>
     public static bool IsZero(float f)
     {
-        if (Math.Abs(f) <= 0.001f)
-            return true;
-        return false;
+        return Math.Abs(f) <= 0.001f;
 
     }
     public static bool IsFloot(Vector3 vStartPos)
@@ -90,7 +87,7 @@ public class MyTools
         {
             return false;
         }
-        if (aNode.bWall == true)
+        if (aNode.bWall)
         {
             return false;
         }
@@ -118,7 +115,7 @@ public class MyTools
             int nRandomX = UnityEngine.Random.Range(-nR, nR) + aNode.x;
             int nRandomY = UnityEngine.Random.Range(-nR, nR) + aNode.y;
 
-            if (Singleton<MapManager>.Instance.IsFloot(nRandomX, nRandomY) == true)
+            if (Singleton<MapManager>.Instance.IsFloot(nRandomX, nRandomY))
             {
                 return Singleton<MapManager>.Instance.GetNode(nRandomX, nRandomY).vPos;
             }
@@ -220,20 +217,20 @@ public class MyTools
     public static int RandomFun(List<float> ltWeight)
     {
         int nIndexId = 0;
-        float nSumWeight = 0;
+        float fSumWeight = 0;
         foreach (float item in ltWeight)
         {
-            nSumWeight += item;
+            fSumWeight += item;
         }
         // The float Random.Range includes its maximum, so the roll can equal the total. Such a
         // roll matches no bucket and falls back to index 0, which is also the result for an empty
         // list or a zero total.
-        float nRandom = UnityEngine.Random.Range(0, nSumWeight);
-        float nCur = 0;
+        float fRandom = UnityEngine.Random.Range(0, fSumWeight);
+        float fCur = 0;
         for (int i = 0; i < ltWeight.Count; i++)
         {
-            nCur += ltWeight[i];
-            if (nRandom < nCur)
+            fCur += ltWeight[i];
+            if (fRandom < fCur)
             {
                 nIndexId = i;
                 break;
@@ -256,23 +253,21 @@ public class MyTools
         string[] arrStr = new string[aSkillData.arrSkillUPDescribe.Length];
         for (int i = 0; i < aSkillData.arrSkillUPDescribe.Length; i++)
         {
-            SkillUPDescribe aStructData = aSkillData.arrSkillUPDescribe[i];
+            SkillUPDescribe aUpDescribe = aSkillData.arrSkillUPDescribe[i];
             // The step is recomputed from start, end and count on every call, so any earlier fStep
             // value is not relied on.
-            aStructData.fStep = GetUpStep(aStructData.fStartValue, aStructData.fEndValue, aStructData.nCount);
+            aUpDescribe.fStep = GetUpStep(aUpDescribe.fStartValue, aUpDescribe.fEndValue, aUpDescribe.nCount);
             // Level 1 yields the start value, and level nCount + 1 yields the end value. For
             // example, start 10, end 30 and count 4 give a step of 5, so level 3 shows 20.
-            float fTmp = GetCurUpData(nLv - 1, aStructData.fStartValue, aStructData.fStep);
-            if (aStructData.m_bPercent == true)
+            float fCurValue = GetCurUpData(nLv - 1, aUpDescribe.fStartValue, aUpDescribe.fStep);
+            if (aUpDescribe.m_bPercent)
             {
-                fTmp *= 100;
-                string strXXFloat = fTmp.ToString("0.0");
-                arrStr[i] = strXXFloat + "%";
+                fCurValue *= 100;
+                arrStr[i] = fCurValue.ToString("0.0") + "%";
             }
             else
             {
-                string strXXFloat = fTmp.ToString("0.0");
-                arrStr[i] = strXXFloat;
+                arrStr[i] = fCurValue.ToString("0.0");
             }
         }
         // The strings fill the {0}, {1}, ... placeholders in strDescribe in array order. The
@@ -282,8 +277,7 @@ public class MyTools
 
     public static float GetUpStep(float fStart, float fEnd, int nCount)
     {
-        float step = (fEnd - fStart) / nCount;
-        return step;
+        return (fEnd - fStart) / nCount;
     }
 
     public static float GetCurUpData(int n, float fStart, float fStep)
@@ -295,7 +289,7 @@ public class MyTools
     {
         // ltStep holds 7 skill steps followed by 4 pet steps. ltSkill needs at least 7 entries and
         // ltPet at least 4. Results are appended, and the output lists are not cleared first.
-        if (ltStep.Count != 11)
+        if (ltStep.Count != PublicConst.AllWeightIndex)
         {
             return;
         }
@@ -304,15 +298,13 @@ public class MyTools
         {
             nLayer = nMaxLayer;
         }
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < PublicConst.PetWeightIndexStart; i++)
         {
-            float fTmp = GetCurUpData(nLayer, ltSkill[i], ltStep[i]);
-            NewltSkill.Add(fTmp);
+            NewltSkill.Add(GetCurUpData(nLayer, ltSkill[i], ltStep[i]));
         }
-        for (int i = 7; i < 11; i++)
+        for (int i = PublicConst.PetWeightIndexStart; i < PublicConst.AllWeightIndex; i++)
         {
-            float fTmp = GetCurUpData(nLayer, ltPet[i - 7], ltStep[i]);
-            NewltPet.Add(fTmp);
+            NewltPet.Add(GetCurUpData(nLayer, ltPet[i - PublicConst.PetWeightIndexStart], ltStep[i]));
         }
     }
 
@@ -325,28 +317,28 @@ public class MyTools
         string[] arrStr = new string[aSkillData.arrSkillUPDescribe.Length];
         for (int i = 0; i < aSkillData.arrSkillUPDescribe.Length; i++)
         {
-            SkillUPDescribe aStructData = aSkillData.arrSkillUPDescribe[i];
-            aStructData.fStep = GetUpStep(aStructData.fStartValue, aStructData.fEndValue, aStructData.nCount);
-            float fTmp = GetCurUpData(nLv - 1, aStructData.fStartValue, aStructData.fStep);
+            SkillUPDescribe aUpDescribe = aSkillData.arrSkillUPDescribe[i];
+            aUpDescribe.fStep = GetUpStep(aUpDescribe.fStartValue, aUpDescribe.fEndValue, aUpDescribe.nCount);
+            float fCurValue = GetCurUpData(nLv - 1, aUpDescribe.fStartValue, aUpDescribe.fStep);
             string strFlag = "+";
             // The sign shown follows the step direction, and the magnitude is printed with Abs so
             // the sign never appears twice.
-            if (aStructData.fStep < 0)
+            if (aUpDescribe.fStep < 0)
             {
                 strFlag = "-";
             }
-            float fTmpStep = Mathf.Abs(aStructData.fStep);
-            if (aStructData.m_bPercent == true)
+            float fTmpStep = Mathf.Abs(aUpDescribe.fStep);
+            if (aUpDescribe.m_bPercent)
             {
-                fTmp *= 100;
+                fCurValue *= 100;
                 fTmpStep *= 100;
-                string strXXFloat = fTmpStep.ToString("0.0000");
-                arrStr[i] = fTmp.ToString() + "%" + "(<color=#ff5502>" + strFlag + strXXFloat + "%</color>)";
+                string strStep = fTmpStep.ToString("0.0000");
+                arrStr[i] = fCurValue.ToString() + "%" + "(<color=#ff5502>" + strFlag + strStep + "%</color>)";
             }
             else
             {
-                string strXXFloat = fTmpStep.ToString("0.0000");
-                arrStr[i] = fTmp.ToString() + "(<color=#ff5502>" + strFlag + strXXFloat + "</color>)";
+                string strStep = fTmpStep.ToString("0.0000");
+                arrStr[i] = fCurValue.ToString() + "(<color=#ff5502>" + strFlag + strStep + "</color>)";
             }
         }
         return string.Format(aSkillData.strDescribe, arrStr);
@@ -374,8 +366,7 @@ public class MyTools
     }
     public static Sprite GetChengjiuBaoXiangSpriteQuality(int nType, string strBaoXiangIcon)
     {
-        string picturePath = "";
-        picturePath =  "Prefer/UI/Atlas/ChengJiu:baoxianglv" + nType;
+        string picturePath = "Prefer/UI/Atlas/ChengJiu:baoxianglv" + nType;
         // The literal text "null", not a null reference, means no custom icon was given.
         if (strBaoXiangIcon != "null")
         {
@@ -409,12 +400,10 @@ public class MyTools
     {
         string str = GetCharacterAttribute(aSkillUPDescribe.m_eCharacterAttribute) + "：";
         aSkillUPDescribe.fStep = GetUpStep(aSkillUPDescribe.fStartValue, aSkillUPDescribe.fEndValue, aSkillUPDescribe.nCount);
-        float fTmp = GetCurUpData(nLv - 1, aSkillUPDescribe.fStartValue, aSkillUPDescribe.fStep);
-        {
-            fTmp *= 100;
-            float fTmpStep = (aSkillUPDescribe.fStep * 100);
-            str = str + fTmp + "%" + "(<color=#ff5502>" + (fTmpStep >= 0 ? "+" : "") + fTmpStep + "%</color>)";
-        }
+        float fCurValue = GetCurUpData(nLv - 1, aSkillUPDescribe.fStartValue, aSkillUPDescribe.fStep);
+        fCurValue *= 100;
+        float fTmpStep = (aSkillUPDescribe.fStep * 100);
+        str = str + fCurValue + "%" + "(<color=#ff5502>" + (fTmpStep >= 0 ? "+" : "") + fTmpStep + "%</color>)";
         return str;
     }
 
@@ -504,12 +493,11 @@ public class MyTools
 
     public static int GetRandomGold(int nLayer, float nScale, float fRandom)
     {
-        float fTmp = nLayer * nScale;
+        float fBaseGold = nLayer * nScale;
         float fRandomS = UnityEngine.Random.Range(-fRandom, fRandom);
         // Example: layer 10, scale 2 and random 0.1 give a base of 20 and a factor in [-0.1, 0.1].
         // Ceiling then yields 18 to 22.
-        int nGold = (int)Math.Ceiling(fTmp + fTmp * fRandomS);
-        return nGold;
+        return (int)Math.Ceiling(fBaseGold + fBaseGold * fRandomS);
     }
 
     public static List<int> GetUnLockSkill()
@@ -547,7 +535,7 @@ public class MyTools
             }
             // Indices 0..3 are skill qualities, and 4, 5 and 6 are the special results named
             // above. The pet event doubles weight 5, so ltSkillWeight needs at least six entries.
-            int nRandomIndex = MyTools.RandomSkillAndPetFun( ltSkillWeight);
+            int nRandomIndex = RandomSkillAndPetFun(ltSkillWeight);
             if (nRandomIndex == nTeXiaoPetIndex)     //宠物碎片
             {
                 ltResultType.Add(0);
@@ -561,9 +549,9 @@ public class MyTools
                 if (nSn ==0)
                 {
                     ltResultType.Add(0);
-                    if (!ltResult.Contains(1))
+                    if (!ltResult.Contains(PublicConst.JinbiKaSN))
                     {
-                        ltResult.Add(1);
+                        ltResult.Add(PublicConst.JinbiKaSN);
                     }
                 }
                 else
@@ -576,11 +564,10 @@ public class MyTools
             else if (nRandomIndex == nTeXiaoSkillIndex)       //万能技能
             {
                 ltResultType.Add(0);
-                if (!ltResult.Contains(1))
+                if (!ltResult.Contains(PublicConst.JinbiKaSN))
                 {
-                    ltResult.Add(1);
+                    ltResult.Add(PublicConst.JinbiKaSN);
                 }
-                continue;
             }
             else                                           //技能
             {
@@ -607,9 +594,9 @@ public class MyTools
                     // is dropped.
                     nGold += Singleton<AllSkillData>.Instance.m_aConfigData.ltSkillPrice[nTmpSkillQuality] / Singleton<AllSkillData>.Instance.m_aConfigData.ChangeToGoldScale;
                     //一个随机技能
-                    if (!ltResult.Contains(1))
+                    if (!ltResult.Contains(PublicConst.JinbiKaSN))
                     {
-                        ltResult.Add(1);
+                        ltResult.Add(PublicConst.JinbiKaSN);
                     }
                     continue;
                 }
@@ -624,26 +611,26 @@ public class MyTools
     public static int GetRandomPet(List<float> ltPetWeight, ref int nGold)
     {
         int nIndexId = RandomFun(ltPetWeight);
-        int nTmpCount = GetAllPetDebrisCountByType(nIndexId);
+        int nDebrisCount = GetAllPetDebrisCountByType(nIndexId);
         int nNeedCount = Singleton<AllSkillData>.Instance.m_aConfigData.ltAllPetSuiPianNum[nIndexId];
         // While this quality still lacks fragments, the fragment SN 3..6 for quality 0..3 is
         // returned. GetPetSuiPianName, GetPetSuiPianQua and GetNotPet use the same mapping.
-        if (nTmpCount < nNeedCount)      //碎片
+        if (nDebrisCount < nNeedCount)      //碎片
         {
             int nRet = 0;
             switch (nIndexId)
             {
                 case 0:           //白
-                    nRet = 3;
+                    nRet = PublicConst.PetDebris0SN;
                     break;
                 case 1:           //绿
-                    nRet = 4;
+                    nRet = PublicConst.PetDebris1SN;
                     break;
                 case 2:           //蓝
-                    nRet = 5;
+                    nRet = PublicConst.PetDebris2SN;
                     break;
                 case 3:           //紫
-                    nRet = 6;
+                    nRet = PublicConst.PetDebris3SN;
                     break;
             }
             return nRet;
@@ -664,16 +651,16 @@ public class MyTools
         string strPath = "";
         switch (nSN)
         {
-            case 3:
+            case PublicConst.PetDebris0SN:
                 strPath = StringData.petsuipian_7;
                 break;
-            case 4:
+            case PublicConst.PetDebris1SN:
                 strPath = StringData.petsuipian_8;
                 break;
-            case 5:
+            case PublicConst.PetDebris2SN:
                 strPath = StringData.petsuipian_9;
                 break;
-            case 6:
+            case PublicConst.PetDebris3SN:
                 strPath = StringData.petsuipian_10;
                 break;
         }
@@ -685,16 +672,16 @@ public class MyTools
         int nRet = 0;
         switch (nSN)
         {
-            case 3:
+            case PublicConst.PetDebris0SN:
                 nRet = 0;
                 break;
-            case 4:
+            case PublicConst.PetDebris1SN:
                 nRet = 1;
                 break;
-            case 5:
+            case PublicConst.PetDebris2SN:
                 nRet = 2;
                 break;
-            case 6:
+            case PublicConst.PetDebris3SN:
                 nRet = 3;
                 break;
         }
@@ -810,8 +797,7 @@ public class MyTools
     {
         List<SkillData> ltSkillData = new List<SkillData>();
 
-         SkillData aAuto = GetAutoSkill(aControlBase);
-         ltSkillData.Add(aAuto);
+         ltSkillData.Add(GetAutoSkill(aControlBase));
 
         List<SkillData> ltTmpSkillData = new List<SkillData>();
         // The same rule applies here: the pool needs at least five distinct non-null skills for
@@ -923,15 +909,15 @@ public class MyTools
             DateTime GmtTime;
             // A failed parse returns the local time, as a failed request does.
             if (!GMTStrParse(strDateTime, out GmtTime))
-                return System.DateTime.Now;
+                return DateTime.Now;
             bNetTime = true;
             DateTime dateTime = GmtTime.AddHours(8);
             Debug.Log("2222222222222222 " + dateTime.ToString());
-            return GmtTime.AddHours(8);
+            return dateTime;
         }
         catch (Exception)
         {
-            return System.DateTime.Now;
+            return DateTime.Now;
         }      
     }
 
@@ -940,9 +926,7 @@ public class MyTools
         CultureInfo cInfo = new CultureInfo("en-US");
         // "r" is the RFC 1123 pattern that HTTP Date headers use. The en-US culture fixes the day
         // and month names.
-        if (!DateTime.TryParseExact(gmtStr, "r", cInfo, DateTimeStyles.None, out gmtTime))
-            return false;
-        return true;
+        return DateTime.TryParseExact(gmtStr, "r", cInfo, DateTimeStyles.None, out gmtTime);
     }
 
     public static List<int> GetNotFullSkill()
@@ -965,26 +949,25 @@ public class MyTools
         for (int i = 0; i < 4; i++)
         {
             //先判断碎片是否满
-            int nTmpCount = GetAllPetDebrisCountByType(i);
+            int nDebrisCount = GetAllPetDebrisCountByType(i);
             int nNeedCount = Singleton<AllSkillData>.Instance.m_aConfigData.ltAllPetSuiPianNum[i];
-            if (nTmpCount < nNeedCount)
+            if (nDebrisCount < nNeedCount)
             {
                 switch (i)
                 {
                     case 0:
-                        ltNotPet.Add(3);
+                        ltNotPet.Add(PublicConst.PetDebris0SN);
                         break;
                     case 1:
-                        ltNotPet.Add(4);
+                        ltNotPet.Add(PublicConst.PetDebris1SN);
                         break;
                     case 2:
-                        ltNotPet.Add(5);
+                        ltNotPet.Add(PublicConst.PetDebris2SN);
                         break;
                     case 3:
-                        ltNotPet.Add(6);
+                        ltNotPet.Add(PublicConst.PetDebris3SN);
                         break;
                 }
-                continue;
             }
         }
         return ltNotPet;
@@ -1069,7 +1052,7 @@ public class MyTools
                 else if (nTotal > 0)                 //英雄
                 {
                     ShopCardSaveData aSaveData = new ShopCardSaveData();
-                    aSaveData.nSN = 2;
+                    aSaveData.nSN = PublicConst.HeroDebrisSN;
                     aSaveData.bGet = false;
                     ltShopData.Add(aSaveData);
                 }
@@ -1114,11 +1097,7 @@ public class MyTools
         }
         else
         {
-            if (Math.Abs(fa) < 0.001)
-            {
-                return true;
-            }
-            return false;
+            return Math.Abs(fa) < 0.001;
         }
     }
 
@@ -1223,8 +1202,8 @@ public class MyTools
     public static List<int> GetUnLockHero()
     {
         List<int> ltUnLock = new List<int>();
-        int aMaxHero = Singleton<AllSkillData>.Instance.m_aAllHeroData.Count;
-        for (int i = 0; i < aMaxHero; i++)
+        int nMaxHero = Singleton<AllSkillData>.Instance.m_aAllHeroData.Count;
+        for (int i = 0; i < nMaxHero; i++)
         {
             // nSN is read as text from the hero data, and Parse throws if it is not an integer.
             int nSN = Int32.Parse(Singleton<AllSkillData>.Instance.m_aAllHeroData[i]["nSN"].Value);
@@ -1245,11 +1224,7 @@ public class MyTools
 
     public static bool IsHeroDebrisFull()
     {
-        if (GetAllHeroDebrisCount() >= Singleton<AllSkillData>.Instance.m_aConfigData.AllHeroSuiPianNum)
-        {
-            return true;
-        }
-        return false;
+        return GetAllHeroDebrisCount() >= Singleton<AllSkillData>.Instance.m_aConfigData.AllHeroSuiPianNum;
     }
 
     public static int GetRandomHeroDebrisCount(float fw, int nHeroNum)
@@ -1317,7 +1292,7 @@ public class MyTools
             Singleton<GameData>.Instance.SavePlayerData();
         }
         // Type 0, and any type not listed, counts 30 fragments per owned pet.
-        int nPetNum = 30;
+        int nPetNum = PublicConst.PetNumLv1;
         switch (nType)
         {
             case 1:

@@ -27,15 +27,14 @@ public class NetWorkTime : MonoBehaviour
         // An empty or whitespace body falls back to the device date in "month_day" form.
         if(www.downloadHandler.text==""|| www.downloadHandler.text.Trim() == "")
         {
-            monthAndDay = System.DateTime.Now.Month+"_"+ System.DateTime.Now.Day;
+            monthAndDay = DateTime.Now.Month+"_"+ DateTime.Now.Day;
         }
         else
         {
             // The first two characters of the body are skipped; the rest is read as milliseconds
             // since the Unix epoch and converted to local time.
             string serverTime = www.downloadHandler.text.Substring(2);
-            System.DateTime dt = System.DateTime.MinValue;
-            dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddMilliseconds(Convert.ToDouble(serverTime));
+            DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddMilliseconds(Convert.ToDouble(serverTime));
             serverTime = dt.ToString();
             monthAndDay = dt.Month + "_" + dt.Day;
             Debug.Log(monthAndDay);
@@ -64,7 +63,7 @@ public class NetWorkTime : MonoBehaviour
             // time is returned.
             return dt.AddHours(8);
         }
-        catch(Exception ex)
+        catch (Exception)
         {
             Debug.Log("bbbbbbbbb");
             return DateTime.Now;
@@ -75,7 +74,6 @@ public class NetWorkTime : MonoBehaviour
     {
         System.Globalization.CultureInfo provider = new System.Globalization.CultureInfo("en-US");
         // The "r" format is the RFC1123 pattern, for example "Sun, 06 Nov 1994 08:49:37 GMT".
-        bool isParsed = DateTime.TryParseExact(gmtStr, "r", provider, System.Globalization.DateTimeStyles.None, out gmtTime);
-        return isParsed;
+        return DateTime.TryParseExact(gmtStr, "r", provider, System.Globalization.DateTimeStyles.None, out gmtTime);
     }
 }

@@ -91,8 +91,8 @@ public class PlayerAICom : MonoBehaviour
     /// </summary>
     public BaseSkill GetRandomSkill()
     {
-        int a = UnityEngine.Random.Range(0, m_OwnControl.m_ltSkill.Count);
-        return m_OwnControl.m_ltSkill[a];
+        int nIndex = Random.Range(0, m_OwnControl.m_ltSkill.Count);
+        return m_OwnControl.m_ltSkill[nIndex];
     }
 
     public virtual void Die()
@@ -179,7 +179,7 @@ public class PlayerAICom : MonoBehaviour
         ltNode = null;
         // Zeroing both vectors stops the fighter at once instead of letting it drift on the last
         // movement input.
-        m_OwnControl.MoveVector = new Vector2(0, 0); ;
+        m_OwnControl.MoveVector = new Vector2(0, 0);
         m_OwnControl.inputVector = new Vector2(0, 0);
     }
     //使用技能
@@ -208,20 +208,20 @@ public class PlayerAICom : MonoBehaviour
                 ControlBase aEnemy = null;
                 // Looks one unit past view distance so an enemy at the edge of view can still be
                 // targeted by a skill.
-                Vector2 vec = Singleton<PlayerManager>.Instance.GetAngleByNearEnemyControlBase(m_OwnControl, m_OwnControl.fViewDis + 1.0f, out aEnemy);
+                Vector2 vAngle = Singleton<PlayerManager>.Instance.GetAngleByNearEnemyControlBase(m_OwnControl, m_OwnControl.fViewDis + 1.0f, out aEnemy);
                 if (null != aEnemy)
                 {
                     fUseSkillInterval = 0;
                     BaseSkill aUseSkill = queSkill.Dequeue();
-                    Vector2 aVector2 = m_OwnControl.GetPos();
+                    Vector2 vSkillPos = m_OwnControl.GetPos();
                     // E_Pos skills are aimed at the enemy's position; others start from the
                     // fighter's own position.
                     if (aUseSkill.m_aSkillData.m_aT_SkillDirectionType == T_SkillDirectionType.E_Pos)
                     {
-                        aVector2 = aEnemy.GetPos();
+                        vSkillPos = aEnemy.GetPos();
                     }
 
-                    m_OwnControl.UseSkill(aUseSkill, vec, aEnemy, aVector2, true);
+                    m_OwnControl.UseSkill(aUseSkill, vAngle, aEnemy, vSkillPos, true);
                 }
             }
         }
@@ -236,12 +236,8 @@ public class PlayerAICom : MonoBehaviour
     private bool SeekTarget()
     {
         ControlBase aEnemy = null;
-        Vector2 vec = Singleton<PlayerManager>.Instance.GetAngleByNearEnemyControlBase(m_OwnControl, m_OwnControl.fViewDis, out aEnemy);
-        if (aEnemy != null)
-        {
-            return true;
-        }
-        return false;
+        Singleton<PlayerManager>.Instance.GetAngleByNearEnemyControlBase(m_OwnControl, m_OwnControl.fViewDis, out aEnemy);
+        return aEnemy != null;
 
     }
 

@@ -230,8 +230,7 @@ public class PlayerControl : ControlBase
                     vAngle = inputVector;
                 }
               
-                Vector2 pos = GetPos();
-                UseSkill(aSkill, vAngle, enemy, pos);
+                UseSkill(aSkill, vAngle, enemy, GetPos());
             }
         }
     }
@@ -364,11 +363,11 @@ public class PlayerControl : ControlBase
     }
     protected override List<BaseSkill> GetBeiDongDieType()
     {
-        List<BaseSkill> aBaseSkill = base.GetBeiDongDieType();
+        List<BaseSkill> ltBaseSkill = base.GetBeiDongDieType();
         if (null != m_aGeniusSkill && m_aGeniusSkill.DieBeiDong()) {
-            aBaseSkill.Add(m_aGeniusSkill);
+            ltBaseSkill.Add(m_aGeniusSkill);
         }
-        return aBaseSkill;
+        return ltBaseSkill;
     }
     public void RefreshSkillCD()
     {
@@ -456,7 +455,7 @@ public class PlayerControl : ControlBase
         {
             // Camera shake needs the setting switched on and a crit chance below 0.75, so builds
             // that crit often do not shake the camera all the time.
-            if (m_aPlayerData.CurCrit < 0.75 & bShake)
+            if (m_aPlayerData.CurCrit < 0.75 && bShake)
             {
                 m_aImpulseSource.GenerateImpulse();
             }
@@ -477,9 +476,9 @@ public class PlayerControl : ControlBase
                 gameObject.SetActive(false);
                 m_aPlayerData.RemoveTempBuff();
             }
-            Cmd_PlayerDie a = new Cmd_PlayerDie();
-            a.nID = nID;
-            Singleton<CommandManager>.Instance.VQueueCommand(a);
+            Cmd_PlayerDie aCmd = new Cmd_PlayerDie();
+            aCmd.nID = nID;
+            Singleton<CommandManager>.Instance.VQueueCommand(aCmd);
             m_aCurSkill = null;
             m_aPlayerMoveState.Stand();
             if (PublicConst.m_eCurSceneType != T_CopeSceneType.E_TaFang)
@@ -532,7 +531,7 @@ public class PlayerControl : ControlBase
             if (null != aNewSkillData)
             {
                 m_aPlayerData.m_ltSkillData[nIndex] = aNewSkillData;
-                if (null != aNewSkillData && !aNewSkillData.m_bInitiative && aNewSkillData.m_eBeiDongType == T_SkillBeiDongType.E_NotBeiDong)
+                if (!aNewSkillData.m_bInitiative && aNewSkillData.m_eBeiDongType == T_SkillBeiDongType.E_NotBeiDong)
                 {
                     foreach (BuffDataBase a in aNewSkillData.arrSelfBaseBuff)
                     {
@@ -558,8 +557,8 @@ public class PlayerControl : ControlBase
         }
         // Queued once after all slots are processed, so listeners refresh a single time per call
         // instead of once per slot.
-        Cmd_RefreshPlayerSkill a1 = new Cmd_RefreshPlayerSkill();
-        Singleton<CommandManager>.Instance.VQueueCommand(a1);
+        Cmd_RefreshPlayerSkill aCmd = new Cmd_RefreshPlayerSkill();
+        Singleton<CommandManager>.Instance.VQueueCommand(aCmd);
     }
 
     public override void BuffActiveKillControll(ControlBase aControlBase,int nSkillSN)
@@ -621,12 +620,12 @@ public class PlayerControl : ControlBase
         // it.
         if (aControlBase.bEnemyWave || (null != enemyControl && enemyControl.nSpeiceType>0))
         {
-            Cmd_SpawnItem a = new Cmd_SpawnItem();
-            a.nBlengID = nID;
-            a.nID = aControlBase.nID;
+            Cmd_SpawnItem aSpawnCmd = new Cmd_SpawnItem();
+            aSpawnCmd.nBlengID = nID;
+            aSpawnCmd.nID = aControlBase.nID;
             // Triggered rather than queued, so the spawn handler runs during this call instead of
             // on a later dispatch.
-            Singleton<CommandManager>.Instance.VTriggerCommand(a);
+            Singleton<CommandManager>.Instance.VTriggerCommand(aSpawnCmd);
         }
     }
     internal override void AddItem(int nSN, int nNum)
@@ -638,13 +637,13 @@ public class PlayerControl : ControlBase
         aCmd.vPos = transform.position;
         // SN 0, 1 and 2 are fixed item types. Anything below SkillSNStart is treated as a pet
         // shard, and the rest as skills. A skill SN with no data would make data null here.
-        if (nSN == 1) {
+        if (nSN == PublicConst.JinbiKaSN) {
             string name = "+" + nNum;
             aCmd.strDes = string.Format(StringData.daoju_4,name);
-        } else if (nSN == 0) {
+        } else if (nSN == PublicConst.DaodanKaSN) {
             string name = "+捣蛋卡";
             aCmd.strDes = string.Format(StringData.daoju_4,name);
-        } else if (nSN ==2) {
+        } else if (nSN == PublicConst.HeroDebrisSN) {
             string name = "+冒险家碎片";
             aCmd.strDes = string.Format(StringData.daoju_4, name);
         }  else if (nSN < PublicConst.SkillSNStart) {
@@ -686,8 +685,8 @@ public class PlayerData : BaseData
         if (PublicConst.m_eCurSceneType == T_CopeSceneType.E_TaFang) {
             var aPlayerCharacterJson = Singleton<AllSkillData>.Instance.m_aAllHeroData[m_aPlayerControl.nSN.ToString()];
             int nHeroSkill = int.Parse(aPlayerCharacterJson["m_nNormalSkillSN"].Value);
-            SkillData a = Singleton<AllSkillData>.Instance.HeroSkill.Find(b => b.nSN == nHeroSkill);
-            m_ltSkillData.Add(a);
+            SkillData aHeroSkillData = Singleton<AllSkillData>.Instance.HeroSkill.Find(b => b.nSN == nHeroSkill);
+            m_ltSkillData.Add(aHeroSkillData);
             int nSkillIndex = UnityEngine.Random.Range(0, Singleton<AllSkillData>.Instance.arrTaFangSkillSN.Count);
             int nSkillSN = Singleton<AllSkillData>.Instance.arrTaFangSkillSN[nSkillIndex];
             SkillData aSkillData = Singleton<AllSkillData>.Instance.GetSkillDataBySN(nSkillSN);
@@ -728,13 +727,13 @@ public class PlayerData : BaseData
             }
         }
     }
-    void AddBaseAttributeByType(T_BaseCharacterAttribute eType, float nValue)
+    void AddBaseAttributeByType(T_BaseCharacterAttribute eType, float fValue)
     {
         if (!m_mapBaseAttribute.ContainsKey(eType))
         {
             m_mapBaseAttribute.Add(eType, 0);
         }
-        m_mapBaseAttribute[eType] += nValue;
+        m_mapBaseAttribute[eType] += fValue;
         // Raising the maximum HP or MP also refills the current value to the new maximum.
         if (eType == T_BaseCharacterAttribute.E_MaxHP)
         {
@@ -781,8 +780,8 @@ public class PlayerData : BaseData
     {
         base.InitSkillData();
         var aPlayerCharacterJson = Singleton<AllSkillData>.Instance.m_aAllHeroData[m_aControl.nSN.ToString()];
-        var a = aPlayerCharacterJson["m_nExtraSkillSN"];
-        SkillData aSkillData = Singleton<AllSkillData>.Instance.HeroSkill.Find(a1 => a1.nSN == a);
+        var aExtraSkillSN = aPlayerCharacterJson["m_nExtraSkillSN"];
+        SkillData aSkillData = Singleton<AllSkillData>.Instance.HeroSkill.Find(b => b.nSN == aExtraSkillSN);
         // The extra random skill is rolled before the mode check, so it applies in every mode,
         // while the genius skill is skipped in these two modes.
         m_aPlayerControl.AddExtendSkill();

@@ -20,12 +20,12 @@ internal class RandomEventManager : Singleton<RandomEventManager>
 	public void GetRandomGlobeEvent()
 	{
 		int nLen = Singleton<AllSkillData>.Instance.m_aAllRandomGlobeData.Count;
-		int n = UnityEngine.Random.Range(0, nLen);
-		JSONNode aGlode = Singleton<AllSkillData>.Instance.m_aAllRandomGlobeData[n];
-		if (null != (object)aGlode)
+		int nIndex = Random.Range(0, nLen);
+		JSONNode aGlobe = Singleton<AllSkillData>.Instance.m_aAllRandomGlobeData[nIndex];
+		if (null != (object)aGlobe)
 		{
-			Debug.Log("11111111 " + aGlode["nSN"].Value);
-			int nID = int.Parse(aGlode["nSN"].Value);
+			Debug.Log("11111111 " + aGlobe["nSN"].Value);
+			int nID = int.Parse(aGlobe["nSN"].Value);
 			Singleton<GameData>.Instance.m_aSaveData.m_aPlayGameSaveData.nGlobeEventType = nID;
 		}
 	}
@@ -50,33 +50,33 @@ internal class RandomEventManager : Singleton<RandomEventManager>
 		Debug.Log("GetGlobeEventData m_aGlobeType " + m_aCurGlobeEvent["m_aGlobeType"].Value);
 		Debug.Log("GetGlobeEventData nSN " + m_aCurGlobeEvent["nSN"].Value);
 		
-		int globeType = int.Parse(m_aCurGlobeEvent["m_aGlobeType"].Value);
-		float nValue = float.Parse(m_aCurGlobeEvent["m_aValue"].Value, System.Globalization.CultureInfo.InvariantCulture);
+		int nGlobeType = int.Parse(m_aCurGlobeEvent["m_aGlobeType"].Value);
+		float fValue = float.Parse(m_aCurGlobeEvent["m_aValue"].Value, System.Globalization.CultureInfo.InvariantCulture);
 
 		// Only one event is active at a time, so the map is cleared and then holds exactly one
 		// type with its value.
 		m_mapRandomEventAtrr.Clear();
-		if (!(m_mapRandomEventAtrr.ContainsKey(globeType)))
+		if (!(m_mapRandomEventAtrr.ContainsKey(nGlobeType)))
 		{
-			m_mapRandomEventAtrr.Add(globeType, 0f);
+			m_mapRandomEventAtrr.Add(nGlobeType, 0f);
 		}	
 
-		m_mapRandomEventAtrr[globeType] = nValue;
+		m_mapRandomEventAtrr[nGlobeType] = fValue;
 	}
 
 	/// <summary>
 	/// Returns 0 when the current event is of a different type.
 	/// </summary>
-	public float GetCurGlobeEventDataByType(T_Globe_Event nType)
+	public float GetCurGlobeEventDataByType(T_Globe_Event eType)
 	{
-		int nKey = (int)nType;
+		int nKey = (int)eType;
 		if(m_mapRandomEventAtrr.ContainsKey(nKey)){
 			return m_mapRandomEventAtrr[nKey];
 		}
 		return 0;
 	}
 
-	public bool HasKey(int n)
+	public bool HasKey(int nKey)
 	{
 		// Tower-defence scenes report no active event of any type, although the map still holds
 		// one.
@@ -85,14 +85,10 @@ internal class RandomEventManager : Singleton<RandomEventManager>
 			return false;
 		}
 		
-		if(m_mapRandomEventAtrr.ContainsKey(n)){
-			return true;
-		}
-		return false;
+		return m_mapRandomEventAtrr.ContainsKey(nKey);
 	}
 
-	public bool HasKey (T_Globe_Event nType){
-		int nKey = (int)nType;
-		return HasKey(nKey);
+	public bool HasKey (T_Globe_Event eType){
+		return HasKey((int)eType);
 	}
 }

@@ -9,10 +9,9 @@ public class RandomImage : MonoBehaviour
     // Start is called before the first frame update
      public void Start()
     {
-        int nCount = ltSprite.Count;
         // The int overload excludes the upper bound, giving 0..Count-1; ltSprite must not be
         // empty.
-        int nboxIndex = UnityEngine.Random.Range(0, nCount);
-         GetComponent<Image>().sprite = ltSprite[nboxIndex];
+        int nIndex = Random.Range(0, ltSprite.Count);
+         GetComponent<Image>().sprite = ltSprite[nIndex];
     }
 }

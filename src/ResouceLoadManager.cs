@@ -16,12 +16,12 @@ public class ResouceLoadManager : Singleton<ResouceLoadManager>
         if (EngineFactory.EnemyPool.IsPrefabsExist(strPath))
             return EngineFactory.EnemyPool.Spawn(strPath).gameObject;
 
-        Object aOjb = Resources.Load(strPath);
+        Object aObj = Resources.Load(strPath);
         // New instances are parented under a scene object named "Spawn" when one exists, otherwise
         // at the scene root.
         GameObject aSpawn = GameObject.Find("Spawn");
         Transform parent = aSpawn ? aSpawn.transform : null;
-        GameObject aPrefab = aOjb as GameObject;
+        GameObject aPrefab = aObj as GameObject;
         // A null result from Resources.Load, or an asset that is not a GameObject, means the path
         // is wrong; it is logged and null is returned, so callers must check for null.
         if (null != aPrefab)

@@ -107,9 +107,9 @@ public class SceneControl : ControlBase
             return;
         }
         // With an empty m_ltSkill this index is invalid and the lookup throws.
-        int n = UnityEngine.Random.Range(0, m_ltSkill.Count);
-        Debug.Log("n = " + n + " m_ltSkill.Count " + m_ltSkill.Count);
-        m_aCurRandomSkill = m_ltSkill[n];
+        int nIndex = UnityEngine.Random.Range(0, m_ltSkill.Count);
+        Debug.Log("n = " + nIndex + " m_ltSkill.Count " + m_ltSkill.Count);
+        m_aCurRandomSkill = m_ltSkill[nIndex];
         // Zeroing both timers makes the new skill wait the full fFirstCD again.
         m_aCurRandomSkill.m_fCurCD = 0;
         fCurCD = 0;

@@ -46,7 +46,7 @@ public class SelectBuffDev : MonoBehaviour
     public void OnButtonClick(BuffDataBase a)
     {
         SelectCallBack?.Invoke(a);
-        this.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -55,7 +55,7 @@ public class SelectBuffDev : MonoBehaviour
     public void OnEndLessButton()
     {
         SelectCallBack?.Invoke(null);
-        this.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
 }

@@ -101,17 +101,13 @@ public class ShowVictoryUI : MonoBehaviour
                 Dictionary<string, object> _dicObj32 = new Dictionary<string, object>();
                 _dicObj32.Add("当前胜利数", "胜利数：" + Singleton<GameData>.Instance.m_aSaveData.m_aPlayGameSaveData.m_nLeiJiDaLuanDouVictory);
                 TalkingDataGA.OnEvent("关卡_大乱斗_成功", _dicObj32);
-                string strDaluandou = StringData.daluandou_4;
-                strDaluandou = string.Format(strDaluandou, _nPaiMing.ToString());
-                m_aVictoryText.text = strDaluandou;
+                m_aVictoryText.text = string.Format(StringData.daluandou_4, _nPaiMing.ToString());
                 break;
             case T_CopeSceneType.E_Goufei:
                 Dictionary<string, object> _dicObj33 = new Dictionary<string, object>();
                 _dicObj33.Add("当前胜利数", "胜利数：" + Singleton<GameData>.Instance.m_aSaveData.m_aPlayGameSaveData.m_nLeiJiGouFeiVictory);
                 TalkingDataGA.OnEvent("关卡_钩肥副本_成功", _dicObj33);
-                string strGoufei = StringData.goufei_3;
-                strGoufei = string.Format(strGoufei, _nPaiMing.ToString());
-                m_aVictoryText.text = strGoufei;
+                m_aVictoryText.text = string.Format(StringData.goufei_3, _nPaiMing.ToString());
                 break;
             case T_CopeSceneType.E_TaFang:
                 string strTafang="";
@@ -142,8 +138,8 @@ public class ShowVictoryUI : MonoBehaviour
 
     string getHeroName()
     {
-        int herosn = Singleton<GameData>.Instance.m_aSaveData.nSelectHeroSN;
-        return Singleton<AllSkillData>.Instance.m_aAllHeroData[herosn.ToString()]["m_strItemName"].Value;
+        int nHeroSN = Singleton<GameData>.Instance.m_aSaveData.nSelectHeroSN;
+        return Singleton<AllSkillData>.Instance.m_aAllHeroData[nHeroSN.ToString()]["m_strItemName"].Value;
     }
 
     /// <summary>
@@ -190,9 +186,7 @@ public class ShowVictoryUI : MonoBehaviour
         m_aVictory.gameObject.SetActive(false);
         if(PublicConst.m_aCurCopeScene.bEndless)
         {
-            string strAll = StringData.shibai_2;
-            strAll = string.Format(strAll, nLayer.ToString());
-            m_aDefeatText.text = strAll;
+            m_aDefeatText.text = string.Format(StringData.shibai_2, nLayer.ToString());
         }
         else
         {
@@ -235,13 +229,14 @@ public class ShowVictoryUI : MonoBehaviour
         // Rebinding on every call keeps a single success handler in place, since this is an
         // assignment rather than +=.
         if (null != m_aADButton)
-            m_aADButton.OnSussessEvent = AdCloseCallback;
-        if (null != m_aADButton)
-            m_aADButton.SetText(1, StringData.guanggao_1, StringData.guanggao_2,StringData.guanggao_5);
-        _ltSN.Clear();
-        foreach (var aa in _ltItemObj)
         {
-            Singleton<ResouceLoadManager>.Instance.DestroyObj(aa.transform);
+            m_aADButton.OnSussessEvent = AdCloseCallback;
+            m_aADButton.SetText(1, StringData.guanggao_1, StringData.guanggao_2,StringData.guanggao_5);
+        }
+        _ltSN.Clear();
+        foreach (var aItemCom in _ltItemObj)
+        {
+            Singleton<ResouceLoadManager>.Instance.DestroyObj(aItemCom.transform);
         }
         _ltItemObj.Clear();
         foreach (int nSN in m_mapItemData.Keys)
@@ -250,11 +245,11 @@ public class ShowVictoryUI : MonoBehaviour
             // Zero-count entries get no row, so the ad bonus never touches them either.
             if (nNum == 0)
                 continue;
-            GameObject obj = Singleton<ResouceLoadManager>.Instance.LoadObj(ItemObjPath);
-            VictoryItemCom data = obj.GetComponent<VictoryItemCom>();
-            _ltItemObj.Add(data);
-            data.SetData(nSN, nNum);
-            obj.transform.SetParent(m_aContent.transform, false);
+            GameObject aObj = Singleton<ResouceLoadManager>.Instance.LoadObj(ItemObjPath);
+            VictoryItemCom aItemCom = aObj.GetComponent<VictoryItemCom>();
+            _ltItemObj.Add(aItemCom);
+            aItemCom.SetData(nSN, nNum);
+            aObj.transform.SetParent(m_aContent.transform, false);
         }
         if (null != m_ashuijinText)
         {
@@ -322,19 +317,19 @@ public class ShowVictoryUI : MonoBehaviour
     /// granted. Example: a row of 5 shows 15 and grants 10 more. The ad button is hidden so the
     /// bonus can be claimed only once per SetData.
     /// </summary>
-    void AdCloseCallback(bool b)
+    void AdCloseCallback(bool bSuccess)
     {
-        if(b)
+        if(bSuccess)
         {
             m_aADButton.gameObject.SetActive(false);
             m_aNormalBackButton.gameObject.SetActive(false);
             m_aADBackButton.gameObject.SetActive(true);
             Singleton<GameData>.Instance.FreeADCount++;
-            foreach (var aa in _ltItemObj)
+            foreach (var aItemCom in _ltItemObj)
             {
-                var nSN = aa.m_nSN;
-                var nNum= aa.m_nNum;
-                aa.SetData(nSN, nNum * 3);
+                var nSN = aItemCom.m_nSN;
+                var nNum= aItemCom.m_nNum;
+                aItemCom.SetData(nSN, nNum * 3);
                 Singleton<GameData>.Instance.AddItem(nSN, nNum * 2);
             }
         }

@@ -15,8 +15,8 @@ public class ShuijinReawardLogicUI : UILogicBase
     public override void Init()
     {
         base.Init();
-        this.m_eLevel = E_UIWindow_Level.E_UIWindow_Level_MsgBox;
-        this.UI_PATH = "Prefer/UI/ShuijinReawardUI";
+        m_eLevel = E_UIWindow_Level.E_UIWindow_Level_MsgBox;
+        UI_PATH = "Prefer/UI/ShuijinReawardUI";
     }
     ShuijinReawardUI m_UIDev;
     public override void InitLoadSucceeObj()

@@ -84,8 +84,7 @@ public class SongCongwuUIDev : MonoBehaviour
         this.m_aTitipText.text = strTitip;
 
         SimpleJSON.JSONNode aJsonNode = Singleton<AllSkillData>.Instance.m_aAllHeroData[nHeroSN.ToString()];
-        string strAni = "";
-        strAni = aJsonNode["m_astrAni"].Value;
+        string strAni = aJsonNode["m_astrAni"].Value;
 
         this.m_aImage.SetActive(false);
         // Heroes always use the E_Lev4 backdrop, whatever their data says.

@@ -96,9 +96,9 @@ public class TaFangButtonSkillDev : MonoBehaviour
     {
         if (nMoShiPrice > Singleton<PlayerManager>.Instance.PlayerControlCom.GetMoShiItem())
         {
-            Cmd_MidTips aRrr = new Cmd_MidTips();
-            aRrr.str = StringData.moshibugou;
-            Singleton<CommandManager>.Instance.VQueueCommand(aRrr);
+            Cmd_MidTips aCmd_MidTips = new Cmd_MidTips();
+            aCmd_MidTips.str = StringData.moshibugou;
+            Singleton<CommandManager>.Instance.VQueueCommand(aCmd_MidTips);
             return;
         }
         else

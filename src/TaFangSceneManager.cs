@@ -106,11 +106,11 @@ public class TaFangSceneManager : MySceneManager
 			// prefab each.
 			int nRandomDonghuaIndex = UnityEngine.Random.Range(0,Singleton<AllSkillData>.Instance.arrTaFangPuTongPath.Length);
 
-			string strIndex = Singleton<AllSkillData>.Instance.arrTaFangPuTongPath[nRandomDonghuaIndex];
+			string strPath = Singleton<AllSkillData>.Instance.arrTaFangPuTongPath[nRandomDonghuaIndex];
 
 			for (int i = 0; i < nPuTong; i++)
 			{
-				ltPre.Add(GetOneMonsterPath(strIndex,0,1,true));
+				ltPre.Add(GetOneMonsterPath(strPath,0,1,true));
 			}
 		}
 
@@ -120,9 +120,9 @@ public class TaFangSceneManager : MySceneManager
 			{
 				int nRandomDonghuaIndex = UnityEngine.Random.Range(0, Singleton<AllSkillData>.Instance.arrTaFangJinyingPath.Length);
 
-				string strIndex = Singleton<AllSkillData>.Instance.arrTaFangJinyingPath[nRandomDonghuaIndex];
+				string strPath = Singleton<AllSkillData>.Instance.arrTaFangJinyingPath[nRandomDonghuaIndex];
 
-				ltPre.Add(GetOneMonsterPath(strIndex, 1, 1, true));
+				ltPre.Add(GetOneMonsterPath(strPath, 1, 1, true));
 			}
 			
 		}
@@ -131,11 +131,11 @@ public class TaFangSceneManager : MySceneManager
 		{
 			int nRandomDonghuaIndex = UnityEngine.Random.Range(0, Singleton<AllSkillData>.Instance.arrTaFangBossPath.Length);
 
-			string strIndex = Singleton<AllSkillData>.Instance.arrTaFangBossPath[nRandomDonghuaIndex];
+			string strPath = Singleton<AllSkillData>.Instance.arrTaFangBossPath[nRandomDonghuaIndex];
 
 			for (int i = 0; i < nBossNum; i++)
 			{
-				ltPre.Add(GetOneMonsterPath(strIndex, 2, 1, true));
+				ltPre.Add(GetOneMonsterPath(strPath, 2, 1, true));
 			}
 			
 		}
@@ -162,11 +162,10 @@ public class TaFangSceneManager : MySceneManager
 	protected override void DoPreSpawnEnemy(EnemyPath a,int n)
 	{
 		DoSpawnEnemyAgs aDoSpawnEnemyAgs = new DoSpawnEnemyAgs();
-		Vector3 vPos = Vector3.zero;
 		// Random.Range with int arguments excludes the upper bound, so Y is a whole number from 2
 		// to 11.
 		float fY = UnityEngine.Random.Range(2, 12);
-		vPos = new Vector2(30f, fY);
+		Vector3 vPos = new Vector2(30f, fY);
 		aDoSpawnEnemyAgs.aEnemyPath = a;
 		aDoSpawnEnemyAgs.nIndex = n;
 		aDoSpawnEnemyAgs.vPos = vPos;
@@ -323,12 +322,10 @@ public class TaFangSceneManager : MySceneManager
 		if (MyTools.GetRandomHeroDebrisCount(aAwardData.fHeroWeight, aAwardData.nHeroNum) > 0)
 			DoRealSpawnHeroByEnemy(vStartPos, nBlengID);
 
-        List<float> ltRandomSkillWeight = aAwardData.ltRandomSkillWeight;
-		List<float> ltRandomPetWeight = aAwardData.ltRandomPetWeight;
-		int RandomNumWeight = MyTools.RandomFun(aAwardData.ltRandomNumWeight);
+		int nCount = MyTools.RandomFun(aAwardData.ltRandomNumWeight);
 
 		if (null != aAwardData)			
-			DoRealSpawnItemByEnemy(vStartPos, nBlengID, RandomNumWeight, ltRandomSkillWeight, ltRandomPetWeight);
+			DoRealSpawnItemByEnemy(vStartPos, nBlengID, nCount, aAwardData.ltRandomSkillWeight, aAwardData.ltRandomPetWeight);
 	}
 
     public override void GetTaFangRandomHero()
@@ -355,11 +352,11 @@ public class TaFangSceneManager : MySceneManager
             }
         }
      
-        Cmd_ShowTaFangSelectHero aCmd_ShowHeroSkillUI = new Cmd_ShowTaFangSelectHero();
-        aCmd_ShowHeroSkillUI.ltHero = ltRandomHero;
-        aCmd_ShowHeroSkillUI.nLayer = nSceneDataIndex;
+        Cmd_ShowTaFangSelectHero aCmd_ShowTaFangSelectHero = new Cmd_ShowTaFangSelectHero();
+        aCmd_ShowTaFangSelectHero.ltHero = ltRandomHero;
+        aCmd_ShowTaFangSelectHero.nLayer = nSceneDataIndex;
 
-        Singleton<CommandManager>.Instance.VQueueCommand(aCmd_ShowHeroSkillUI);
+        Singleton<CommandManager>.Instance.VQueueCommand(aCmd_ShowTaFangSelectHero);
         // The game stays paused until the selection UI resumes it.
         m_aSceneLogic.bPuse = true;
     }
@@ -387,11 +384,11 @@ public class TaFangSceneManager : MySceneManager
 			switch(nBuffSkill)
 			{
 				case 0:
-					BuffDataBase aBuffDataGod = GetOneBuffDataBase(ltWeight);					
-					if (!_ltBuffDataBase.Contains(aBuffDataGod))
+					BuffDataBase aBuffData = GetOneBuffDataBase(ltWeight);					
+					if (!_ltBuffDataBase.Contains(aBuffData))
 					{
 						nRandomCount++;
-						_ltBuffDataBase.Add(aBuffDataGod);
+						_ltBuffDataBase.Add(aBuffData);
 					}
 					break;
 				case 1:
@@ -426,10 +423,10 @@ public class TaFangSceneManager : MySceneManager
 	private BuffDataBase GetOneBuffDataBase(List<int> ltWeight)
 	{
         String strPath = PublicConst.TaFangRandomBuffPath;
-        int nWeight = MyTools.RandomFun(ltWeight);
+        int nWeightIndex = MyTools.RandomFun(ltWeight);
 		// Weight index 0 to 3 maps to path suffix 1 to 4.
-		string strSkillPath = strPath + (nWeight + 1);
-        BuffDataBase[] arrBuffDataBase = Singleton<ResouceLoadManager>.Instance.LoadAllNoInstance<BuffDataBase>(strSkillPath);
+		string strBuffPath = strPath + (nWeightIndex + 1);
+        BuffDataBase[] arrBuffDataBase = Singleton<ResouceLoadManager>.Instance.LoadAllNoInstance<BuffDataBase>(strBuffPath);
 		
 		// When nothing loads, null is returned and the caller may add it as an option once.
 		if (null == arrBuffDataBase)

@@ -33,19 +33,19 @@ public class TaFangSelectHeroDev : UIDevBase
         m_aSkillDev.SelectBuffCallBack = SelectBuffCallBackFun;
     }
 
-    private void SelectBuffCallBackFun(int heroid, BuffDataBase arg2)
+    private void SelectBuffCallBackFun(int nHeroID, BuffDataBase aBuffData)
     {
-        this.SelectBuffCallBack?.Invoke(heroid, arg2);
+        this.SelectBuffCallBack?.Invoke(nHeroID, aBuffData);
     }
 
-    private void OnSelectSkillEventFun(int heroid, List<int> arg2)
+    private void OnSelectSkillEventFun(int nHeroID, List<int> ltSkillSN)
     {
-        this.OnSelectSkillEvent?.Invoke(heroid, arg2);
+        this.OnSelectSkillEvent?.Invoke(nHeroID, ltSkillSN);
     }
 
-    void OnButtonEvent(int obj)
+    void OnButtonEvent(int nHeroSN)
     {
-        this.OnSelectEvent?.Invoke(obj);
+        this.OnSelectEvent?.Invoke(nHeroSN);
     }
 
 

@@ -43,19 +43,19 @@ internal class TaFangSelectHeroLogicUI : UILogicBase
         m_UIDev.SelectBuffCallBack = SelectBuffCallBackFun;
     }
 
-    private void SelectBuffCallBackFun(int arg1, BuffDataBase arg2)
+    private void SelectBuffCallBackFun(int nHeroID, BuffDataBase aBuffData)
     {
-        this.m_aMainUI.TaFangSelectBuffCallBackFun(arg1, arg2);
+        this.m_aMainUI.TaFangSelectBuffCallBackFun(nHeroID, aBuffData);
     }
 
-    private void OnSelectSkillEventFun(int arg1, List<int> arg2)
+    private void OnSelectSkillEventFun(int nHeroID, List<int> ltSkillSN)
     {
-        this.m_aMainUI.TaFangOnSelectSkillEventFun(arg1, arg2);
+        this.m_aMainUI.TaFangOnSelectSkillEventFun(nHeroID, ltSkillSN);
     }
 
-    private void OnSelectEvent(int obj)
+    private void OnSelectEvent(int nHeroSN)
     {
-        this.m_aMainUI.TaFangOnSelectHero(obj);
+        this.m_aMainUI.TaFangOnSelectHero(nHeroSN);
     }
 
     /// <summary>

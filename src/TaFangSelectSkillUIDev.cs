@@ -30,9 +30,9 @@ public class TaFangSelectSkillUIDev : MonoBehaviour
     int m_nCurHeroID;
     public void Start()
     {
-        foreach (var aa in ltSelectSkill)
+        foreach (var aMiniSkillButton in ltSelectSkill)
         {
-            aa.OnButtonEvent = OnMiniSkillButtonClick;
+            aMiniSkillButton.OnButtonEvent = OnMiniSkillButtonClick;
         }
         foreach (var item in ltSkillBtn)
         {
@@ -66,8 +66,8 @@ public class TaFangSelectSkillUIDev : MonoBehaviour
             ltSkillBtn[i].SetSkillData(ltSkill[i]);
         }
 
-        int aa = nAll + ltBuffDataBase.Count;
-        for (int i = nAll; i < aa; i++)
+        int nEnd = nAll + ltBuffDataBase.Count;
+        for (int i = nAll; i < nEnd; i++)
         {
             int nIndex = i - nAll;
             ltSkillBtn[i].SetBuffData(ltBuffDataBase[nIndex]);
@@ -104,13 +104,13 @@ public class TaFangSelectSkillUIDev : MonoBehaviour
             }
         }
         ltSelectSkillSN.Clear();
-        var ControlBase = Singleton<PlayerManager>.Instance.GetControlBaseByID(nId);
+        var aControlBase = Singleton<PlayerManager>.Instance.GetControlBaseByID(nId);
         // Slot 0 is skipped, so UI slot i shows skill slot i+1; empty slots are recorded as 0.
-        for (int i = 1; i < ControlBase.m_aPlayerData.m_ltSkillData.Count; i++)
+        for (int i = 1; i < aControlBase.m_aPlayerData.m_ltSkillData.Count; i++)
         {
-            if (null != ControlBase.m_aPlayerData.m_ltSkillData[i])
+            if (null != aControlBase.m_aPlayerData.m_ltSkillData[i])
             {
-                ltSelectSkillSN.Add(ControlBase.m_aPlayerData.m_ltSkillData[i].nSN);
+                ltSelectSkillSN.Add(aControlBase.m_aPlayerData.m_ltSkillData[i].nSN);
             }
             else
             {
@@ -123,8 +123,8 @@ public class TaFangSelectSkillUIDev : MonoBehaviour
             int nSN = ltSelectSkillSN[i];
             if (nSN != 0)
             {
-                SkillData a = Singleton<AllSkillData>.Instance.GetSkillDataBySN(nSN);
-                ltSelectSkill[i].SetData(a);
+                SkillData aSkillData = Singleton<AllSkillData>.Instance.GetSkillDataBySN(nSN);
+                ltSelectSkill[i].SetData(aSkillData);
             }
             else
             {
@@ -133,39 +133,35 @@ public class TaFangSelectSkillUIDev : MonoBehaviour
         }
     }
 
-    public void OnButtonClick(BuffDataBase a)
+    public void OnButtonClick(BuffDataBase aBuffDataBase)
     {
         // Each hero can hold at most TaFangBuffNum random buffs.
         if (Singleton<PlayerManager>.Instance.GetAIPlayerControl(m_nCurHeroID).nRandomBuffNum >= Singleton<AllSkillData>.Instance.m_aConfigData.TaFangBuffNum)
         {
-            Cmd_MidTips aRrr = new Cmd_MidTips();
-            aRrr.str = StringData.tafang_3;
-            Singleton<CommandManager>.Instance.VQueueCommand(aRrr);
+            Cmd_MidTips aCmd_MidTips = new Cmd_MidTips();
+            aCmd_MidTips.str = StringData.tafang_3;
+            Singleton<CommandManager>.Instance.VQueueCommand(aCmd_MidTips);
             return;
         }
         else
         {
-            int nPrice = PublicConst.m_aCurCopeScene.ltTaFangBuffPrice[(int)a.m_eQuality];
+            int nPrice = PublicConst.m_aCurCopeScene.ltTaFangBuffPrice[(int)aBuffDataBase.m_eQuality];
             // Money is deducted before the callback, without a further balance check here.
             Singleton<PlayerManager>.Instance.PlayerControlCom.nMoShiNum = Singleton<PlayerManager>.Instance.PlayerControlCom.GetMoShiItem() - nPrice;
-            SelectBuffCallBack?.Invoke(m_nCurHeroID, a);
+            SelectBuffCallBack?.Invoke(m_nCurHeroID, aBuffDataBase);
         }
     }
 
     bool CheckSameSkill(int nSN)
     {
-        if (ltSelectSkillSN.Contains(nSN))
-        {
-            return true;
-        }
-        return false;
+        return ltSelectSkillSN.Contains(nSN);
     }
 
     /// <summary>
     /// With a shop skill pending, the click places it into the tapped slot. With nothing pending,
     /// the click previews the slot's skill or closes the preview.
     /// </summary>
-    void OnMiniSkillButtonClick(SkillData obj, LobbyMiniSkillButton aLobbyMiniSkillButton)
+    void OnMiniSkillButtonClick(SkillData aSkillData, LobbyMiniSkillButton aLobbyMiniSkillButton)
     {
 
         if (null != m_aCurSelectSkill)
@@ -180,16 +176,16 @@ public class TaFangSelectSkillUIDev : MonoBehaviour
 
             // The new slot layout is sent as SNs, with 0 for empty slots, after the clicked slot
             // is overwritten.
-            List<int> aaa = new List<int>();
+            List<int> ltSkillSN = new List<int>();
             for (int i = 0; i < ltSelectSkill.Count; i++)
             {
                 if (null == ltSelectSkill[i].m_aSkillData)
                 {
-                    aaa.Add(0);
+                    ltSkillSN.Add(0);
                 }
                 else
                 {
-                    aaa.Add(ltSelectSkill[i].m_aSkillData.nSN);
+                    ltSkillSN.Add(ltSelectSkill[i].m_aSkillData.nSN);
                 }
 
             }
@@ -206,18 +202,18 @@ public class TaFangSelectSkillUIDev : MonoBehaviour
             // The price must be read before this, because cancelling clears m_aCurSelectSkill.
             OnCancelButton();
             Singleton<PlayerManager>.Instance.PlayerControlCom.nMoShiNum = Singleton<PlayerManager>.Instance.PlayerControlCom.GetMoShiItem() - nPrice;
-            OnSelectSkillEvent?.Invoke(m_nCurHeroID, aaa);
+            OnSelectSkillEvent?.Invoke(m_nCurHeroID, ltSkillSN);
         }
         else
         {
-            if (null != obj)
+            if (null != aSkillData)
             {
                 if (!m_aBG.activeInHierarchy)
                 {
                     m_aBG.SetActive(true);
-                    m_aCurSkill.SetSkillData(obj.nSN);
+                    m_aCurSkill.SetSkillData(aSkillData.nSN);
                     m_aCurSkill.gameObject.SetActive(true);
-                    m_aSkillUpUIData.SetData(obj);
+                    m_aSkillUpUIData.SetData(aSkillData);
                     m_aSkillUpUIData.gameObject.SetActive(true);
                 }
                 else
@@ -254,18 +250,18 @@ public class TaFangSelectSkillUIDev : MonoBehaviour
     /// A buff is bought straight away; a skill first enters a pending state in which the slots
     /// shake, awaiting a target slot.
     /// </summary>
-    private void OnUserButtonEvent(TaFangButtonSkillDev obj)
+    private void OnUserButtonEvent(TaFangButtonSkillDev aSkillButton)
     {
-        if (!obj.bSkill)
+        if (!aSkillButton.bSkill)
         {
-            OnButtonClick(obj.m_aBuffDataBase);
+            OnButtonClick(aSkillButton.m_aBuffDataBase);
             return;
         }
         m_aBG.SetActive(true);
-        m_aCurSelectSkill = obj;
+        m_aCurSelectSkill = aSkillButton;
         m_aCurSkill.SetSkillData(m_aCurSelectSkill.m_aSkillData.nSN);
         m_aCurSkill.gameObject.SetActive(true);
-        m_aSkillUpUIData.SetData(obj.m_aSkillData);
+        m_aSkillUpUIData.SetData(aSkillButton.m_aSkillData);
         m_aSkillUpUIData.gameObject.SetActive(true);
         foreach (var item in ltSelectSkill)
         {

@@ -44,11 +44,11 @@ public class TrashAICom : AIComBase
         if (fCD <= 0)
         {
             BaseSkill aSkill = GetRandomSkill();
-            PlayerControl aOwnControl = Singleton<PlayerManager>.Instance.PlayerControlCom;
-            if (null != aOwnControl)
+            PlayerControl aPlayerControl = Singleton<PlayerManager>.Instance.PlayerControlCom;
+            if (null != aPlayerControl)
             {
                 Vector2 vec = Singleton<PlayerManager>.Instance.GetAngleByTwoControl(m_OwnControl, Singleton<PlayerManager>.Instance.PlayerControlCom);
-                m_OwnControl.UseSkill( aSkill, vec, aOwnControl, m_OwnControl.GetPos(), true);
+                m_OwnControl.UseSkill( aSkill, vec, aPlayerControl, m_OwnControl.GetPos(), true);
             }
             fCD = fSkillIntervalCD;
             // Stands still for half a second after casting.

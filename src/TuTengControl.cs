@@ -19,9 +19,9 @@ public class TuTengControl : SummonControl
 
     void AutoUseSkill()
     {
-        foreach (BaseSkill a in m_ltSkill)
+        foreach (BaseSkill aSkill in m_ltSkill)
         {
-            UseSkill(a, Vector2.zero, null, transform.position,true);
+            UseSkill(aSkill, Vector2.zero, null, transform.position,true);
         }
         
     }

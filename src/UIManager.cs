@@ -77,7 +77,7 @@ public class UIManager : Singleton<UIManager>
 
     public void RemoveUI(UILogicBase _ui)
     {
-        this.m_ltUIBase.Remove(_ui);
+        m_ltUIBase.Remove(_ui);
     }
 
     public void Release()
@@ -243,11 +243,10 @@ public class UIManager : Singleton<UIManager>
     public Vector2 WorldToLocalPointInRectangle(Vector3 vWorldPos)
     {
         Vector2 result = new Vector2();
-        Vector3 vScreenPos = vWorldPos;
         // World to screen goes through the main camera, then screen to UIRoot local space through
         // the UI camera.
-        Vector3 vUiPos = Camera.main.WorldToScreenPoint(vScreenPos);
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(UIRootRectTransform, vUiPos, UICamera, out result);
+        Vector3 vScreenPos = Camera.main.WorldToScreenPoint(vWorldPos);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(UIRootRectTransform, vScreenPos, UICamera, out result);
         return result;
     }
 
@@ -257,9 +256,9 @@ public class UIManager : Singleton<UIManager>
         // The input is taken as an offset from screen centre: (0,0) on 1920x1080 becomes
         // (960,540).
         vScreenPos = new Vector2(vScreenPos.x + (Screen.width / 2), vScreenPos.y + (Screen.height / 2));
-        Vector3 uiPos;
-        RectTransformUtility.ScreenPointToWorldPointInRectangle(this.UIRootRectTransform, vScreenPos, Camera.main, out uiPos);
-        return uiPos;
+        Vector3 vWorldPos;
+        RectTransformUtility.ScreenPointToWorldPointInRectangle(UIRootRectTransform, vScreenPos, Camera.main, out vWorldPos);
+        return vWorldPos;
     }
 
     /// <summary>

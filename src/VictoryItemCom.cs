@@ -21,26 +21,26 @@ public class VictoryItemCom : MonoBehaviour
         m_nNum = nNum;
         switch (nSN)
         {
-            case 0:
+            case PublicConst.DaodanKaSN:
                 {
                     string strIconPath = PublicConst.DaodanIconPath;
-                    int nQua = 3;
+                    int nQua = (int)T_Quality.E_Lev4;
                     string strName = "捣蛋卡";
                     ShowSkillData(true);
                     SetData(strIconPath, nQua, strName, nNum);
                 }
                 break;
-            case 1:
+            case PublicConst.JinbiKaSN:
                 {
                     ShowSkillData(false);
                     // Gold has no icon or effect; its name is shown in quality-4 colour.
                     m_aName.text = MyTools.GetQualityString(T_Quality.E_Lev4, StringData.daoju_5) + "x" +nNum.ToString();
                 }
                 break;
-            case 2:
+            case PublicConst.HeroDebrisSN:
                 {
                     string strIconPath = PublicConst.HeroIconPath;
-                    int nQua = 3;
+                    int nQua = (int)T_Quality.E_Lev4;
                     string strName = "冒险家碎片";
                     ShowSkillData(true);
                     SetData(strIconPath, nQua, strName, nNum);
@@ -54,8 +54,6 @@ public class VictoryItemCom : MonoBehaviour
                     string strName = "";
                     if (nSN < PublicConst.SkillSNStart)
                     {
-                        // The result is unused.
-                        Singleton<AllSkillData>.Instance.GetPetDataBySN(nSN);
                         strIconPath = MyTools.GetPetSuiPianPath(nSN);
                         nQua = MyTools.GetPetSuiPianQua(nSN);
                         strName = MyTools.GetPetSuiPianName(nSN);
